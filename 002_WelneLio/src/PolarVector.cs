@@ -1,0 +1,40 @@
+namespace WelneLio
+{
+	public readonly struct PolarVector
+	{
+		public PolarVector(float radius, Angle angle)
+		{
+			Radius = radius;
+			Angle = angle;
+		}
+
+		/// <summary>
+		/// Length is narrowed to float.
+		/// </summary>
+		public PolarVector(Vector v)
+			: this((float)v.Length, Angle.FromVector(v))
+		{
+		}
+
+		/// <summary>
+		/// Polar form of the offset from origin to destination, not of either point.
+		/// </summary>
+		public PolarVector(Vector origin, Vector destination)
+			: this(destination - origin)
+		{
+		}
+
+		public float Radius { get; }
+
+		public Angle Angle { get; }
+	}
+
+	public static class PolarVectorExtensions
+	{
+		public static Vector ToOrthogonal(this PolarVector v)
+			=> new Vector(0, 0);
+
+		public static PolarVector ToPoler(this Vector v)
+			=> new PolarVector(v);
+	}
+}

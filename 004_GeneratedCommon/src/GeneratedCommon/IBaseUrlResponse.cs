@@ -1,0 +1,12 @@
+#nullable enable
+
+namespace GeneratedCommon
+{
+    /// <summary>
+    /// A response that carries a base URL.
+    /// </summary>
+    public interface IBaseUrlResponse
+    {
+        string BaseUrl { get; }
+    }
+}

@@ -1,0 +1,7 @@
+#nullable enable
+
+#pragma warning disable CS1591
+
+namespace GeneratedCommon.Perf.Serialization
+{
+}

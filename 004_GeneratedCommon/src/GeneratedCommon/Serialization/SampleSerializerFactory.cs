@@ -1,0 +1,86 @@
+using GeneratedCommon.Reflection;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+
+namespace GeneratedCommon.Serialization
+{
+	public class SampleSerializerFactory : ISerializerFactory
+	{
+		/// <summary>
+		/// The reader wraps a MemoryStream over the caller's bytes without copying them, so the
+		/// segment must stay unchanged while it is being read.
+		/// </summary>
+		public IDeserializer GetDeserializer(ArraySegment<byte> data) => new SampleDeserializer(new StreamReader(new MemoryStream(data.Array, data.Offset, data.Count)));
+		public ISerializer GetSerializer() => new SampleSerializer();
+	}
+
+	class SampleSerializer : ISerializer
+	{
+		MemoryStream _m;
+		StreamWriter _s;
+		/// <summary>
+		/// ToArray copies the whole stream, but text still buffered in the StreamWriter is only
+		/// included after it has been flushed.
+		/// </summary>
+		public ArraySegment<byte> Full => new ArraySegment<byte>(_m.ToArray());
+		public SampleSerializer()
+		{
+			_m = new MemoryStream();
+			_s = new StreamWriter(_m);
+		}
+
+		/// <summary>
+		/// Disposing the writer also closes the MemoryStream, after which Full can no longer be
+		/// taken.
+		/// </summary>
+		public void Dispose() => _s.Dispose();
+
+		public void Serialize(object value)
+		{
+			// A null value writes nothing, not even an empty line, so a reader cannot tell that a
+			// null array item or field was there.
+			if (value == null) return;
+
+			var ti = TypeRepository.Get(value.GetType());
+			if (ti.IsSimple)
+			{
+				_s.WriteLine(value.ToString());
+			}
+			else
+			{
+				if (ti.IsArray())
+				{
+					var arr = (IList)value;
+					// An array is written as its item count on one line, followed by each item in
+					// turn.
+					_s.WriteLine(arr.Count);
+					foreach (var item in arr)
+					{
+						Serialize(item);
+					}
+				}
+				else
+				{
+					// A derived type first writes its discriminator so the reader can choose the
+					// concrete type before reading the fields.
+					if (ti.IsChild) _s.WriteLine(ti.Discriminator.Value);
+
+					var accessor = ti.GetAccessor(value);
+
+					var cti = (ComplexTypeInfo)ti;
+					foreach (var item in cti.Fields)
+					{
+						// Each field is written as its key line followed by its value. A null
+						// value leaves the key with nothing after it.
+						_s.WriteLine(item.Key);
+
+						var longValue = accessor.Get(item.Index);
+						Serialize(longValue);
+					}
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,17 @@
+namespace BrateVo.DotRike
+{
+	/// <summary>
+	/// 演出の種類
+	/// </summary>
+	public enum DramaEffectType
+	{
+		/// <summary>
+		/// 震動
+		/// </summary>
+		Shake = 1,
+		/// <summary>
+		/// 暗転・明転
+		/// </summary>
+		Fade = 2,
+	}
+}

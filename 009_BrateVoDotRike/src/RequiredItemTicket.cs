@@ -1,0 +1,20 @@
+namespace BrateVo.DotRike
+{
+    public class RequiredItemTicket : RequiredItem
+    {
+        /// <summary>
+        /// Marks this cost as ticket entry rather than free entry.
+        /// </summary>
+        public override RequiredItemType Discriminator => RequiredItemType.Ticket;
+
+        public int TicketCount { get; set; }
+
+        /// <summary>
+        /// The count defaults to 0 when not given.
+        /// </summary>
+        public RequiredItemTicket(int ticketCount = 0)
+        {
+            TicketCount = ticketCount;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace BrateVo.DotRike
+{
+    partial class TermDefinitionMaster
+    {
+    }
+}

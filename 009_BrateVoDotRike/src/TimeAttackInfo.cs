@@ -1,0 +1,9 @@
+using BrateVo.Drama;
+using OcRx;
+
+namespace BrateVo.DotRike
+{
+    public partial class TimeAttackInfo
+    {
+    }
+}
