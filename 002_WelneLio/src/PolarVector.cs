@@ -1,3 +1,5 @@
+using System;
+
 namespace WelneLio
 {
 	public readonly struct PolarVector
@@ -32,7 +34,7 @@ namespace WelneLio
 	public static class PolarVectorExtensions
 	{
 		public static Vector ToOrthogonal(this PolarVector v)
-			=> new Vector(0, 0);
+			=> new Vector((float)(v.Radius * Math.Cos(v.Angle.Radian)), (float)(v.Radius * Math.Sin(v.Angle.Radian)));
 
 		public static PolarVector ToPoler(this Vector v)
 			=> new PolarVector(v);
