@@ -1,4 +1,5 @@
 using PrimitiveTypes = BrateVo.Drama.PrimitiveTypes;
+using GeneratedCommon.Drama;
 
 namespace BrateVo.Drama.Generator
 {
@@ -37,7 +38,7 @@ namespace BrateVo.Drama.Generator
         }
 
         // 表示
-        public void Show(string actorPath, string facialPath, GeneratedCommon.Drama.SpriteEffects? effects = null, int? duration = null, GeneratedCommon.Drama.ActorAnimation animation = GeneratedCommon.Drama.ActorAnimation.Immediately)
+        public void Show(string actorPath, string facialPath, GeneratedCommon.Drama.SpriteEffects? effects = null, int? duration = null, GeneratedCommon.Drama.ActorAnimation animation = GeneratedCommon.Drama.ActorAnimation.None)
         {
             Context.AddInstruction(
                 InstructionFactory.Sequential(
@@ -48,7 +49,7 @@ namespace BrateVo.Drama.Generator
         }
 
         // 非表示
-        public void Hide(int? duration = null, GeneratedCommon.Drama.ActorAnimation animation = GeneratedCommon.Drama.ActorAnimation.Immediately)
+        public void Hide(int? duration = null, GeneratedCommon.Drama.ActorAnimation animation = GeneratedCommon.Drama.ActorAnimation.None)
         {
             Context.AddInstruction(
                 InstructionFactory.Sequential(
@@ -106,11 +107,11 @@ namespace BrateVo.Drama.Generator
                 InstructionFactory.None();
         }
 
-        private Instruction CreateActorAppearanceInstruction(bool appeared, int? duration = null, GeneratedCommon.Drama.ActorAnimation animation = GeneratedCommon.Drama.ActorAnimation.Immediately)
+        private Instruction CreateActorAppearanceInstruction(bool appeared, int? duration = null, GeneratedCommon.Drama.ActorAnimation animation = GeneratedCommon.Drama.ActorAnimation.None)
         {
             switch (animation)
             {
-                case GeneratedCommon.Drama.ActorAnimation.Immediately:
+                case GeneratedCommon.Drama.ActorAnimation.None:
                     return CreateAppearanceInstruction(appeared);
                 case GeneratedCommon.Drama.ActorAnimation.Fade:
                     // A null duration fades instantly.
