@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using GeneratedCommon.Collections;
 
-namespace GeneratedCommon.Serialization
+namespace GeneratedCommon.Perf.Serialization
 {
     public static class MessagePackPacker
     {

@@ -1,11 +1,12 @@
 using System;
+using GeneratedCommon.Serialization;
 using System.Runtime;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using GeneratedCommon.Collections;
 using GeneratedCommon.Text;
 
-namespace GeneratedCommon.Serialization
+namespace GeneratedCommon.Perf.Serialization
 {
     public static class MessagePackUnpacker
     {

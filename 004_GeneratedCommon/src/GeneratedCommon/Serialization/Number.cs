@@ -61,8 +61,8 @@ namespace GeneratedCommon.Serialization
 		/// integer views of a bool payload read 0 or 1 in the low byte.
 		/// </summary>
 		public Number(bool b) { this = default(Number); _bool = b; _type = NumberType._bool; }
-		public static explicit operator Number(bool n) => new Number(n);
-		public static explicit operator Number(bool? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
+		public static implicit operator Number(bool n) => new Number(n);
+		public static implicit operator Number(bool? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
 		/// <summary>
 		/// Returns false only for the empty state. Any other type mismatch goes through the
 		/// explicit cast and throws InvalidCastException instead of returning false.
@@ -99,8 +99,8 @@ namespace GeneratedCommon.Serialization
 		/// view read the low bytes of any integer type.
 		/// </summary>
 		public Number(byte b) { this = default(Number); _ulong = b; _type = NumberType._byte; }
-		public static explicit operator Number(byte n) => new Number(n);
-		public static explicit operator Number(byte? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
+		public static implicit operator Number(byte n) => new Number(n);
+		public static implicit operator Number(byte? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
 		public bool TryGet(out byte n)
 		{
 			if (IsNull)
@@ -132,8 +132,8 @@ namespace GeneratedCommon.Serialization
 		/// back as -1 from the long view and as 0xFFFF from the ushort view.
 		/// </summary>
 		public Number(sbyte b) { this = default(Number); _long = b; _type = NumberType._sbyte; }
-		public static explicit operator Number(sbyte n) => new Number(n);
-		public static explicit operator Number(sbyte? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
+		public static implicit operator Number(sbyte n) => new Number(n);
+		public static implicit operator Number(sbyte? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
 		public bool TryGet(out sbyte n)
 		{
 			if (IsNull)
@@ -161,8 +161,8 @@ namespace GeneratedCommon.Serialization
 			}
 		}
 		public Number(short b) { this = default(Number); _long = b; _type = NumberType._short; }
-		public static explicit operator Number(short n) => new Number(n);
-		public static explicit operator Number(short? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
+		public static implicit operator Number(short n) => new Number(n);
+		public static implicit operator Number(short? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
 		public bool TryGet(out short n)
 		{
 			if (IsNull)
@@ -190,8 +190,8 @@ namespace GeneratedCommon.Serialization
 			}
 		}
 		public Number(ushort b) { this = default(Number); _ulong = b; _type = NumberType._ushort; }
-		public static explicit operator Number(ushort n) => new Number(n);
-		public static explicit operator Number(ushort? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
+		public static implicit operator Number(ushort n) => new Number(n);
+		public static implicit operator Number(ushort? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
 		public bool TryGet(out ushort n)
 		{
 			if (IsNull)
@@ -219,8 +219,8 @@ namespace GeneratedCommon.Serialization
 			}
 		}
 		public Number(int b) { this = default(Number); _long = b; _type = NumberType._int; }
-		public static explicit operator Number(int n) => new Number(n);
-		public static explicit operator Number(int? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
+		public static implicit operator Number(int n) => new Number(n);
+		public static implicit operator Number(int? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
 		public bool TryGet(out int n)
 		{
 			if (IsNull)
@@ -248,8 +248,8 @@ namespace GeneratedCommon.Serialization
 			}
 		}
 		public Number(uint b) { this = default(Number); _ulong = b; _type = NumberType._uint; }
-		public static explicit operator Number(uint n) => new Number(n);
-		public static explicit operator Number(uint? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
+		public static implicit operator Number(uint n) => new Number(n);
+		public static implicit operator Number(uint? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
 		public bool TryGet(out uint n)
 		{
 			if (IsNull)
@@ -277,8 +277,8 @@ namespace GeneratedCommon.Serialization
 			}
 		}
 		public Number(long b) { this = default(Number); _long = b; _type = NumberType._long; }
-		public static explicit operator Number(long n) => new Number(n);
-		public static explicit operator Number(long? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
+		public static implicit operator Number(long n) => new Number(n);
+		public static implicit operator Number(long? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
 		public bool TryGet(out long n)
 		{
 			if (IsNull)
@@ -306,8 +306,8 @@ namespace GeneratedCommon.Serialization
 			}
 		}
 		public Number(ulong b) { this = default(Number); _ulong = b; _type = NumberType._ulong; }
-		public static explicit operator Number(ulong n) => new Number(n);
-		public static explicit operator Number(ulong? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
+		public static implicit operator Number(ulong n) => new Number(n);
+		public static implicit operator Number(ulong? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
 		public bool TryGet(out ulong n)
 		{
 			if (IsNull)
@@ -335,8 +335,8 @@ namespace GeneratedCommon.Serialization
 			}
 		}
 		public Number(float b) { this = default(Number); _float = b; _type = NumberType._float; }
-		public static explicit operator Number(float n) => new Number(n);
-		public static explicit operator Number(float? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
+		public static implicit operator Number(float n) => new Number(n);
+		public static implicit operator Number(float? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
 		public bool TryGet(out float n)
 		{
 			if (IsNull)
@@ -364,8 +364,8 @@ namespace GeneratedCommon.Serialization
 			}
 		}
 		public Number(double b) { this = default(Number); _double = b; _type = NumberType._double; }
-		public static explicit operator Number(double n) => new Number(n);
-		public static explicit operator Number(double? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
+		public static implicit operator Number(double n) => new Number(n);
+		public static implicit operator Number(double? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
 		public bool TryGet(out double n)
 		{
 			if (IsNull)
@@ -397,8 +397,8 @@ namespace GeneratedCommon.Serialization
 		/// DateTime(ticks), which has Kind Unspecified.
 		/// </summary>
 		public Number(DateTime b) { this = default(Number); _long = b.Ticks; _type = NumberType._DateTime; }
-		public static explicit operator Number(DateTime n) => new Number(n);
-		public static explicit operator Number(DateTime? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
+		public static implicit operator Number(DateTime n) => new Number(n);
+		public static implicit operator Number(DateTime? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
 		public bool TryGet(out DateTime n)
 		{
 			if (IsNull)
@@ -431,8 +431,8 @@ namespace GeneratedCommon.Serialization
 		/// them with the same offset again.
 		/// </summary>
 		public Number(DateTimeOffset b) { this = default(Number); _long = b.Ticks; _offset = (short)b.Offset.TotalMinutes; _type = NumberType._DateTimeOffset; }
-		public static explicit operator Number(DateTimeOffset n) => new Number(n);
-		public static explicit operator Number(DateTimeOffset? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
+		public static implicit operator Number(DateTimeOffset n) => new Number(n);
+		public static implicit operator Number(DateTimeOffset? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
 		public bool TryGet(out DateTimeOffset n)
 		{
 			if (IsNull)
@@ -460,8 +460,8 @@ namespace GeneratedCommon.Serialization
 			}
 		}
 		public Number(TimeSpan b) { this = default(Number); _long = b.Ticks; _type = NumberType._TimeSpan; }
-		public static explicit operator Number(TimeSpan n) => new Number(n);
-		public static explicit operator Number(TimeSpan? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
+		public static implicit operator Number(TimeSpan n) => new Number(n);
+		public static implicit operator Number(TimeSpan? n) => n.HasValue ? new Number(n.GetValueOrDefault()) : default(Number);
 		public bool TryGet(out TimeSpan n)
 		{
 			if (IsNull)
@@ -505,8 +505,8 @@ namespace GeneratedCommon.Serialization
 		public static explicit operator short?(Number n) => n._type == NumberType._null ? default(short?) : n._type >= NumberType._byte && n._type <= NumberType._ulong ? n._short : throw new InvalidCastException("cannot convert to short. actual: " + n._type);
 		public static explicit operator ushort(Number n) => n._type >= NumberType._byte && n._type <= NumberType._ulong ? n._ushort : throw new InvalidCastException("cannot convert to ushort. actual: " + n._type);
 		public static explicit operator ushort?(Number n) => n._type == NumberType._null ? default(ushort?) : n._type >= NumberType._byte && n._type <= NumberType._ulong ? n._ushort : throw new InvalidCastException("cannot convert to ushort. actual: " + n._type);
-		public static explicit operator int(Number n) => n._type >= NumberType._byte && n._type <= NumberType._ulong ? n._int : throw new InvalidCastException("cannot convert to int. actual: " + n._type);
-		public static explicit operator int?(Number n) => n._type == NumberType._null ? default(int?) : n._type >= NumberType._byte && n._type <= NumberType._ulong ? n._int : throw new InvalidCastException("cannot convert to int. actual: " + n._type);
+		public static implicit operator int(Number n) => n._type >= NumberType._byte && n._type <= NumberType._ulong ? n._int : throw new InvalidCastException("cannot convert to int. actual: " + n._type);
+		public static implicit operator int?(Number n) => n._type == NumberType._null ? default(int?) : n._type >= NumberType._byte && n._type <= NumberType._ulong ? n._int : throw new InvalidCastException("cannot convert to int. actual: " + n._type);
 		public static explicit operator uint(Number n) => n._type >= NumberType._byte && n._type <= NumberType._ulong ? n._uint : throw new InvalidCastException("cannot convert to uint. actual: " + n._type);
 		public static explicit operator uint?(Number n) => n._type == NumberType._null ? default(uint?) : n._type >= NumberType._byte && n._type <= NumberType._ulong ? n._uint : throw new InvalidCastException("cannot convert to uint. actual: " + n._type);
 		public static explicit operator long(Number n) => n._type >= NumberType._byte && n._type <= NumberType._ulong ? n._long : throw new InvalidCastException("cannot convert to long. actual: " + n._type);
@@ -520,16 +520,16 @@ namespace GeneratedCommon.Serialization
 		public static explicit operator float(Number n) => n._type == NumberType._float ? n._float : n._type == NumberType._double ? (float)n._double : throw new InvalidCastException("cannot convert to float. actual: " + n._type);
 		public static explicit operator float?(Number n) => n._type == NumberType._null ? default(float?) : n._type == NumberType._float ? n._float : n._type == NumberType._double ? (float)n._double : throw new InvalidCastException("cannot convert to float. actual: " + n._type);
 		public static explicit operator double(Number n) => n._type == NumberType._float ? n._float : n._type == NumberType._double ? n._double : throw new InvalidCastException("cannot convert to double. actual: " + n._type);
-		public static explicit operator double?(Number n) => n._type == NumberType._null ? default(double?) : n._type == NumberType._float ? n._float : n._type == NumberType._double ? n._double : throw new InvalidCastException("cannot convert to double. actual: " + n._type);
+		public static implicit operator double?(Number n) => n._type == NumberType._null ? default(double?) : n._type == NumberType._float ? n._float : n._type == NumberType._double ? n._double : throw new InvalidCastException("cannot convert to double. actual: " + n._type);
 		/// <summary>
 		/// Bool, DateTime, DateTimeOffset and TimeSpan accept only their own tag, with no
 		/// cross-type conversion.
 		/// </summary>
-		public static explicit operator bool(Number n) => n._type == NumberType._bool ? n._bool : throw new InvalidCastException("cannot convert to bool. actual: " + n._type);
-		public static explicit operator bool?(Number n) => n._type == NumberType._null ? default(bool?) : n._type == NumberType._bool ? n._bool : throw new InvalidCastException("cannot convert to bool. actual: " + n._type);
+		public static implicit operator bool(Number n) => n._type == NumberType._bool ? n._bool : throw new InvalidCastException("cannot convert to bool. actual: " + n._type);
+		public static implicit operator bool?(Number n) => n._type == NumberType._null ? default(bool?) : n._type == NumberType._bool ? n._bool : throw new InvalidCastException("cannot convert to bool. actual: " + n._type);
 		public static explicit operator DateTime(Number n) => n._type == NumberType._DateTime ? new DateTime(n._long) : throw new InvalidCastException("cannot convert to DateTime. actual: " + n._type);
 		public static explicit operator DateTime?(Number n) => n._type == NumberType._null ? default(DateTime?) : n._type == NumberType._DateTime ? new DateTime(n._long) : throw new InvalidCastException("cannot convert to DateTime. actual: " + n._type);
-		public static explicit operator DateTimeOffset(Number n) => n._type == NumberType._DateTimeOffset ? new DateTimeOffset(n._long, TimeSpan.FromMinutes(n._offset)) : throw new InvalidCastException("cannot convert to DateTimeOffset. actual: " + n._type);
+		public static implicit operator DateTimeOffset(Number n) => n._type == NumberType._DateTimeOffset ? new DateTimeOffset(n._long, TimeSpan.FromMinutes(n._offset)) : throw new InvalidCastException("cannot convert to DateTimeOffset. actual: " + n._type);
 		public static explicit operator DateTimeOffset?(Number n) => n._type == NumberType._null ? default(DateTimeOffset?) : n._type == NumberType._DateTimeOffset ? new DateTimeOffset(n._long, TimeSpan.FromMinutes(n._offset)) : throw new InvalidCastException("cannot convert to DateTimeOffset. actual: " + n._type);
 		public static explicit operator TimeSpan(Number n) => n._type == NumberType._TimeSpan ? TimeSpan.FromTicks(n._long) : throw new InvalidCastException("cannot convert to TimeSpan. actual: " + n._type);
 		public static explicit operator TimeSpan?(Number n) => n._type == NumberType._null ? default(TimeSpan?) : n._type == NumberType._TimeSpan ? TimeSpan.FromTicks(n._long) : throw new InvalidCastException("cannot convert to TimeSpan. actual: " + n._type);

@@ -1,6 +1,7 @@
 using System;
+using GeneratedCommon.Serialization;
 
-namespace GeneratedCommon.Serialization
+namespace GeneratedCommon.Perf.Serialization
 {
     public ref struct Parser
     {
@@ -54,7 +55,8 @@ namespace GeneratedCommon.Serialization
 
         public bool Read(out DateTimeOffset x)
         {
-            var nValid = Read(out long ticks) && Read(out short minutes);
+            short minutes = 0;
+            var nValid = Read(out long ticks) && Read(out minutes);
             if (nValid)
             {
                 x = new DateTimeOffset(ticks, TimeSpan.FromMinutes(minutes));

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using GeneratedCommon.Collections;
 using GeneratedCommon.Perf.Serialization;
 
-namespace GeneratedCommon.Serialization
+namespace GeneratedCommon.Perf.Serialization
 {
     public ref struct ReadBuffer
     {
@@ -36,7 +36,7 @@ namespace GeneratedCommon.Serialization
 
         public unsafe string ReadString(int length)
         {
-            if (Array.Length == 0) return "";
+            if (length == 0) return "";
             if (length < 0 || (length & 1) != 0 || length > Array.Length)
                 return ThrowFormatException<string>();
             var str = new string('\0', (length / 2));

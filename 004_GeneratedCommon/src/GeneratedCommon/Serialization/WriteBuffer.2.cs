@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 using GeneratedCommon.Collections;
 using GeneratedCommon.Text;
 
-namespace GeneratedCommon.Serialization
+namespace GeneratedCommon.Perf.Serialization
 {
     public struct WriteBuffer : IDisposable
     {

@@ -1,4 +1,3 @@
-using GeneratedCommon.Experimental;
 
 #nullable enable
 

@@ -1,8 +1,6 @@
 using System.CodeDom;
 using System.CodeDom.Compiler;
-using GeneratedCommon.Linq;
 using System.Diagnostics.CodeAnalysis;
-using GeneratedCommon.Experimental;
 
 #nullable enable
 

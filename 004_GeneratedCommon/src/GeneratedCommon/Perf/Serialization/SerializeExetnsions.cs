@@ -560,10 +560,10 @@ namespace GeneratedCommon.Perf.Serialization
         /// element through TWrite. When i carries an index other than -1, only that one element is
         /// written and no length is written, so the reader must use the same index.
         /// </summary>
-        public static void WriteArray<T, TWrite>(ref Formatter f, ref T[] x, Indexes i = default)
+        public static void WriteArray<T, TWrite>(this ref Formatter f, ref T[] x, Indexes indexes = default)
             where TWrite : struct, SWrite<T>
         {
-            (var index, var nextI) = i;
+            (var index, var nextI) = indexes;
             TWrite @s = default;
             // The index path skips the null check, so x must be non-null and index within bounds,
             // or the array access throws.
@@ -589,10 +589,10 @@ namespace GeneratedCommon.Perf.Serialization
         /// Reads an array written by WriteArray. On any failure x becomes null and false is
         /// returned, so the caller never sees a partly filled array.
         /// </summary>
-        public static bool ReadArray<T, TRead>(ref Parser p, ref T[] x, Indexes i = default)
+        public static bool ReadArray<T, TRead>(this ref Parser p, ref T[] x, Indexes indexes = default)
             where TRead : struct, SRead<T>
         {
-            (var index, var nextI) = i;
+            (var index, var nextI) = indexes;
             TRead t = default;
             // With an index, the element is read in place into the existing array. x must already
             // exist with enough length.
@@ -649,7 +649,7 @@ namespace GeneratedCommon.Perf.Serialization
         /// A null object writes only the null marker. Otherwise the discriminator comes first so
         /// the reader can choose the concrete type before the body is read.
         /// </summary>
-        public static void WriteClass<T>(ref Formatter f, ref T x, Indexes i = default)
+        public static void WriteClass<T>(this ref Formatter f, ref T x, Indexes indexes = default)
             where T : class, ISerializable
         {
             if (x == null)
@@ -661,7 +661,7 @@ namespace GeneratedCommon.Perf.Serialization
                 // Order matters: ReadClass reads this integer before creating the instance that
                 // reads the body.
                 f.Write(x.Discriminator);
-                x.Serialize(ref f, i);
+                x.Serialize(ref f, indexes);
             }
         }
 
@@ -670,7 +670,7 @@ namespace GeneratedCommon.Perf.Serialization
         /// is made from the discriminator only when the index is -1. With an index set, x must
         /// already hold an instance, because Deserialize is called on it without creating one.
         /// </summary>
-        public static bool ReadClass<T, TActivator>(ref Parser p, ref T x, Indexes i = default)
+        public static bool ReadClass<T, TActivator>(this ref Parser p, ref T x, Indexes indexes = default)
             where T : class, ISerializable
             where TActivator: struct, SActivator<T>
         {
@@ -683,7 +683,7 @@ namespace GeneratedCommon.Perf.Serialization
 
             if (p.Read(out int discriminator))
             {
-                (var index, var nextI) = i;
+                (var index, var nextI) = indexes;
                 // With an index, only one element deep inside the object is being read, so the
                 // existing object is kept and patched instead of replaced.
                 if (index == -1)
@@ -691,9 +691,9 @@ namespace GeneratedCommon.Perf.Serialization
                     x = default(TActivator).CreateInstance(discriminator);
                 }
 
-                // The full Indexes value i is passed on, not nextI, so the object itself consumes
+                // The full Indexes value is passed on, not nextI, so the object itself consumes
                 // its own index level.
-                x.Deserialize(ref p, i);
+                x.Deserialize(ref p, indexes);
                 return true;
             }
             else
@@ -706,18 +706,18 @@ namespace GeneratedCommon.Perf.Serialization
         #endregion
 
         #region 共通
-        public static void Write<T, TWrite>(ref Formatter f, ref T x, Indexes i = default)
+        public static void Write<T, TWrite>(this ref Formatter f, ref T x, Indexes indexes = default)
             where TWrite : struct, SWrite<T>
         {
             TWrite @s = default;
-            @s.Write(ref f, ref x, i);
+            @s.Write(ref f, ref x, indexes);
         }
 
-        public static bool Read<T, TRead>(ref Parser p, ref T x, Indexes i = default)
+        public static bool Read<T, TRead>(this ref Parser p, ref T x, Indexes indexes = default)
             where TRead : struct, SRead<T>
         {
             TRead @s = default;
-            return @s.Read(ref p, ref x, i);
+            return @s.Read(ref p, ref x, indexes);
         }
 
         #endregion
@@ -1065,7 +1065,7 @@ namespace GeneratedCommon.Perf.Serialization
         /// A value is written exactly as the non-nullable form, with no presence flag, and null is
         /// written as the null marker. The reader tells the two apart by peeking for null.
         /// </summary>
-        public static void WriteNullable<T, TWrite>(ref Formatter f, ref T? x, Indexes i = default)
+        public static void WriteNullable<T, TWrite>(this ref Formatter f, ref T? x, Indexes indexes = default)
             where T : struct
             where TWrite : struct, SWrite<T>
         {
@@ -1073,7 +1073,7 @@ namespace GeneratedCommon.Perf.Serialization
             {
                 var value = x.GetValueOrDefault();
                 TWrite write = default;
-                write.Write(ref f, ref value, i);
+                write.Write(ref f, ref value, indexes);
             }
             else
             {
@@ -1085,7 +1085,7 @@ namespace GeneratedCommon.Perf.Serialization
         /// Null marker gives null and true. Otherwise the inner reader fills a temporary, which is
         /// copied into x only on success, so a failure leaves x null.
         /// </summary>
-        public static bool ReadNullable<T, TRead>(ref Parser p, ref T? x, Indexes i = default)
+        public static bool ReadNullable<T, TRead>(this ref Parser p, ref T? x, Indexes indexes = default)
             where T : struct
             where TRead : struct, SRead<T>
         {
@@ -1098,7 +1098,7 @@ namespace GeneratedCommon.Perf.Serialization
             }
 
             TRead read = default;
-            if (read.Read(ref p, ref value, i))
+            if (read.Read(ref p, ref value, indexes))
             {
                 x = value;
                 return true;
@@ -1114,11 +1114,11 @@ namespace GeneratedCommon.Perf.Serialization
         /// <summary>
         /// Same layout as WriteArray, but each element may be the null marker.
         /// </summary>
-        public static void WriteNullableArray<T, TWrite>(ref Formatter f, ref T?[] x, Indexes i = default)
+        public static void WriteNullableArray<T, TWrite>(this ref Formatter f, ref T?[] x, Indexes indexes = default)
             where T : struct
             where TWrite : struct, SWrite<T>
         {
-            (var index, var nextI) = i;
+            (var index, var nextI) = indexes;
             if (index != -1)
             {
                 WriteNullable<T, TWrite>(ref f, ref x[index], nextI);
@@ -1139,12 +1139,12 @@ namespace GeneratedCommon.Perf.Serialization
         /// Same as ReadArray with nullable elements. One bad element makes the whole result null
         /// and false.
         /// </summary>
-        public static bool ReadNullableArray<T, TRead>(ref Parser p, ref T?[] x, Indexes i = default)
+        public static bool ReadNullableArray<T, TRead>(this ref Parser p, ref T?[] x, Indexes indexes = default)
             where T : struct
             where TRead : struct, SRead<T>
 
         {
-            (var index, var nextI) = i;
+            (var index, var nextI) = indexes;
             if (index != -1)
             {
                 return ReadNullable<T, TRead>(ref p, ref x[index], nextI);
@@ -1197,10 +1197,10 @@ namespace GeneratedCommon.Perf.Serialization
         /// indexers cannot be passed by ref. Storing an item back goes through the indexer setter,
         /// which raises a replace notification even when nothing changed.
         /// </summary>
-        public static void WriteArray<T, TWrite>(ref Formatter f, ref ObservableCollection<T> x, Indexes i = default)
+        public static void WriteArray<T, TWrite>(this ref Formatter f, ref ObservableCollection<T> x, Indexes indexes = default)
             where TWrite : struct, SWrite<T>
         {
-            (var index, var nextI) = i;
+            (var index, var nextI) = indexes;
             TWrite @s = default;
             if (index != -1)
             {
@@ -1231,10 +1231,10 @@ namespace GeneratedCommon.Perf.Serialization
         /// the array readers, a negative length is not checked; the loop just runs zero times and
         /// yields an empty collection.
         /// </summary>
-        public static bool ReadArray<T, TRead>(ref Parser p, ref ObservableCollection<T> x, Indexes i = default)
+        public static bool ReadArray<T, TRead>(this ref Parser p, ref ObservableCollection<T> x, Indexes indexes = default)
             where TRead : struct, SRead<T>
         {
-            (var index, var nextI) = i;
+            (var index, var nextI) = indexes;
             TRead t = default;
             if (index != -1)
             {
@@ -1283,11 +1283,11 @@ namespace GeneratedCommon.Perf.Serialization
         /// Nullable-element version of the ObservableCollection writer, with the same copy-out and
         /// store-back step for each item.
         /// </summary>
-        public static void WriteNullableArray<T, TWrite>(ref Formatter f, ref ObservableCollection<T?> x, Indexes i = default)
+        public static void WriteNullableArray<T, TWrite>(this ref Formatter f, ref ObservableCollection<T?> x, Indexes indexes = default)
             where T : struct
             where TWrite : struct, SWrite<T>
         {
-            (var index, var nextI) = i;
+            (var index, var nextI) = indexes;
             if (index != -1)
             {
                 var tmp = x[index];
@@ -1315,11 +1315,11 @@ namespace GeneratedCommon.Perf.Serialization
         /// Nullable-element version of the ObservableCollection reader. The index path again
         /// returns true regardless of the inner result.
         /// </summary>
-        public static bool ReadNullableArray<T, TRead>(ref Parser p, ref ObservableCollection<T?> x, Indexes i = default)
+        public static bool ReadNullableArray<T, TRead>(this ref Parser p, ref ObservableCollection<T?> x, Indexes indexes = default)
             where T : struct
             where TRead : struct, SRead<T>
         {
-            (var index, var nextI) = i;
+            (var index, var nextI) = indexes;
             if (index != -1)
             {
                 var tmp = x[index];
@@ -1366,11 +1366,11 @@ namespace GeneratedCommon.Perf.Serialization
         /// Writes a discriminator and then the struct body, matching ReadStruct. A struct has no
         /// null form, so no null marker is ever written here.
         /// </summary>
-        public static void WriteStruct<T>(ref Formatter f, ref T x, Indexes i = default)
+        public static void WriteStruct<T>(this ref Formatter f, ref T x, Indexes indexes = default)
             where T : struct, ISerializable
         {
             f.Write(x.Discriminator);
-            x.Serialize(ref f, i);
+            x.Serialize(ref f, indexes);
         }
 
         /// <summary>
@@ -1379,19 +1379,19 @@ namespace GeneratedCommon.Perf.Serialization
         /// place. Unlike ReadClass, null is not checked, so a struct value is never written as
         /// null.
         /// </summary>
-        public static bool ReadStruct<T, TActivator>(ref Parser p, ref T x, Indexes i = default)
+        public static bool ReadStruct<T, TActivator>(this ref Parser p, ref T x, Indexes indexes = default)
             where T : struct, ISerializable
             where TActivator : SActivator<T>
         {
             if (p.Read(out int discriminator))
             {
-                (var index, var nextI) = i;
+                (var index, var nextI) = indexes;
                 if (index == -1)
                 {
                     x = default(TActivator).CreateInstance(discriminator);
                 }
 
-                x.Deserialize(ref p, i);
+                x.Deserialize(ref p, indexes);
                 return true;
             }
             else
