@@ -34,6 +34,12 @@ namespace GeneratedCommon.Reflection
                 fields.Select((info, index) => new KeyValuePair<byte[], int>(Encoding.UTF8.GetBytes(info.Key), index)));
         }
 
+        /// <summary>
+        /// Generated code gives the layout hash as a uint literal; its bits are kept as the int.
+        /// </summary>
+        public ComplexTypeInfo(Type type, IEnumerable<RecordFieldInfo> fields, uint hashCode, Func<object> getInstance, Func<object, IRecordAccessor> getAccessor = null)
+            : this(type, fields, unchecked((int)hashCode), getInstance, getAccessor) { }
+
         public override Type Type { get; }
 
         public IEnumerable<RecordFieldInfo> Fields => _fields;

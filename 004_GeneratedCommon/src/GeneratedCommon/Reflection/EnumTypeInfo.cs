@@ -16,7 +16,7 @@ namespace GeneratedCommon.Reflection
 
         public object GetValue(int value)
         {
-            return Activator.CreateInstance(Type, value);
+            return Enum.ToObject(Type, value);
         }
     }
 }

@@ -22,16 +22,15 @@ namespace GeneratedCommon.Serialization
 
         public object Deserialize(Type t)
         {
-            // string is not a primitive type, so the string branch below never runs; only int and
-            // double are read here, and other primitives go on to the type repository.
+            // int, double and string are read here; other primitives go on to the type repository.
+            if (t == typeof(string))
+                return _s.ReadLine();
             if (t.IsPrimitive)
             {
                 if (t == typeof(int))
                     return int.Parse(_s.ReadLine());
                 if (t == typeof(double))
                     return double.Parse(_s.ReadLine());
-                if (t == typeof(string))
-                    return _s.ReadLine();
             }
             else if (t.IsNullable())
                 return Deserialize(t.GetGenericArguments()[0]);

@@ -21,10 +21,9 @@ namespace GeneratedCommon.Serialization
 		MemoryStream _m;
 		StreamWriter _s;
 		/// <summary>
-		/// ToArray copies the whole stream, but text still buffered in the StreamWriter is only
-		/// included after it has been flushed.
+		/// ToArray copies the whole stream, after the text buffered in the StreamWriter is flushed.
 		/// </summary>
-		public ArraySegment<byte> Full => new ArraySegment<byte>(_m.ToArray());
+		public ArraySegment<byte> Full { get { _s.Flush(); return new ArraySegment<byte>(_m.ToArray()); } }
 		public SampleSerializer()
 		{
 			_m = new MemoryStream();

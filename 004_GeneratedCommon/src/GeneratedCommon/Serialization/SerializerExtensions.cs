@@ -55,10 +55,10 @@ namespace GeneratedCommon.Serialization
 
         public static async ValueTask<T> DeserializeAsync<T>(this ISerializerFactory factory, System.IO.Stream stream)
         {
-            // The buffer is sized from stream.Length, so the stream must be seekable. A single
-            // ReadAsync may return fewer bytes than requested, and the remaining bytes stay zero.
+            // The buffer is sized from stream.Length, so the stream must be seekable. Reading goes
+            // on until the buffer is full, since one read may return fewer bytes than asked.
             byte[] buffer = new byte[stream.Length];
-            await stream.ReadAsync(buffer, 0, buffer.Length);
+            await stream.ReadExactlyAsync(buffer, 0, buffer.Length);
 
             return factory.Deserialize<T>(new ArraySegment<byte>(buffer));
         }

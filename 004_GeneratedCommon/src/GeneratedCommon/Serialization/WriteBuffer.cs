@@ -59,8 +59,8 @@ namespace GeneratedCommon.Serialization
                 {
                     int charsToConvert = Math.Min(charsRemaining, 85);  // Process 85 chars at a time
                     // A high surrogate at the end of a chunk is left for the next chunk, so a pair
-                    // is never split across two encoder calls.
-                    if (char.IsHighSurrogate(charData[charsToConvert - 1]))  // check for high surrogate
+                    // is never split across two encoder calls; one that ends the string goes out.
+                    if (charsToConvert < charsRemaining && char.IsHighSurrogate(charData[charsToConvert - 1]))  // check for high surrogate
                         charsToConvert--; // Process one less char    
 
                     // Each chunk is encoded without a length prefix, so a reader needs to learn

@@ -29,9 +29,11 @@ namespace GeneratedCommon.Text
         public bool EqualsNull() => _buffer.AsSpan().SequenceEqual(NullBytes);
 
         /// <summary>
-        /// The bytes as a decimal integer; FormatException when they are not one.
+        /// The bytes as a decimal integer; FormatException when they are not one. A value above
+        /// long.MaxValue comes back with the bits of the ulong, so a cast to ulong restores it.
         /// </summary>
-        public long GetInt() => long.Parse(_buffer.AsSpan(), NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture);
+        public long GetInt() => long.TryParse(_buffer.AsSpan(), NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out var v)
+            ? v : unchecked((long)ulong.Parse(_buffer.AsSpan(), NumberStyles.None, CultureInfo.InvariantCulture));
 
         public double GetFloat() => double.Parse(_buffer.AsSpan(), NumberStyles.Float, CultureInfo.InvariantCulture);
 

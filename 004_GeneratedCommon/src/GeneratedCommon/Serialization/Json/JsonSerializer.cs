@@ -67,8 +67,10 @@ namespace GeneratedCommon.Serialization.Json
                 case NumberType._int:
                 case NumberType._uint:
                 case NumberType._long:
-                case NumberType._ulong:
                     WriteInt(value.Long);
+                    break;
+                case NumberType._ulong:
+                    WriteInt(value.Ulong);
                     break;
                 case NumberType._double:
                     WriteFloat((double)value);
@@ -364,9 +366,9 @@ namespace GeneratedCommon.Serialization.Json
                     // 255 bytes, the size of b.
                     int i = Math.Min(sLen, 85);
                     // A high surrogate at the end of a chunk is left for the next chunk so the
-                    // pair is encoded together. The pair takes 4 bytes for 2 chars, still within
-                    // 255.
-                    if (char.IsHighSurrogate(e[i - 1]))
+                    // pair is encoded together; one that ends the string goes out as it is. The
+                    // pair takes 4 bytes for 2 chars, still within 255.
+                    if (i < sLen && char.IsHighSurrogate(e[i - 1]))
                         i--;
 
                     int len = Encoding.UTF8.GetBytes(e, i, b, 255);
