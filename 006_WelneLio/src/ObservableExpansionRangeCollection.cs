@@ -133,14 +133,14 @@ namespace WelneLio
 
         T IList<T>.this[int index]
         {
-            // An out-of-range index gives default(T) instead of throwing. Indexing uses source
-            // order, so index 0 is the item enumerated last.
-            get => RangeCollection.ElementAtOrDefault(index); set => throw new NotImplementedException();
+            // An out-of-range index gives default(T) instead of throwing. Indexing follows the
+            // reversed enumeration order.
+            get => RangeCollection.Reverse().ElementAtOrDefault(index); set => throw new NotImplementedException();
         }
         
         public object this[int index]
         {
-            get => RangeCollection.ElementAtOrDefault(index); set => throw new NotImplementedException();
+            get => RangeCollection.Reverse().ElementAtOrDefault(index); set => throw new NotImplementedException();
         }
 
         

@@ -125,10 +125,9 @@ namespace WelneLio
 
 
         /// <summary>
-        /// Reports TakeCount as set, not clipped to the source: in the 10-item example above this
-        /// is 5 while enumeration yields 2.
+        /// Clipped to the source: in the 10-item example above this is 2.
         /// </summary>
-        public int Count => TakeCount;
+        public int Count => RangeCollection.Count();
         bool IList.IsReadOnly => true;
         bool ICollection<T>.IsReadOnly => true;
         bool IList.IsFixedSize => false;

@@ -13,5 +13,8 @@ namespace WelneLio.Audio
         IgnoreOrReplaceInCategory,
         Rewind,
         RewindInCategory,
+        // The names the drama player uses.
+        ExclusiveByCategory = ReplaceInCategory,
+        Overlap = None,
     }
 }

@@ -18,7 +18,14 @@ namespace WelneLio.Resource
             _retryMax = retryMax;
         }
 
-        public async Task<T> LoadAsync<T>(string path)
+        public Task<T> LoadAsync<T>(string path)
+        {
+            // Null from the inner provider means "not found" and is passed through.
+            var task = _innerProvider.LoadAsync<T>(path);
+            return task == null ? null : LoadAsync<T>(path, task);
+        }
+
+        async Task<T> LoadAsync<T>(string path, Task<T> task)
         {
             int retryCount = 0;
             Exception exception;
@@ -27,11 +34,12 @@ namespace WelneLio.Resource
             {
                 try
                 {
-                    return await _innerProvider.LoadAsync<T>(path);
+                    return await (task ?? _innerProvider.LoadAsync<T>(path));
                 }
                 catch (Exception e)
                 {
                     exception = e;
+                    task = null;
                     // Cancellation is never retried.
                     if (e is OperationCanceledException)
                     {
@@ -45,7 +53,14 @@ namespace WelneLio.Resource
             throw exception;
         }
 
-        public async Task<IEnumerable<T>> LoadAllAsync<T>(string path)
+        public Task<IEnumerable<T>> LoadAllAsync<T>(string path)
+        {
+            // Null from the inner provider means "not found" and is passed through.
+            var task = _innerProvider.LoadAllAsync<T>(path);
+            return task == null ? null : LoadAllAsync<T>(path, task);
+        }
+
+        async Task<IEnumerable<T>> LoadAllAsync<T>(string path, Task<IEnumerable<T>> task)
         {
             int retryCount = 0;
             Exception exception;
@@ -54,11 +69,12 @@ namespace WelneLio.Resource
             {
                 try
                 {
-                    return await _innerProvider.LoadAllAsync<T>(path);
+                    return await (task ?? _innerProvider.LoadAllAsync<T>(path));
                 }
                 catch (Exception e)
                 {
                     exception = e;
+                    task = null;
 
                     if (e is OperationCanceledException)
                     {

@@ -44,8 +44,12 @@ namespace WelneLio.Updatables
         void IDisposable.Dispose() => _inner.Dispose();
         public void Update()
         {
+            // An item disposed from outside completes here; a repeated CompleteTask invokes nothing.
             if (IsDisposed)
+            {
+                CompleteTask();
                 return;
+            }
 
             // The inner item still gets one more Update in the frame where cancellation is seen.
             _inner.Update();
@@ -57,7 +61,7 @@ namespace WelneLio.Updatables
             }
 
             // This is checked after the cancellation step, so disposal by the inner item itself
-            // also completes the task. The early return above keeps completion to once.
+            // also completes the task.
             if (IsDisposed)
             {
                 CompleteTask();
