@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Collections;
-using GeneratedCommon.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -146,10 +145,11 @@ namespace GeneratedCommon.Api
                         break;
                 }
             }
+            if (sb != null)
             {
-                // Runs after the scan. It yields whatever sb holds under the last key. If the
-                // input ended inside a value, that is the unfinished text. Otherwise it repeats
-                // the last pair, and storing it rewrites the same text.
+                // Runs after the scan when any property was read. It yields whatever sb holds
+                // under the last key. If the input ended inside a value, that is the unfinished
+                // text. Otherwise it repeats the last pair, and storing it rewrites the same text.
                 var response = sb!.ToString();
                 yield return new KeyValuePair<string, string>(key!, response);
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using GeneratedCommon.Linq;
 using GeneratedCommon.Serialization;
 using System.Runtime.ExceptionServices;
 using System.Text;
@@ -51,7 +50,7 @@ namespace GeneratedCommon.Api
         /// <summary>
         /// String bodies are encoded as UTF-8 before sending.
         /// </summary>
-        public Task<byte[]> PostAsync(string url, string content, Dictionary<string, string>? headers, CancellationToken ct, IProgress<float>? progress) => PostAsync(url, Encoding.UTF8.GetBytes(content), headers, ct, null);
+        public Task<byte[]> PostAsync(string url, string content, Dictionary<string, string>? headers, CancellationToken ct, IProgress<float>? progress) => PostAsync(url, Encoding.UTF8.GetBytes(content), headers, ct, progress);
         public Task<byte[]> PostAsync(string url, string content, Dictionary<string, string>? headers, CancellationToken ct) => PostAsync(url, Encoding.UTF8.GetBytes(content), headers, ct, null);
         public Task<byte[]> PostAsync(string url, string content, Dictionary<string, string>? headers) => PostAsync(url, Encoding.UTF8.GetBytes(content), headers, CancellationToken.None, null);
         public Task<byte[]> PostAsync(string url, string content, CancellationToken ct) => PostAsync(url, Encoding.UTF8.GetBytes(content), null, ct, null);

@@ -98,5 +98,9 @@ public class FixedSizeCircularBuffer<T> : IEnumerable<T>
 
     IEnumerator IEnumerable.GetEnumerator() => this.GetEnumerator();
 
-    public ReadOnlySpan<T> GetUnordered() => this._buffer.AsSpan(0, this.Count);
+    /// <summary>
+    /// The held items in slot order. Items that wrap past the end of a buffer that is not full
+    /// are copied, since their slots are not contiguous.
+    /// </summary>
+    public ReadOnlySpan<T> GetUnordered() => this.IsFull ? this._buffer : this._head + this.Count <= this.Capacity ? this._buffer.AsSpan(this._head, this.Count) : System.Linq.Enumerable.ToArray(this);
 }

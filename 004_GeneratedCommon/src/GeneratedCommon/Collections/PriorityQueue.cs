@@ -231,7 +231,7 @@ public class PriorityQueue<T, TPriority, TComparer> : IPriorityQueue<T, TPriorit
             {
                 // Fronts are compared by priority only, so a different item with an equal priority
                 // counts as unchanged.
-                if (Compare(first.GetValueOrDefault(), this.First) != 0) // Compare(WaitingFirst, newFirst) == 0 => newFirst == WaitingFirst
+                if (this.Count == 0 || Compare(first.GetValueOrDefault(), this.First) != 0) // Compare(WaitingFirst, newFirst) == 0 => newFirst == WaitingFirst
                     return Task.CompletedTask;
             }
             else

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using GeneratedCommon.Linq;
 
 #nullable enable
 

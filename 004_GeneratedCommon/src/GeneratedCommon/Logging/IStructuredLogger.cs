@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using GeneratedCommon.Linq;
-using GeneratedCommon.Logging.Schema;
 using GeneratedCommon.Serialization;
 using IFormatter = GeneratedCommon.Serialization.Experimental.IFormatter;
 

@@ -166,7 +166,7 @@ namespace GeneratedCommon.Tasks
             {
                 // Rx reports an empty sequence from FirstAsync through this message; it is turned
                 // into a cancellation so callers see the same thing as an aborted wait.
-                if (ex.Message == "sequence is empty") throw new TaskCanceledException("An observable created by FirstAsync is disposed before any item is populated in the sequence", ex);
+                if (ex.Message == "Sequence contains no elements.") throw new TaskCanceledException("An observable created by FirstAsync is disposed before any item is populated in the sequence", ex);
                 throw;
             }
         }

@@ -39,6 +39,14 @@ namespace WelneLio.Inventories
         }
 
         /// <summary>
+        /// Resets a single-value holder to item.
+        /// </summary>
+        public static ActionDisposable Reset<T>(this IChangeable<T> x, T item, bool deferred)
+        {
+            return x.Change(InventoryItemChangedArg.Reset(new[] { item }), deferred);
+        }
+
+        /// <summary>
         /// Returns null when no change produced a non-null disposable, so callers must check for
         /// null before disposing.
         /// </summary>

@@ -12,7 +12,7 @@ namespace WelneLio.Inventories
     /// Keyed item store that publishes each change once it is applied. Events go through the
     /// captured SynchronizationContext when one exists.
     /// </summary>
-    public class DictionaryInventory<T> : INotifyItemChangedInventory<T>, ISortableInventory<T>
+    public class DictionaryInventory<T> : INotifyItemChangedInventory<T>, ISortableInventory<T>, IChangeable<T>
         where T : IIdentifiable
     {
         private Dictionary<Identity, T> _items = new Dictionary<Identity, T>();

@@ -3,7 +3,6 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Security.Cryptography;
 using GeneratedCommon.Common;
-using GeneratedCommon.Linq;
 
 #nullable enable
 

@@ -50,7 +50,7 @@ namespace WelneLio.Inventories
             Changed = Observable.Create<IInventoryItemChangedArg<T>>(handler =>
             {
                 var disposable = new CompositeDisposable();
-                for (int i = 0; i < holders.Count; i++)
+                for (int i = 0; i < _holders.Count; i++)
                 {
                     // Captures a local copy of the loop index so each subscription keeps its own
                     // slot.
@@ -64,7 +64,7 @@ namespace WelneLio.Inventories
                     }));
                 }
 
-                disposable.Add(_indexChanged.Subscribe(arg => handler.OnNext(InventoryItemChangedArg.Update(holders[arg].Item))));
+                disposable.Add(_indexChanged.Subscribe(arg => handler.OnNext(InventoryItemChangedArg.Update(_holders[arg].Item))));
                 return disposable;
             });
         }

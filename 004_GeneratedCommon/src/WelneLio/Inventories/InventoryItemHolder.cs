@@ -384,5 +384,48 @@ namespace WelneLio.Inventories
         {
             _updateChecker = comparer;
         }
+
+        /// <summary>
+        /// Applies the change to the held item, then raises it now or, when deferred, on Dispose of
+        /// the returned handle. Update and Reset carry the previous item; one that the update
+        /// checker finds equal to the held item returns ActionDisposable.Null and raises nothing.
+        /// </summary>
+        public GeneratedCommon.Common.ActionDisposable Change(IInventoryItemChangedArg<T> arg, bool deferred)
+        {
+            var old = Item;
+            switch (arg.Action)
+            {
+                case InventoryItemChangedAction.Add:
+                    Item = arg.Item;
+                    break;
+                case InventoryItemChangedAction.Remove:
+                    Item = default(T);
+                    arg = InventoryItemChangedArg.Remove(old);
+                    break;
+                case InventoryItemChangedAction.Update:
+                    if (_updateChecker != null && _updateChecker.Equals(arg.Item, old))
+                        return GeneratedCommon.Common.ActionDisposable.Null;
+                    Item = arg.Item;
+                    arg = InventoryItemChangedArg.Update(arg.Item, old);
+                    break;
+                case InventoryItemChangedAction.Reset:
+                {
+                    // A null or empty AllItems clears the holder.
+                    var item = arg.AllItems != null ? arg.AllItems.FirstOrDefault() : default(T);
+                    if (_updateChecker != null && _updateChecker.Equals(item, old))
+                        return GeneratedCommon.Common.ActionDisposable.Null;
+                    Item = item;
+                    arg = InventoryItemChangedArg.Reset(arg.AllItems, arg.AllItems, new[] { old });
+                    break;
+                }
+            }
+
+            if (deferred == false)
+            {
+                OnChanged(arg);
+                return GeneratedCommon.Common.ActionDisposable.Null;
+            }
+            return new GeneratedCommon.Common.ActionDisposable(() => OnChanged(arg));
+        }
     }
 }

@@ -71,6 +71,11 @@ namespace WelneLio.Inventories
         public IEnumerable<Identity> Keys => Items.Select(x => x.Id);
 
         /// <summary>
+        /// No sort types are registered, so every sortType gives the items in selector order.
+        /// </summary>
+        public IEnumerable<U> GetItems(int sortType) => Items;
+
+        /// <summary>
         /// Primary Keyのプロパティの値を指定して要素を取得する。
         /// </summary>
         /// <param name="id">Primary Key</param> 

@@ -53,7 +53,7 @@ namespace WelneLio.Inventories
 
         public LimitedNotifyItemChangedInventory(INotifyItemChangedInventory<T> source, int maxCount, LimitOption<T> limitOption)
         {
-            _limited = new DictionaryInventory<T>(isMultiThread: false);
+            _limited = new DictionaryInventory<T>(synchronized: false);
             _source = source;
             _maxCount = maxCount;
             _limitOption = limitOption;
@@ -88,13 +88,13 @@ namespace WelneLio.Inventories
             }
             for (var i = 0; i < removingCount; i++)
             {
-                _limited.Change(InventoryItemChangedArg.Remove(_removingBuffer[i]), validation: false);
+                _limited.Change(InventoryItemChangedArg.Remove(_removingBuffer[i]), deferred: false);
             }
             foreach (var item in allItems.Values)
             {
                 // Every kept item is sent as an Update, including ones that have not changed.
                 // Subscribers see one event per kept item on each dirty flush.
-                _limited.Change(InventoryItemChangedArg.Update(item), validation: false);
+                _limited.Change(InventoryItemChangedArg.Update(item), deferred: false);
             }
         }
 

@@ -65,9 +65,12 @@ namespace WelneLio.Inventories
                 return InventoryItemChangedArg.Reset(allItems: arg.AllItems?.Select(_selector).ToArray(),
                     newItems: arg.NewItems?.Select(_selector).ToArray(),
                     oldItems: arg.OldItems?.Select(_selector).ToArray());
-            // Non-Reset arguments keep only Action and the converted Item. The Id of an Id-only
-            // Remove and the old item of an Update are lost, and the selector runs on a default
-            // Item.
+            // An Id-only Remove keeps its Id and an Update keeps its converted old item; other
+            // arguments keep Action and the converted Item.
+            if (arg.Action == InventoryItemChangedAction.Remove && arg.Id.HasValue)
+                return InventoryItemChangedArg.Remove<TResult>(arg.Id);
+            if (arg.Action == InventoryItemChangedAction.Update && arg.OldItems != null)
+                return InventoryItemChangedArg.Update(_selector(arg.Item), _selector(arg.OldItems.First()));
             return new InventoryItemChangedArg<TResult>(arg.Action, _selector(arg.Item));
         }
 

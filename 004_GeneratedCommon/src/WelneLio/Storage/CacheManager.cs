@@ -7,7 +7,6 @@ using GeneratedCommon;
 using GeneratedCommon.Collections;
 using GeneratedCommon.Serialization;
 using GeneratedCommon.Tasks;
-using OcRx;
 using WelneLio.Inventories;
 using SystemAsync;
 

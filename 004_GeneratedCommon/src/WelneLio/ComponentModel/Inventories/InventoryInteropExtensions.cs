@@ -174,7 +174,7 @@ namespace WelneLio.ComponentModel.Inventories
             Func<TSource, TTarget> selector, IComparer<Identity> idComparer = null,
             int max = int.MaxValue, bool removeFirst = false)
             where TSource : IIdentifiable where TTarget : IIdentifiable
-            => Bind(inventory, initialItems, collection, (x, _) => selector(x), x => x.Id, x => x.Id, idComparer, max, removeFirst);
+            => Bind(inventory, initialItems, collection, (x, _) => selector(x), x => x.Id, x => x.Id, idComparer ?? default(ComparableComparer<Identity>), max, removeFirst);
 
         public static IDisposable Bind<TSource>(this INotifyItemChanged<TSource> inventory, IEnumerable<TSource> initialItems,
             IList<TSource> collection, IComparer<Identity> idComparer = null,
@@ -192,7 +192,7 @@ namespace WelneLio.ComponentModel.Inventories
             IList<TTarget> collection, Func<TSource, TTarget, TTarget> selector, IComparer<Identity> idComparer = null,
             int max = int.MaxValue, bool removeFirst = false)
             where TSource : IIdentifiable where TTarget : IIdentifiable
-            => Bind(inventory, inventory.Items, collection, selector, x => x.Id, x => x.Id, idComparer, max, removeFirst);
+            => Bind(inventory, inventory.Items, collection, selector, x => x.Id, x => x.Id, idComparer ?? default(ComparableComparer<Identity>), max, removeFirst);
 
         public static IDisposable Bind<TSource>(this INotifyItemChangedInventory<TSource> inventory,
             IList<TSource> collection, IComparer<Identity> idComparer = null, int max = int.MaxValue,
