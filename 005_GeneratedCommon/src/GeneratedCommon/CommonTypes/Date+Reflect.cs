@@ -22,15 +22,15 @@ namespace GeneratedCommon.CommonTypes {
         static Date() {
             TypeRepository.Register(typeof(Date),
                 new ComplexTypeInfo(
-                    recordType: typeof(Date),
-                    fields: new RecordFieldInfo[] {
-                        new RecordFieldInfo(type: typeof(short), name: "year", index: 0, isKeyOrMember: true),
-                        new RecordFieldInfo(type: typeof(byte), name: "month", index: 1, isKeyOrMember: true),
-                        new RecordFieldInfo(type: typeof(byte), name: "day", index: 2, isKeyOrMember: true),
+                    typeof(Date),
+                    new RecordFieldInfo[] {
+                        new RecordFieldInfo(typeof(short), "year", 0, true),
+                        new RecordFieldInfo(typeof(byte), "month", 1, true),
+                        new RecordFieldInfo(typeof(byte), "day", 2, true),
                     },
-                    typeId: 409462243,
-                    factory: () => new Date(),
-                    tableAccessor: null)
+                    409462243,
+                    () => new Date(),
+                    null)
                 );
         }
 
@@ -110,7 +110,7 @@ namespace GeneratedCommon.CommonTypes {
         /// <summary>
         /// Always 0, as the struct has a single shape with no subtypes.
         /// </summary>
-        int Perf.ISerializable.Discriminator {
+        int ISerializable.Discriminator {
             get => 0;
         }
 
@@ -118,7 +118,7 @@ namespace GeneratedCommon.CommonTypes {
         /// The byte order is year, month, day; Deserialize must read in the same order, and a
         /// change to either one breaks stored data.
         /// </summary>
-        public void Serialize(ref Perf.Formatter f, Perf.Indexes i = default) {
+        public void Serialize(ref Formatter f, Indexes i = default) {
             f.Write(ref _Year);
             f.Write(ref _Month);
             f.Write(ref _Day);
@@ -127,22 +127,22 @@ namespace GeneratedCommon.CommonTypes {
         /// <summary>
         /// The values read are not checked, so the result may be an invalid date.
         /// </summary>
-        public void Deserialize(ref Perf.Parser p, Perf.Indexes i = default) {
+        public void Deserialize(ref Parser p, Indexes i = default) {
             p.Read(ref _Year);
             p.Read(ref _Month);
             p.Read(ref _Day);
         }
 
-        public struct Shapes : Perf.SActivator<Date>, Perf.SRead<Date>, Perf.SWrite<Date>, Perf.IActivator {
+        public struct Shapes : SActivator<Date>, SRead<Date>, SWrite<Date>, IActivator {
             /// <summary>
             /// The discriminator is ignored, since Date has only one shape.
             /// </summary>
             public Date CreateInstance(int discriminator) => new Date();
-            object Perf.IActivator.CreateInstance(int discriminator) => CreateInstance(discriminator);
-            public void Write(ref Perf.Formatter f, ref Date x, Perf.Indexes i = default) => f.WriteStruct(ref x, i);
-            public bool Read(ref Perf.Parser p, ref Date x, Perf.Indexes i = default) => p.ReadStruct<Date, Shapes>(ref x, i);
+            object IActivator.CreateInstance(int discriminator) => CreateInstance(discriminator);
+            public void Write(ref Formatter f, ref Date x, Indexes i = default) => f.WriteStruct(ref x, i);
+            public bool Read(ref Parser p, ref Date x, Indexes i = default) => p.ReadStruct<Date, Shapes>(ref x, i);
         }
-        public static Perf.IActivator Activator {get => new Shapes();}
+        public static IActivator Activator {get => new Shapes();}
         #endregion
 
     }

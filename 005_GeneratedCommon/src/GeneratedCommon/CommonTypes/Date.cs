@@ -1,16 +1,10 @@
 #pragma warning disable 109
 
 using System;
-using BrateVo.Bcl.EquatableSetOf;
-using BrateVo.Bcl.SequenceOf;
 using GeneratedCommon;
 using GeneratedCommon.Serialization;
 using GeneratedCommon.Reflection;
-using GeneratedCommon.Financials;
 using GeneratedCommon.CommonTypes;
-using GeneratedCommon.Financial;
-using GeneratedCommon.CalendarTables;
-using GeneratedCommon.Analytics;
 using Perf = GeneratedCommon.Perf.Serialization;
 namespace GeneratedCommon.CommonTypes
 {

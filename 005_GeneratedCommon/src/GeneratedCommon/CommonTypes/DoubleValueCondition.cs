@@ -102,7 +102,7 @@ namespace GeneratedCommon.CommonTypes
 			ComparisonPse.Read(ref p, ref _Comparison, default);
 		}
 		
-		public struct Shapes : SActivator<DoubleValueCondition>, SRead<DoubleValueCondition>, SWrite<DoubleValueCondition>
+		public struct Shapes : SActivator<DoubleValueCondition>, SRead<DoubleValueCondition>, SWrite<DoubleValueCondition>, IActivator
 		{
 			public DoubleValueCondition CreateInstance(int discriminator) => new DoubleValueCondition();
 			object IActivator.CreateInstance(int discriminator) => CreateInstance(discriminator);

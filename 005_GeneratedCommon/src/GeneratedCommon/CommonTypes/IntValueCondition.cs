@@ -105,7 +105,7 @@ namespace GeneratedCommon.CommonTypes
 			ComparisonPse.Read(ref p, ref _Comparison, default);
 		}
 		
-		public struct Shapes : SActivator<IntValueCondition>, SRead<IntValueCondition>, SWrite<IntValueCondition>
+		public struct Shapes : SActivator<IntValueCondition>, SRead<IntValueCondition>, SWrite<IntValueCondition>, IActivator
 		{
 			public IntValueCondition CreateInstance(int discriminator) => new IntValueCondition();
 			object IActivator.CreateInstance(int discriminator) => CreateInstance(discriminator);

@@ -103,7 +103,7 @@ namespace GeneratedCommon.CommonTypes
 			ComparisonPse.Read(ref p, ref _Comparison, default);
 		}
 		
-		public struct Shapes : SActivator<LongValueCondition>, SRead<LongValueCondition>, SWrite<LongValueCondition>
+		public struct Shapes : SActivator<LongValueCondition>, SRead<LongValueCondition>, SWrite<LongValueCondition>, IActivator
 		{
 			public LongValueCondition CreateInstance(int discriminator) => new LongValueCondition();
 			object IActivator.CreateInstance(int discriminator) => CreateInstance(discriminator);

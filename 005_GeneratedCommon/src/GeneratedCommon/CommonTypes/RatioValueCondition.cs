@@ -103,7 +103,7 @@ namespace GeneratedCommon.CommonTypes
 			ComparisonPse.Read(ref p, ref _Comparison, default);
 		}
 		
-		public struct Shapes : SActivator<RatioValueCondition>, SRead<RatioValueCondition>, SWrite<RatioValueCondition>
+		public struct Shapes : SActivator<RatioValueCondition>, SRead<RatioValueCondition>, SWrite<RatioValueCondition>, IActivator
 		{
 			public RatioValueCondition CreateInstance(int discriminator) => new RatioValueCondition();
 			object IActivator.CreateInstance(int discriminator) => CreateInstance(discriminator);

@@ -102,7 +102,7 @@ namespace GeneratedCommon.CommonTypes
 			ComparisonPse.Read(ref p, ref _Comparison, default);
 		}
 		
-		public struct Shapes : SActivator<SingleValueCondition>, SRead<SingleValueCondition>, SWrite<SingleValueCondition>
+		public struct Shapes : SActivator<SingleValueCondition>, SRead<SingleValueCondition>, SWrite<SingleValueCondition>, IActivator
 		{
 			public SingleValueCondition CreateInstance(int discriminator) => new SingleValueCondition();
 			object IActivator.CreateInstance(int discriminator) => CreateInstance(discriminator);

@@ -109,7 +109,7 @@ namespace GeneratedCommon.CommonTypes
 			ComparisonPse.Read(ref p, ref _Comparison, default);
 		}
 		
-		public struct Shapes : SActivator<TimeValueCondition>, SRead<TimeValueCondition>, SWrite<TimeValueCondition>
+		public struct Shapes : SActivator<TimeValueCondition>, SRead<TimeValueCondition>, SWrite<TimeValueCondition>, IActivator
 		{
 			public TimeValueCondition CreateInstance(int discriminator) => new TimeValueCondition();
 			object IActivator.CreateInstance(int discriminator) => CreateInstance(discriminator);

@@ -5,17 +5,12 @@ namespace WelneLio.Timeline
     using System.Buffers;
     using System.Runtime;
     using System.Runtime.CompilerServices;
-    using System.Runtime.Serialization;
     using System.Runtime.ConstrainedExecution;
-    using BrateVo.Shared;
     using GeneratedCommon;
     using GeneratedCommon.Perf;
     using GeneratedCommon.Reflection;
     using GeneratedCommon.Perf.Serialization;
     using GeneratedCommon.Serialization;
-    using IValue = BrateVo.Shared.IValue;
-    using IErrorReporter = BrateVo.Shared.IErrorReporter;
-    using ReferenceRepository = BrateVo.Shared.ReferenceRepository;
     public partial class PowerEase : global::WelneLio.Timeline.EasingFunction
     {
         const double DefaultPower = 2d;
@@ -54,7 +49,7 @@ namespace WelneLio.Timeline
         {
             // Field order here (mode 0, power 1) must agree with the accessor switch indexes and
             // the discriminator 6 must stay unique across easing types.
-            TypeRepository.Register(typeof(global::WelneLio.Timeline.PowerEase), new MergedChildTypeInfo(typeof(global::WelneLio.Timeline.PowerEase), new RecordFieldInfo[] { new RecordFieldInfo(typeof(global::WelneLio.Timeline.EasingMode), "mode", 0, isPublic: true), new RecordFieldInfo(typeof(double?), "power", 1, isPublic: true), }, hash: 1405948549, factory: static () => new global::WelneLio.Timeline.PowerEase(), discriminator: 6));
+            TypeRepository.Register(typeof(global::WelneLio.Timeline.PowerEase), new MergedChildTypeInfo(typeof(global::WelneLio.Timeline.PowerEase), new RecordFieldInfo[] { new RecordFieldInfo(typeof(global::WelneLio.Timeline.EasingMode), "mode", 0, true), new RecordFieldInfo(typeof(double?), "power", 1, true), }, 1405948549, static () => new global::WelneLio.Timeline.PowerEase(), 6));
         }
         object IRecordAccessor.Get(int index)
         {
@@ -123,14 +118,14 @@ namespace WelneLio.Timeline
     public partial class PowerEase : ISerializable
     {
         public static IActivator Activator => new PowerEase.Shapes();
-        public struct Shapes : SActivator<PowerEase>, SRead<PowerEase>, SWrite<PowerEase>
+        public struct Shapes : SActivator<PowerEase>, SRead<PowerEase>, SWrite<PowerEase>, IActivator
         {
             /// <summary>
             /// The discriminator is ignored; this activator only ever builds PowerEase.
             /// </summary>
             public PowerEase CreateInstance(int discriminator) => new PowerEase();
             object IActivator.CreateInstance(int discriminator) => this.CreateInstance(discriminator);
-            public void Write(ref Formatter f, ref PowerEase x, Indexes i = default(Indexes)) => f.WriteClass<PowerEase>(x, i);
+            public void Write(ref Formatter f, ref PowerEase x, Indexes i = default(Indexes)) => f.WriteClass<PowerEase>(ref x, i);
             public bool Read(ref Parser p, ref PowerEase x, Indexes i = default(Indexes)) => p.ReadClass<PowerEase, Shapes>(ref x, i);
         }
     }
@@ -154,7 +149,7 @@ namespace WelneLio.Timeline
         {
             // Discriminator 7 and field index 0 must match the accessor switches and stay unique
             // among easing types.
-            TypeRepository.Register(typeof(global::WelneLio.Timeline.QuadraticEase), new MergedChildTypeInfo(typeof(global::WelneLio.Timeline.QuadraticEase), new RecordFieldInfo[] { new RecordFieldInfo(typeof(global::WelneLio.Timeline.EasingMode), "mode", 0, isPublic: true), }, hash: -473197771, factory: static () => new global::WelneLio.Timeline.QuadraticEase(), discriminator: 7));
+            TypeRepository.Register(typeof(global::WelneLio.Timeline.QuadraticEase), new MergedChildTypeInfo(typeof(global::WelneLio.Timeline.QuadraticEase), new RecordFieldInfo[] { new RecordFieldInfo(typeof(global::WelneLio.Timeline.EasingMode), "mode", 0, true), }, -473197771, static () => new global::WelneLio.Timeline.QuadraticEase(), 7));
         }
         object IRecordAccessor.Get(int index)
         {
@@ -208,11 +203,11 @@ namespace WelneLio.Timeline
     public partial class QuadraticEase : ISerializable
     {
         public static IActivator Activator => new QuadraticEase.Shapes();
-        public struct Shapes : SActivator<QuadraticEase>, SRead<QuadraticEase>, SWrite<QuadraticEase>
+        public struct Shapes : SActivator<QuadraticEase>, SRead<QuadraticEase>, SWrite<QuadraticEase>, IActivator
         {
             public QuadraticEase CreateInstance(int discriminator) => new QuadraticEase();
             object IActivator.CreateInstance(int discriminator) => this.CreateInstance(discriminator);
-            public void Write(ref Formatter f, ref QuadraticEase x, Indexes i = default(Indexes)) => f.WriteClass<QuadraticEase>(x, i);
+            public void Write(ref Formatter f, ref QuadraticEase x, Indexes i = default(Indexes)) => f.WriteClass<QuadraticEase>(ref x, i);
             public bool Read(ref Parser p, ref QuadraticEase x, Indexes i = default(Indexes)) => p.ReadClass<QuadraticEase, Shapes>(ref x, i);
         }
     }
@@ -235,7 +230,7 @@ namespace WelneLio.Timeline
         static CubicEase()
         {
             // Discriminator 8; keep unique and in step with the accessor indexes.
-            TypeRepository.Register(typeof(global::WelneLio.Timeline.CubicEase), new MergedChildTypeInfo(typeof(global::WelneLio.Timeline.CubicEase), new RecordFieldInfo[] { new RecordFieldInfo(typeof(global::WelneLio.Timeline.EasingMode), "mode", 0, isPublic: true), }, hash: 421845023, factory: static () => new global::WelneLio.Timeline.CubicEase(), discriminator: 8));
+            TypeRepository.Register(typeof(global::WelneLio.Timeline.CubicEase), new MergedChildTypeInfo(typeof(global::WelneLio.Timeline.CubicEase), new RecordFieldInfo[] { new RecordFieldInfo(typeof(global::WelneLio.Timeline.EasingMode), "mode", 0, true), }, 421845023, static () => new global::WelneLio.Timeline.CubicEase(), 8));
         }
         object IRecordAccessor.Get(int index)
         {
@@ -288,11 +283,11 @@ namespace WelneLio.Timeline
     public partial class CubicEase : ISerializable
     {
         public static IActivator Activator => new CubicEase.Shapes();
-        public struct Shapes : SActivator<CubicEase>, SRead<CubicEase>, SWrite<CubicEase>
+        public struct Shapes : SActivator<CubicEase>, SRead<CubicEase>, SWrite<CubicEase>, IActivator
         {
             public CubicEase CreateInstance(int discriminator) => new CubicEase();
             object IActivator.CreateInstance(int discriminator) => this.CreateInstance(discriminator);
-            public void Write(ref Formatter f, ref CubicEase x, Indexes i = default(Indexes)) => f.WriteClass<CubicEase>(x, i);
+            public void Write(ref Formatter f, ref CubicEase x, Indexes i = default(Indexes)) => f.WriteClass<CubicEase>(ref x, i);
             public bool Read(ref Parser p, ref CubicEase x, Indexes i = default(Indexes)) => p.ReadClass<CubicEase, Shapes>(ref x, i);
         }
     }
@@ -315,7 +310,7 @@ namespace WelneLio.Timeline
         static QuarticEase()
         {
             // Discriminator 9; keep unique and in step with the accessor indexes.
-            TypeRepository.Register(typeof(global::WelneLio.Timeline.QuarticEase), new MergedChildTypeInfo(typeof(global::WelneLio.Timeline.QuarticEase), new RecordFieldInfo[] { new RecordFieldInfo(typeof(global::WelneLio.Timeline.EasingMode), "mode", 0, isPublic: true), }, hash: 638734114, factory: static () => new global::WelneLio.Timeline.QuarticEase(), discriminator: 9));
+            TypeRepository.Register(typeof(global::WelneLio.Timeline.QuarticEase), new MergedChildTypeInfo(typeof(global::WelneLio.Timeline.QuarticEase), new RecordFieldInfo[] { new RecordFieldInfo(typeof(global::WelneLio.Timeline.EasingMode), "mode", 0, true), }, 638734114, static () => new global::WelneLio.Timeline.QuarticEase(), 9));
         }
         object IRecordAccessor.Get(int index)
         {
@@ -368,11 +363,11 @@ namespace WelneLio.Timeline
     public partial class QuarticEase : ISerializable
     {
         public static IActivator Activator => new QuarticEase.Shapes();
-        public struct Shapes : SActivator<QuarticEase>, SRead<QuarticEase>, SWrite<QuarticEase>
+        public struct Shapes : SActivator<QuarticEase>, SRead<QuarticEase>, SWrite<QuarticEase>, IActivator
         {
             public QuarticEase CreateInstance(int discriminator) => new QuarticEase();
             object IActivator.CreateInstance(int discriminator) => this.CreateInstance(discriminator);
-            public void Write(ref Formatter f, ref QuarticEase x, Indexes i = default(Indexes)) => f.WriteClass<QuarticEase>(x, i);
+            public void Write(ref Formatter f, ref QuarticEase x, Indexes i = default(Indexes)) => f.WriteClass<QuarticEase>(ref x, i);
             public bool Read(ref Parser p, ref QuarticEase x, Indexes i = default(Indexes)) => p.ReadClass<QuarticEase, Shapes>(ref x, i);
         }
     }
@@ -395,7 +390,7 @@ namespace WelneLio.Timeline
         static QuinticEase()
         {
             // Discriminator 10; keep unique and in step with the accessor indexes.
-            TypeRepository.Register(typeof(global::WelneLio.Timeline.QuinticEase), new MergedChildTypeInfo(typeof(global::WelneLio.Timeline.QuinticEase), new RecordFieldInfo[] { new RecordFieldInfo(typeof(global::WelneLio.Timeline.EasingMode), "mode", 0, isPublic: true), }, hash: 1743910142, factory: static () => new global::WelneLio.Timeline.QuinticEase(), discriminator: 10));
+            TypeRepository.Register(typeof(global::WelneLio.Timeline.QuinticEase), new MergedChildTypeInfo(typeof(global::WelneLio.Timeline.QuinticEase), new RecordFieldInfo[] { new RecordFieldInfo(typeof(global::WelneLio.Timeline.EasingMode), "mode", 0, true), }, 1743910142, static () => new global::WelneLio.Timeline.QuinticEase(), 10));
         }
         object IRecordAccessor.Get(int index)
         {
@@ -448,11 +443,11 @@ namespace WelneLio.Timeline
     public partial class QuinticEase : ISerializable
     {
         public static IActivator Activator => new QuinticEase.Shapes();
-        public struct Shapes : SActivator<QuinticEase>, SRead<QuinticEase>, SWrite<QuinticEase>
+        public struct Shapes : SActivator<QuinticEase>, SRead<QuinticEase>, SWrite<QuinticEase>, IActivator
         {
             public QuinticEase CreateInstance(int discriminator) => new QuinticEase();
             object IActivator.CreateInstance(int discriminator) => this.CreateInstance(discriminator);
-            public void Write(ref Formatter f, ref QuinticEase x, Indexes i = default(Indexes)) => f.WriteClass<QuinticEase>(x, i);
+            public void Write(ref Formatter f, ref QuinticEase x, Indexes i = default(Indexes)) => f.WriteClass<QuinticEase>(ref x, i);
             public bool Read(ref Parser p, ref QuinticEase x, Indexes i = default(Indexes)) => p.ReadClass<QuinticEase, Shapes>(ref x, i);
         }
     }
@@ -476,7 +471,7 @@ namespace WelneLio.Timeline
         static SineEase()
         {
             // Discriminator 11; keep unique and in step with the accessor indexes.
-            TypeRepository.Register(typeof(global::WelneLio.Timeline.SineEase), new MergedChildTypeInfo(typeof(global::WelneLio.Timeline.SineEase), new RecordFieldInfo[] { new RecordFieldInfo(typeof(global::WelneLio.Timeline.EasingMode), "mode", 0, isPublic: true), }, hash: -882242016, factory: static () => new global::WelneLio.Timeline.SineEase(), discriminator: 11));
+            TypeRepository.Register(typeof(global::WelneLio.Timeline.SineEase), new MergedChildTypeInfo(typeof(global::WelneLio.Timeline.SineEase), new RecordFieldInfo[] { new RecordFieldInfo(typeof(global::WelneLio.Timeline.EasingMode), "mode", 0, true), }, -882242016, static () => new global::WelneLio.Timeline.SineEase(), 11));
         }
         object IRecordAccessor.Get(int index)
         {
@@ -529,11 +524,11 @@ namespace WelneLio.Timeline
     public partial class SineEase : ISerializable
     {
         public static IActivator Activator => new SineEase.Shapes();
-        public struct Shapes : SActivator<SineEase>, SRead<SineEase>, SWrite<SineEase>
+        public struct Shapes : SActivator<SineEase>, SRead<SineEase>, SWrite<SineEase>, IActivator
         {
             public SineEase CreateInstance(int discriminator) => new SineEase();
             object IActivator.CreateInstance(int discriminator) => this.CreateInstance(discriminator);
-            public void Write(ref Formatter f, ref SineEase x, Indexes i = default(Indexes)) => f.WriteClass<SineEase>(x, i);
+            public void Write(ref Formatter f, ref SineEase x, Indexes i = default(Indexes)) => f.WriteClass<SineEase>(ref x, i);
             public bool Read(ref Parser p, ref SineEase x, Indexes i = default(Indexes)) => p.ReadClass<SineEase, Shapes>(ref x, i);
         }
     }
@@ -591,7 +586,7 @@ namespace WelneLio.Timeline
             // Field indexes 0 and 1 here must match the switch cases in Get, GetNumber, Set and
             // SetNumber. The discriminator 12 identifies this type when instances are created by
             // discriminator, so it must stay unique among the easing types.
-            TypeRepository.Register(typeof(global::WelneLio.Timeline.Steps), new MergedChildTypeInfo(typeof(global::WelneLio.Timeline.Steps), new RecordFieldInfo[] { new RecordFieldInfo(typeof(global::WelneLio.Timeline.EasingMode), "mode", 0, isPublic: true), new RecordFieldInfo(typeof(int?), "step_count", 1, isPublic: true), }, hash: -848706225, factory: static () => new global::WelneLio.Timeline.Steps(), discriminator: 12));
+            TypeRepository.Register(typeof(global::WelneLio.Timeline.Steps), new MergedChildTypeInfo(typeof(global::WelneLio.Timeline.Steps), new RecordFieldInfo[] { new RecordFieldInfo(typeof(global::WelneLio.Timeline.EasingMode), "mode", 0, true), new RecordFieldInfo(typeof(int?), "step_count", 1, true), }, -848706225, static () => new global::WelneLio.Timeline.Steps(), 12));
         }
         object IRecordAccessor.Get(int index)
         {
@@ -663,7 +658,7 @@ namespace WelneLio.Timeline
     public partial class Steps : ISerializable
     {
         public static IActivator Activator => new Steps.Shapes();
-        public struct Shapes : SActivator<Steps>, SRead<Steps>, SWrite<Steps>
+        public struct Shapes : SActivator<Steps>, SRead<Steps>, SWrite<Steps>, IActivator
         {
             /// <summary>
             /// The discriminator is ignored and the parameterless constructor leaves the step count
@@ -671,7 +666,7 @@ namespace WelneLio.Timeline
             /// </summary>
             public Steps CreateInstance(int discriminator) => new Steps();
             object IActivator.CreateInstance(int discriminator) => this.CreateInstance(discriminator);
-            public void Write(ref Formatter f, ref Steps x, Indexes i = default(Indexes)) => f.WriteClass<Steps>(x, i);
+            public void Write(ref Formatter f, ref Steps x, Indexes i = default(Indexes)) => f.WriteClass<Steps>(ref x, i);
             public bool Read(ref Parser p, ref Steps x, Indexes i = default(Indexes)) => p.ReadClass<Steps, Shapes>(ref x, i);
         }
     }

@@ -3,8 +3,9 @@ namespace WelneLio.Timeline
 	public enum EasingFunctionType
 	{
 		/// <summary>
-		/// Starts at 1, so the default value 0 names no easing function.
+		/// 0, the default value, is the abstract base EasingFunction itself.
 		/// </summary>
+		EasingFunction = 0,
 		BackEase = 1,
 		BounceEase,
 		CircleEase,

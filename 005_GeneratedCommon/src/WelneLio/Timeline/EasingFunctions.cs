@@ -7,16 +7,8 @@ using GeneratedCommon.Perf.Serialization;
 using Integer = System.Int32;
 using Number = GeneratedCommon.Serialization.Number;
 using GeneratedCommon.Reflection;
-using Param = OcRx.Param;
 using WelneLio;
-using WelneLio.Declaration;
-using WelneLio.CliArg;
-using WelneLio.MessageSystem;
-using WelneLio.Perf;
-using WelneLio.ResultStructures;
 using WelneLio.Timeline;
-using BrateVo.Bcl.Geometry;
-using BrateVo.Bcl.Geometry.Perf;
 using Serial = GeneratedCommon.Serialization;
 using GeneratedCommon.Serialization;
 
@@ -157,7 +149,7 @@ namespace WelneLio.Timeline
         }
 
         public static IActivator Activator => default(Shapes);
-        public struct Shapes : SActivator<EasingFunction>, SRead<EasingFunction>, SWrite<EasingFunction>
+        public struct Shapes : SActivator<EasingFunction>, SRead<EasingFunction>, SWrite<EasingFunction>, IActivator
         {
             /// <summary>
             /// The discriminator chooses the concrete subclass, so a base-typed slot can hold any
@@ -309,7 +301,7 @@ namespace WelneLio.Timeline
         }
 
         public new static IActivator Activator => default(Shapes);
-        public new struct Shapes : SActivator<BackEase>, SRead<BackEase>, SWrite<BackEase>
+        public new struct Shapes : SActivator<BackEase>, SRead<BackEase>, SWrite<BackEase>, IActivator
         {
             /// <summary>
             /// Always builds a BackEase whatever discriminator arrives, since this activator serves
@@ -403,7 +395,7 @@ namespace WelneLio.Timeline
         }
 
         public new static IActivator Activator => default(Shapes);
-        public new struct Shapes : SActivator<BounceEase>, SRead<BounceEase>, SWrite<BounceEase>
+        public new struct Shapes : SActivator<BounceEase>, SRead<BounceEase>, SWrite<BounceEase>, IActivator
         {
             public BounceEase CreateInstance(Integer discriminator) => new BounceEase();
             object IActivator.CreateInstance(Integer discriminator) => this.CreateInstance(discriminator);
@@ -518,7 +510,7 @@ namespace WelneLio.Timeline
         }
 
         public new static IActivator Activator => default(Shapes);
-        public new struct Shapes : SActivator<CircleEase>, SRead<CircleEase>, SWrite<CircleEase>
+        public new struct Shapes : SActivator<CircleEase>, SRead<CircleEase>, SWrite<CircleEase>, IActivator
         {
             public CircleEase CreateInstance(Integer discriminator) => new CircleEase();
             object IActivator.CreateInstance(Integer discriminator) => this.CreateInstance(discriminator);
@@ -604,7 +596,7 @@ namespace WelneLio.Timeline
         }
 
         public new static IActivator Activator => default(Shapes);
-        public new struct Shapes : SActivator<ElasticEase>, SRead<ElasticEase>, SWrite<ElasticEase>
+        public new struct Shapes : SActivator<ElasticEase>, SRead<ElasticEase>, SWrite<ElasticEase>, IActivator
         {
             public ElasticEase CreateInstance(Integer discriminator) => new ElasticEase();
             object IActivator.CreateInstance(Integer discriminator) => this.CreateInstance(discriminator);
@@ -728,7 +720,7 @@ namespace WelneLio.Timeline
         }
 
         public new static IActivator Activator => default(Shapes);
-        public new struct Shapes : SActivator<ExponentialEase>, SRead<ExponentialEase>, SWrite<ExponentialEase>
+        public new struct Shapes : SActivator<ExponentialEase>, SRead<ExponentialEase>, SWrite<ExponentialEase>, IActivator
         {
             /// <summary>
             /// Always builds an ExponentialEase, since this activator serves only this concrete

@@ -57,25 +57,25 @@ namespace GeneratedCommon.CommonTypes.Resources
             // Only update_time is flagged as a number, which is why only index 0 appears in the
             // number accessors.
             GeneratedCommon.Reflection.TypeRepository.Register(
-                type: typeof(ResourceContainer),
-                typeInfo: new GeneratedCommon.Reflection.ComplexTypeInfo(
+                typeof(ResourceContainer),
+                new GeneratedCommon.Reflection.ComplexTypeInfo(
                 typeof(ResourceContainer),
                 new GeneratedCommon.Reflection.RecordFieldInfo[] {
                         new GeneratedCommon.Reflection.RecordFieldInfo(
-                            fieldType: typeof(DateTimeOffset),
-                            name: @"update_time",
-                            index: 0,
-                            isNumber: true),
+                            typeof(DateTimeOffset),
+                            @"update_time",
+                            0,
+                            true),
                         new GeneratedCommon.Reflection.RecordFieldInfo(
-                            fieldType: typeof(string),
-                            name: @"root_url",
-                            index: 1,
-                            isNumber: false),
+                            typeof(string),
+                            @"root_url",
+                            1,
+                            false),
                         new GeneratedCommon.Reflection.RecordFieldInfo(
-                            fieldType: typeof(GeneratedCommon.CommonTypes.Resources.ResourceLink[]),
-                            name: @"resource_links",
-                            index: 2,
-                            isNumber: false)
+                            typeof(GeneratedCommon.CommonTypes.Resources.ResourceLink[]),
+                            @"resource_links",
+                            2,
+                            false)
                         },
                 1019284264,
                 () => new ResourceContainer(),
@@ -183,7 +183,7 @@ namespace GeneratedCommon.CommonTypes.Resources
             /// <summary>
             /// Delegates to WriteClass with the caller's indexes.
             /// </summary>
-            public void Write(ref Formatter f, ref ResourceContainer x, Indexes i = default) => f.WriteClass<ResourceContainer>(value: ref x, indexes: i);
+            public void Write(ref Formatter f, ref ResourceContainer x, Indexes i = default) => f.WriteClass<ResourceContainer>(ref x, indexes: i);
 
             /// <summary>
             /// Returns the parser's success flag from ReadClass.
