@@ -13,6 +13,7 @@ using Xunit;
 
 namespace DotRike.Tests
 {
+	[Collection("Application")]
 	public class GcTaskTests
 	{
 		static readonly TimeSpan Wait = TimeSpan.FromSeconds(5);

@@ -93,20 +93,22 @@ namespace WelneLio.Audio
             {
                 var data = await LoadData(PlayList.Tracks.First());
                 // Loading is awaited, so a Stop during loading is checked again before playing.
-                if(!IsPlaying || IsStopping) return;
-                if(data.Track.Interval > TimeSpan.Zero)
-                    await Task.Delay(data.Track.Interval, token);
-                var ch = PlayChannel(data, Channel, token);
-                var args = new AudioSequencerEventArgs(ch.Channel);
-                OnPlaying(args);
-                await ch.AwaitStop;
+                if(IsPlaying && !IsStopping)
+                {
+                    if(data.Track.Interval > TimeSpan.Zero)
+                        await Task.Delay(data.Track.Interval, token);
+                    var ch = PlayChannel(data, Channel, token);
+                    var args = new AudioSequencerEventArgs(ch.Channel);
+                    OnPlaying(args);
+                    await ch.AwaitStop;
+                }
             }
             else
             {
                 var array = await Task.WhenAll(LoadData(PlayList));
                 foreach(var data in array)
                 {
-                    if(!IsPlaying || IsStopping) return;
+                    if(!IsPlaying || IsStopping) break;
                     if(data.Track.Interval > TimeSpan.Zero)
                         await Task.Delay(data.Track.Interval, token);
                     var ch = PlayChannel(data, Channel, token);

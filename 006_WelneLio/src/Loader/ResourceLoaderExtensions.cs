@@ -16,8 +16,9 @@ namespace WelneLio.Loader
 
         public static IResourceLoader<byte[]> Merge(this IResourceLoader<byte[]> loader, IEnumerable<IResourceLoader<byte[]>> loaders)
         {
-            // Needs at least one further loader; builds a right-nested chain so the bytes come out
-            // in sequence order.
+            // With no further loader the loader stands alone; otherwise builds a right-nested chain
+            // so the bytes come out in sequence order.
+            if (!loaders.Any()) return loader;
             var first = loaders.First();
             var rest = loaders.Skip(1);
             return new SplitedBinaryResourcesLoader(loader, rest.Any() ? Merge(first, rest) : first);
