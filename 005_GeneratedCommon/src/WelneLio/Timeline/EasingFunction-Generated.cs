@@ -537,11 +537,10 @@ namespace WelneLio.Timeline
         const int DefaultStepCount = 1;
         int? _StepCountInternal;
         /// <summary>
-        /// The check reads the current StepCount, not the incoming value, so it tests the state
-        /// before assignment. Setting the property to any value stores it, and the getter falls
-        /// back to DefaultStepCount only while StepCountInternal is null.
+        /// A count below DefaultStepCount is refused. The getter falls back to DefaultStepCount
+        /// only while StepCountInternal is null.
         /// </summary>
-        public int StepCount { get { return StepCountInternal != null ? (int)StepCountInternal : DefaultStepCount; } set { if (StepCount < DefaultStepCount) { throw new System.ArgumentOutOfRangeException(); } StepCountInternal = value; } }
+        public int StepCount { get { return StepCountInternal != null ? (int)StepCountInternal : DefaultStepCount; } set { if (value < DefaultStepCount) { throw new System.ArgumentOutOfRangeException(); } StepCountInternal = value; } }
         /// <summary>
         /// Routes through the StepCount setter, so this constructor always leaves StepCountInternal
         /// non-null, unlike the parameterless and mode-based constructors.

@@ -609,10 +609,10 @@ namespace WelneLio.Timeline
             // The endpoints are returned directly instead of going through the power and sine
             // terms.
             if (t == 0) return 0;
-            if (t == 1) return 0;
+            if (t == 1) return 1;
             var p = 0.3f; // this is the period. 
-            var s = p / (2 * Math.PI) * Math.Asin(0);
-            return (float)(Math.Pow(2, -10 * t) * Math.Sin((t * 1 - s) * (2 * Math.PI) / p));
+            var s = p / (2 * Math.PI) * Math.Asin(1);
+            return (float)(Math.Pow(2, -10 * t) * Math.Sin((t * 1 - s) * (2 * Math.PI) / p) + 1);
         }
     }
 
