@@ -32,18 +32,18 @@ namespace BrateVo.DotRike
             // field means updating all of them together.
             TypeRepository.Register(typeof(DramaMessage),
                 new ComplexTypeInfo(
-                    type: typeof(DramaMessage),
-                    fields: new [] {
-                        new RecordFieldInfo(type: typeof(string), fieldName: "voice_name", fieldIndex: 0, isNullable: false),
-                        new RecordFieldInfo(type: typeof(FontSizeType?), fieldName: "font_size", fieldIndex: 1, isNullable: true),
-                        new RecordFieldInfo(type: typeof(double?), fieldName: "wait_duration", fieldIndex: 2, isNullable: true),
-                        new RecordFieldInfo(type: typeof(DramaMessageAnchor?), fieldName: "drama_message_anchor", fieldIndex: 3, isNullable: true),
-                        new RecordFieldInfo(type: typeof(string), fieldName: "message", fieldIndex: 4, isNullable: false),
+                    typeof(DramaMessage),
+                    new [] {
+                        new RecordFieldInfo(typeof(string), "voice_name", 0, false),
+                        new RecordFieldInfo(typeof(FontSizeType?), "font_size", 1, true),
+                        new RecordFieldInfo(typeof(double?), "wait_duration", 2, true),
+                        new RecordFieldInfo(typeof(DramaMessageAnchor?), "drama_message_anchor", 3, true),
+                        new RecordFieldInfo(typeof(string), "message", 4, false),
                     },
-                    fieldHash: -1153871010,
-                    constructor: () => new DramaMessage(
+                    -1153871010,
+                    () => new DramaMessage(
                     ),
-                    reverseProxyConstructor: null));
+                    null));
         }
         
         /// <summary>
@@ -170,16 +170,16 @@ namespace BrateVo.DotRike
         {
             TypeRepository.Register(typeof(DramaTalk),
                 new ComplexTypeInfo(
-                    type: typeof(DramaTalk),
-                    fields: new [] {
-                        new RecordFieldInfo(type: typeof(GeneratedCommon.Drama.PortraitAlignment?), fieldName: "alignment", fieldIndex: 0, isNullable: true),
-                        new RecordFieldInfo(type: typeof(string), fieldName: "name", fieldIndex: 1, isNullable: false),
-                        new RecordFieldInfo(type: typeof(DramaMessage[]), fieldName: "messages", fieldIndex: 2, isNullable: false),
+                    typeof(DramaTalk),
+                    new [] {
+                        new RecordFieldInfo(typeof(GeneratedCommon.Drama.PortraitAlignment?), "alignment", 0, true),
+                        new RecordFieldInfo(typeof(string), "name", 1, false),
+                        new RecordFieldInfo(typeof(DramaMessage[]), "messages", 2, false),
                     },
-                    fieldHash: 208443754,
-                    constructor: () => new DramaTalk(
+                    208443754,
+                    () => new DramaTalk(
                     ),
-                    reverseProxyConstructor: null));
+                    null));
         }
                 
         object IRecordAccessor.Get(int index)
@@ -270,15 +270,15 @@ namespace BrateVo.DotRike
         {
             TypeRepository.Register(typeof(DropCrystal),
                 new ComplexTypeInfo(
-                    type: typeof(DropCrystal),
-                    fields: new [] {
-                        new RecordFieldInfo(type: typeof(int), fieldName: "probability", fieldIndex: 0, isNullable: true),
-                        new RecordFieldInfo(type: typeof(int), fieldName: "item_master_id", fieldIndex: 1, isNullable: true),
+                    typeof(DropCrystal),
+                    new [] {
+                        new RecordFieldInfo(typeof(int), "probability", 0, true),
+                        new RecordFieldInfo(typeof(int), "item_master_id", 1, true),
                     },
-                    fieldHash: -1580897176,
-                    constructor: () => new DropCrystal(
+                    -1580897176,
+                    () => new DropCrystal(
                     ),
-                    reverseProxyConstructor: null));
+                    null));
         }
                 
         object IRecordAccessor.Get(int index)
@@ -411,37 +411,37 @@ namespace BrateVo.DotRike
         {
             TypeRepository.Register(typeof(DungeonInterruptionData),
                 new ComplexTypeInfo(
-                    type: typeof(DungeonInterruptionData),
-                    fields: new [] {
-                        new RecordFieldInfo(type: typeof(int), fieldName: "version", fieldIndex: 0, isNullable: true),
-                        new RecordFieldInfo(type: typeof(int), fieldName: "dungeon_id", fieldIndex: 1, isNullable: true),
-                        new RecordFieldInfo(type: typeof(byte[]), fieldName: "game_logic_random_state", fieldIndex: 2, isNullable: false),
-                        new RecordFieldInfo(type: typeof(int), fieldName: "floor_generation_random_seed", fieldIndex: 3, isNullable: true),
-                        new RecordFieldInfo(type: typeof(int), fieldName: "dungeon_turn_count", fieldIndex: 4, isNullable: true),
-                        new RecordFieldInfo(type: typeof(int), fieldName: "floor_turn_count", fieldIndex: 5, isNullable: true),
-                        new RecordFieldInfo(type: typeof(int), fieldName: "floor_number", fieldIndex: 6, isNullable: true),
-                        new RecordFieldInfo(type: typeof(int), fieldName: "elapsed_time", fieldIndex: 7, isNullable: true),
-                        new RecordFieldInfo(type: typeof(int[]), fieldName: "lap_records_seconds", fieldIndex: 8, isNullable: false),
-                        new RecordFieldInfo(type: typeof(bool), fieldName: "is_start_from_checkpoint", fieldIndex: 9, isNullable: true),
-                        new RecordFieldInfo(type: typeof(int?), fieldName: "enemy_house_room_no", fieldIndex: 10, isNullable: true),
-                        new RecordFieldInfo(type: typeof(bool), fieldName: "enemy_house_visited", fieldIndex: 11, isNullable: true),
-                        new RecordFieldInfo(type: typeof(int[]), fieldName: "minimap", fieldIndex: 12, isNullable: false),
-                        new RecordFieldInfo(type: typeof(int), fieldName: "initial_item_id_counter", fieldIndex: 13, isNullable: true),
-                        new RecordFieldInfo(type: typeof(int), fieldName: "item_id_counter", fieldIndex: 14, isNullable: true),
-                        new RecordFieldInfo(type: typeof(ItemInterruptionData[]), fieldName: "item_interruption_data_array", fieldIndex: 15, isNullable: false),
-                        new RecordFieldInfo(type: typeof(TrapInterruptionData[]), fieldName: "trap_interruption_data_array", fieldIndex: 16, isNullable: false),
-                        new RecordFieldInfo(type: typeof(TipsInterruptionData[]), fieldName: "tips_interruption_data_array", fieldIndex: 17, isNullable: false),
-                        new RecordFieldInfo(type: typeof(int), fieldName: "player_character_master_id", fieldIndex: 18, isNullable: true),
-                        new RecordFieldInfo(type: typeof(PlayerInterruptionData), fieldName: "player_interruption_data", fieldIndex: 19, isNullable: false),
-                        new RecordFieldInfo(type: typeof(EnemyInterruptionData[]), fieldName: "enemy_interruption_data_array", fieldIndex: 20, isNullable: false),
-                        new RecordFieldInfo(type: typeof(int[]), fieldName: "enemy_achievements", fieldIndex: 21, isNullable: false),
-                        new RecordFieldInfo(type: typeof(int[]), fieldName: "item_achievements", fieldIndex: 22, isNullable: false),
-                        new RecordFieldInfo(type: typeof(int?), fieldName: "enemy_crystal_drop_countdown_counter", fieldIndex: 23, isNullable: true),
+                    typeof(DungeonInterruptionData),
+                    new [] {
+                        new RecordFieldInfo(typeof(int), "version", 0, true),
+                        new RecordFieldInfo(typeof(int), "dungeon_id", 1, true),
+                        new RecordFieldInfo(typeof(byte[]), "game_logic_random_state", 2, false),
+                        new RecordFieldInfo(typeof(int), "floor_generation_random_seed", 3, true),
+                        new RecordFieldInfo(typeof(int), "dungeon_turn_count", 4, true),
+                        new RecordFieldInfo(typeof(int), "floor_turn_count", 5, true),
+                        new RecordFieldInfo(typeof(int), "floor_number", 6, true),
+                        new RecordFieldInfo(typeof(int), "elapsed_time", 7, true),
+                        new RecordFieldInfo(typeof(int[]), "lap_records_seconds", 8, false),
+                        new RecordFieldInfo(typeof(bool), "is_start_from_checkpoint", 9, true),
+                        new RecordFieldInfo(typeof(int?), "enemy_house_room_no", 10, true),
+                        new RecordFieldInfo(typeof(bool), "enemy_house_visited", 11, true),
+                        new RecordFieldInfo(typeof(int[]), "minimap", 12, false),
+                        new RecordFieldInfo(typeof(int), "initial_item_id_counter", 13, true),
+                        new RecordFieldInfo(typeof(int), "item_id_counter", 14, true),
+                        new RecordFieldInfo(typeof(ItemInterruptionData[]), "item_interruption_data_array", 15, false),
+                        new RecordFieldInfo(typeof(TrapInterruptionData[]), "trap_interruption_data_array", 16, false),
+                        new RecordFieldInfo(typeof(TipsInterruptionData[]), "tips_interruption_data_array", 17, false),
+                        new RecordFieldInfo(typeof(int), "player_character_master_id", 18, true),
+                        new RecordFieldInfo(typeof(PlayerInterruptionData), "player_interruption_data", 19, false),
+                        new RecordFieldInfo(typeof(EnemyInterruptionData[]), "enemy_interruption_data_array", 20, false),
+                        new RecordFieldInfo(typeof(int[]), "enemy_achievements", 21, false),
+                        new RecordFieldInfo(typeof(int[]), "item_achievements", 22, false),
+                        new RecordFieldInfo(typeof(int?), "enemy_crystal_drop_countdown_counter", 23, true),
                     },
-                    fieldHash: -220502161,
-                    constructor: () => new DungeonInterruptionData(
+                    -220502161,
+                    () => new DungeonInterruptionData(
                     ),
-                    reverseProxyConstructor: null));
+                    null));
         }
         
         object IRecordAccessor.Get(int index)

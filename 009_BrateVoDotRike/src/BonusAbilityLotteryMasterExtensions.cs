@@ -1,6 +1,3 @@
-using BrateVo.DotRike.Extensions;
-using BrateVo.DotRike.Utilities;
-using BrateVo.DotRike.Utilities.Extensions;
 using WelneLio.Randoms;
 using System.Collections.Generic;
 using System.Linq;

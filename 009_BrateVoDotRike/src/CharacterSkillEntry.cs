@@ -1,5 +1,4 @@
 using GeneratedCommon;
-using GeneratedCommon.Generated;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
 

@@ -5,6 +5,7 @@ namespace BrateVo.DotRike
 	/// </summary>
 	public enum DramaEffectType
 	{
+		None = 0,
 		/// <summary>
 		/// 震動
 		/// </summary>

@@ -2,7 +2,6 @@ using GeneratedCommon;
 using GeneratedCommon.Dependency;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using BrateVo.DotRike.Extensions;
 using WelneLio.Inventories;
 using WelneLio.Randoms;
 using System.Collections.Generic;

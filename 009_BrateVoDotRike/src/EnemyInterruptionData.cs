@@ -3,7 +3,6 @@ namespace BrateVo.DotRike
 	using GeneratedCommon;
 	using GeneratedCommon.Dependency;
 	using GeneratedCommon.Reflection;
-	using GeneratedCommon.Validation;
 	using GeneratedCommon.Serialization;
 
 	/// <summary>

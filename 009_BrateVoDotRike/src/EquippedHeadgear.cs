@@ -2,7 +2,6 @@ namespace BrateVo.DotRike
 {
 	using GeneratedCommon;
 	using GeneratedCommon.Reflection;
-	using GeneratedCommon.Validation;
 	using GeneratedCommon.Serialization;
 	using WelneLio.Inventories;
 

@@ -31,7 +31,7 @@ namespace BrateVo.DotRike
         /// Only a Ticket requirement yields a count, and any other kind gives 0. RequiredItem must
         /// not be null, because it is dereferenced without a check.
         /// </summary>
-        public int RequiredTicketCount => (this.RequiredItem.Discriminator == RequiredItem.Types.Ticket) ? ((RequiredItemTicket)this.RequiredItem).TicketCount : 0;
+        public int RequiredTicketCount => (this.RequiredItem.Discriminator == RequiredItemType.Ticket) ? ((RequiredItemTicket)this.RequiredItem).TicketCount : 0;
 
         public int Id { get; set; }
 

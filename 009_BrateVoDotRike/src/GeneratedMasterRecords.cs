@@ -412,8 +412,8 @@ public class ItemMaster : global::GeneratedCommon.Reflection.IRecordAccessor, gl
 
             switch (this.Skill.Id)
             {
-                case SkillType.DUNGEON_ESCAPE_1:
-                case SkillType.DUNGEON_ESCAPE_2:
+                case SkillType.EscapeDungeon:
+                case SkillType.AutoEscapeDungeon:
                     return true;
             }
             

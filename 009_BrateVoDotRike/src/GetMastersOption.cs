@@ -1,9 +1,7 @@
 using System;
 using System.Numerics;
 
-using GeneratedCommon.Events;
 using GeneratedCommon.Reflection;
-using GeneratedCommon.Reflection.Usertype;
 using GeneratedCommon.Serialization;
 using GeneratedCommon;
 

@@ -1,8 +1,6 @@
 using System.Numerics;
 
-using GeneratedCommon.Events;
 using GeneratedCommon.Reflection;
-using GeneratedCommon.Reflection.Usertype;
 using GeneratedCommon.Serialization;
 using GeneratedCommon;
 

@@ -1,7 +1,6 @@
 using GeneratedCommon;
 using GeneratedCommon.Dependency;
 using GeneratedCommon.Reflection;
-using GeneratedCommon.Resources;
 using GeneratedCommon.Serialization;
 
 namespace BrateVo.DotRike

@@ -1,6 +1,5 @@
 using GeneratedCommon;
 using GeneratedCommon.Reflection;
-using GeneratedCommon.Resources;
 using GeneratedCommon.Serialization;
 
 namespace BrateVo.DotRike

@@ -1,8 +1,6 @@
 using GeneratedCommon;
 using GeneratedCommon.Dependency;
-using GeneratedCommon.Exceptions;
 using GeneratedCommon.Reflection;
-using GeneratedCommon.Resources;
 using GeneratedCommon.Serialization;
 
 namespace BrateVo.DotRike

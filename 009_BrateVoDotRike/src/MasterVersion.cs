@@ -140,7 +140,7 @@ namespace BrateVo.DotRike
                     new RecordFieldInfo(typeof(String), "help", 24),
                     new RecordFieldInfo(typeof(String), "gift", 25),
                     new RecordFieldInfo(typeof(String), "gallery", 26),
-                }, 1831434290, delegate { return new MasterVersion(); }, accessorFactory: null)
+                }, 1831434290, delegate { return new MasterVersion(); }, getAccessor: null)
             );
         }
 

@@ -78,7 +78,7 @@ namespace BrateVo.DotRike
             };
             // The empty field array means the base adds no serialized fields of its own to any
             // subclass.
-            var mergedInfo = new MergedBaseTypeInfo(myType, new RecordFieldInfo[] { }, -561214916, docTypes, accessorFactory: null);
+            var mergedInfo = new MergedBaseTypeInfo(myType, new RecordFieldInfo[] { }, -561214916, docTypes, getAccessor: null);
 
             TypeRepository.Register(myType, mergedInfo);
         }

@@ -19,12 +19,12 @@ namespace BrateVo.DotRike
         public static int GetRequiredExp(this IEnumerable<PlayerExpMaster> masters,
                                          int level)
         {
-            // Returns Int32.MaxValue when the level is not greater than 0, when it is not less
+            // Returns Int32.MaxValue when the level is not greater than 0, when it is greater
             // than the number of rows, or when no row exists for it. For example, with 100 rows
-            // the result is MaxValue for levels 0 and 100, and Exp for levels 1 to 99 that have a
+            // the result is MaxValue for levels 0 and 101, and Exp for levels 1 to 100 that have a
             // row. The sequence is enumerated twice.
             var master = masters.FirstOrDefault(x => x.Level == level);
-            if (0 < level && level < masters.Count() && master!=null) 
+            if (0 < level && level <= masters.Count() && master!=null) 
                 return master.Exp;
             return int.MaxValue;
         }

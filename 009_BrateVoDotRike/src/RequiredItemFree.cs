@@ -1,6 +1,6 @@
 namespace BrateVo.DotRike
 {
-    public class RequiredItemFree : RequiredItem
+    public partial class RequiredItemFree : RequiredItem
     {
         /// <summary>
         /// Marks this cost as free entry rather than ticket entry.

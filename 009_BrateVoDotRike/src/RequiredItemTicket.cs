@@ -1,6 +1,6 @@
 namespace BrateVo.DotRike
 {
-    public class RequiredItemTicket : RequiredItem
+    public partial class RequiredItemTicket : RequiredItem
     {
         /// <summary>
         /// Marks this cost as ticket entry rather than free entry.

@@ -2,7 +2,7 @@ using System;
 
 namespace BrateVo.DotRike
 {
-    public class ResourceInfo
+    public partial class ResourceInfo
     {
         public string Version { get; set; }
         public string Url { get; set; }

@@ -2,7 +2,7 @@ using GeneratedCommon;
 
 namespace BrateVo.DotRike
 {
-    public abstract class ShopMasterGoldItem : IDependent<MasterRepository>
+    public abstract partial class ShopMasterGoldItem : IDependent<MasterRepository>
     {
         protected MasterRepository _masters;
 
@@ -41,7 +41,7 @@ namespace BrateVo.DotRike
     /// <summary>
     /// 通常タイプのゴールドアイテム
     /// </summary>
-    public class ShopMasterGoldItemNormal : ShopMasterGoldItem
+    public partial class ShopMasterGoldItemNormal : ShopMasterGoldItem
     {
         /// <summary>
         /// The discriminator must match the case in New that builds this type, or a record's type
@@ -61,7 +61,7 @@ namespace BrateVo.DotRike
     /// <summary>
     /// プロダクトと紐づくゴールドアイテム
     /// </summary>
-    public class ShopMasterGoldItemProduct : ShopMasterGoldItem, IDependent<MasterRepository>
+    public partial class ShopMasterGoldItemProduct : ShopMasterGoldItem, IDependent<MasterRepository>
     {
         public override ShopMasterGoldItemType Discriminator => ShopMasterGoldItemType.Product;
 

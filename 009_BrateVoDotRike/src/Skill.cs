@@ -5,7 +5,7 @@ namespace BrateVo.DotRike
     /// <summary>
     /// エンティティが持つスキルの単体情報
     /// </summary>
-    public class Skill : IIdentifiable
+    public partial class Skill : IIdentifiable
     {
         /// <summary>
         /// ID

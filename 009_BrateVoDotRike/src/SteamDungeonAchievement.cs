@@ -5,7 +5,7 @@ namespace BrateVo.DotRike
     /// <summary>
     /// ステージ状態によって解放される実績の情報
     /// </summary>
-    public class SteamDungeonAchievement
+    public partial class SteamDungeonAchievement
     {
         public SteamDungeonAchievementType Type { get; set; }
         public string ApiName { get; set; }

@@ -3,7 +3,7 @@ namespace BrateVo.DotRike
     /// <summary>
     /// 獲得した敵図鑑数によって解放される実績の情報
     /// </summary>
-    public class SteamEnemyCollectionBookAchievement
+    public partial class SteamEnemyCollectionBookAchievement
     {
         public int Count { get; set; }
 

@@ -1,5 +1,4 @@
 using BrateVo.Drama;
-using OcRx;
 
 namespace BrateVo.DotRike
 {

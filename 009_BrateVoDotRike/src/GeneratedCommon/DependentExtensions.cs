@@ -1,13 +1,35 @@
 using System.Collections.Generic;
 using System.Linq;
 
-namespace GeneratedCommon
+namespace GeneratedCommon.Dependency
 {
 	/// <summary>
 	/// IDependent を実装する型にリポジトリを設定する拡張メソッド
 	/// </summary>
 	public static class DependentExtensions
 	{
+		/// <summary>
+		/// IDependent ならリポジトリを設定する。それ以外は何もしない。
+		/// </summary>
+		public static void SetRepository<TRepository>(this object instance, TRepository repository)
+		{
+			if (instance is IDependent<TRepository> x) x.SetRepository(repository);
+		}
+
+		/// <summary>
+		/// リポジトリを設定する。null の時は何もしない。
+		/// </summary>
+		public static void SetRepository<TRepository>(this IDependent<TRepository> instance, TRepository repository) => instance?.SetRepository(repository);
+
+		/// <summary>
+		/// 各要素にリポジトリを設定する。
+		/// </summary>
+		public static void SetRepository<T, TRepository>(this IEnumerable<T> instances, TRepository repository)
+		{
+			if (instances == null) return;
+			foreach (var x in instances) SetRepository<TRepository>((object)x, repository);
+		}
+
 		/// <summary>
 		/// インスタンスにリポジトリを設定する。null の時は既定値を返す。
 		/// </summary>

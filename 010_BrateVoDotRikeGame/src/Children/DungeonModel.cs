@@ -1,3 +1,4 @@
+using GeneratedCommon.Dependency;
 using GeneratedCommon;
 using GeneratedCommon.Repository;
 using WelneLio.Inventories;

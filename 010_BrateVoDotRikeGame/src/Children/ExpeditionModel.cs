@@ -1,3 +1,4 @@
+using GeneratedCommon.Dependency;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+using GeneratedCommon.Dependency;
 using GeneratedCommon.Inventories;
 using GeneratedCommon.Master;
 using GeneratedCommon.Repository;

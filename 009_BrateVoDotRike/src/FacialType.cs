@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GeneratedCommon;
+using GeneratedCommon.Dependency;
+using GeneratedCommon.Reflection;
+using GeneratedCommon.Serialization;
+using WelneLio.Inventories;
+
+namespace BrateVo.DotRike
+{
+	/// <summary>
+	/// 立ち絵の表情
+	/// </summary>
+	public class FacialType : IRecordAccessor, IRecordNumberAccessor, IDependent<MasterRepository>
+	{
+		protected MasterRepository _masters;
+		protected MasterRepository MasterRepository => _masters;
+		public int Id { get; set; }
+
+		public FacialType(int id = 0)
+		{
+			Id = id;
+		}
+
+		static FacialType()
+		{
+			TypeRepository.Register(typeof(FacialType), new ComplexTypeInfo(typeof(FacialType), new RecordFieldInfo[] { new RecordFieldInfo(typeof(int), "id", 0, true) }, -373406304, () => new FacialType(), null));
+		}
+
+		object IRecordAccessor.Get(int index)
+		{
+			switch (index)
+			{
+				case 0: return Id;
+				default: return null;
+			}
+		}
+
+		Number IRecordNumberAccessor.GetNumber(int index)
+		{
+			switch (index)
+			{
+				case 0: return (Number)Id;
+				default: return default(Number);
+			}
+		}
+
+		void IRecordAccessor.Set(int index, object value)
+		{
+			switch (index)
+			{
+				case 0: Id = (int)value; break;
+			}
+		}
+
+		void IRecordNumberAccessor.SetNumber(int index, Number value)
+		{
+			switch (index)
+			{
+				case 0: Id = (int)value; break;
+			}
+		}
+
+		void IDependent<MasterRepository>.SetRepository(MasterRepository repository)
+		{
+			_masters = repository;
+		}
+	}
+}
