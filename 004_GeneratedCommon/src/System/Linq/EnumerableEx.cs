@@ -101,6 +101,9 @@ namespace System.Linq
                 yield return item;
             }
         }
+
+        /// <summary>A null sequence counts as empty.</summary>
+        public static IEnumerable<T> EmptyIfNull<T>(this IEnumerable<T> items) => items ?? Enumerable.Empty<T>();
         #endregion
 
         #region Dictionary
