@@ -896,9 +896,8 @@ namespace BrateVo.Drama.Player
             var dic = action.Items.ToDictionary(x => x.ElementName, x => context.GetElement<Element>(x.ElementName));
 
             // Every choice is put into its selection state before listening, so all options are
-            // presented before a reaction can be accepted. The state name is passed exactly as
-            // written, including its trailing space.
-            await Task.WhenAll(dic.Select(x => ElementStateManager!.GoToStateAsync(x.Value, "Selection ", ct)));
+            // presented before a reaction can be accepted.
+            await Task.WhenAll(dic.Select(x => ElementStateManager!.GoToStateAsync(x.Value, "Selection", ct)));
             var resultElement = await _waiting.Receive(dic.Values, ct);
 
             // A reaction naming an element outside the offered set matches nothing. selectedItem

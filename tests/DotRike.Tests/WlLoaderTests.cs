@@ -116,34 +116,17 @@ namespace DotRike.Tests
 			Assert.Equal(new[] { "x", "y" }, await finder.LoadAllAsync<string>("all"));
 		}
 
-		// The smallest engine that reaches AudioSequencer: data arrives when the test lets it.
-		class Engine : AudioEngine
-		{
-			public TaskCompletionSource<AudioData> Load = new();
-			protected override AudioSequencer GetSequencer(IPlayList playList) => new Sequencer(this, playList);
-			protected override AudioChannel GetBlankChannel(AudioCategory category) => new Channel(this, category);
-			class Sequencer(Engine e, IPlayList p) : AudioSequencer(e, p) { protected override Task<AudioData> LoadData(ITrack t) => e.Load.Task; }
-			class Channel(AudioEngine e, AudioCategory c) : AudioChannel(e, c) { public override void SetTime(float s) { } public override float GetTime() => 0; }
-		}
-
-		class Data(ITrack t) : AudioData(t)
-		{
-			public override TimeSpan Length => TimeSpan.Zero;
-			public override int Channels => 1;
-			public override int Samples => 0;
-		}
-
 		[Fact]
 		public async Task SequencerStoppedBeforeItsNextTrackEndsAndDropsTheChannel()
 		{
 			foreach (var tracks in new[] { 1, 2 })
 			{
-				var engine = new Engine();
+				var engine = new TestAudioEngine();
 				var list = new PlayList();
 				for (var i = 0; i < tracks; i++) list.Tracks.Add(new Track("t" + i));
 				var seq = new AudioPlayer(engine).Play(list, EnsembleMode.None);
 				if (tracks == 1) seq.Stop(); // while loading
-				engine.Load.SetResult(new Data(list.Tracks[0]));
+				engine.Load.SetResult(new TestAudioData(list.Tracks[0]));
 				if (tracks == 2) seq.Stop(); // while the first track plays
 				await seq.Task.WaitAsync(TimeSpan.FromSeconds(5));
 				Assert.False(seq.IsPlaying);
