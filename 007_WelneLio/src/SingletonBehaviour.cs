@@ -15,7 +15,7 @@ namespace WelneLio
         /// </summary>
         protected void Awake()
         {
-            if (_instance == null)
+            if (_instance == null || _instance == this)
             {
                 _instance = (T)this;
                 DontDestroyOnLoad(this);
@@ -54,7 +54,7 @@ namespace WelneLio
         /// On first access before any Awake, an existing scene object is found, or a new GameObject
         /// is created. Its Awake then sees _instance already set.
         /// </summary>
-        public static T Instance => _instance ?? (_instance = FindOrCreateInstance());
+        public static T Instance => _instance != null ? _instance : (_instance = FindOrCreateInstance());
         static readonly string SingletonName = typeof(T).Name + " Singleton";
 
         static T FindOrCreateInstance()

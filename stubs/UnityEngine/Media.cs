@@ -154,7 +154,9 @@ namespace UnityEngine
         public void Stop() { foreach (var s in _states) { s.enabled = false; s.time = 0; } }
         public void Stop(string n) { var s = this[n]; if (s != null) { s.enabled = false; s.time = 0; } }
         public bool IsPlaying(string n) => this[n]?.enabled == true;
-        public void Sample() { }
+        /// <summary>Stand-in only: the pose the last Sample() left, as each enabled state's name and time.</summary>
+        public IReadOnlyDictionary<string, float> sampledPose { get; private set; } = new Dictionary<string, float>();
+        public void Sample() => sampledPose = _states.Where(s => s.enabled).ToDictionary(s => s.name, s => s.time);
         public void Rewind() { foreach (var s in _states) s.time = 0; }
         public IEnumerator GetEnumerator() => _states.ToArray().GetEnumerator();
 

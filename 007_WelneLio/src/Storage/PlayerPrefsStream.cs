@@ -58,12 +58,18 @@ namespace WelneLio.Storage
         public override bool CanWrite { get { return this.Stream.CanWrite; } }
 
         /// <summary>
-        /// Only Flush persists the data; writes that are never flushed are lost.
+        /// Flush persists the data; disposing the stream flushes it.
         /// </summary>
         public override void Flush()
         {
             this.Stream.Flush();
             this.Save();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) this.Flush();
+            base.Dispose(disposing);
         }
 
         public override long Length { get { return this.Stream.Length; } }

@@ -96,12 +96,10 @@ namespace UIData
             if (items is INotifyCollectionChanged collectionChanged)
                 collectionChanged.CollectionChanged += CollectionChanged;
 
-            // Existing items are bound as one Add batch starting at index 0, because
-            // NewStartingIndex defaults to -1 only when an index is given. Here the list
-            // constructor leaves it at -1, so the first item lands at index -1+0.
+            // Existing items are bound as one Add batch starting at index 0.
             if (items.Any())
             {
-                Insert(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, items.ToArray()));
+                Insert(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, items.ToArray(), 0));
             }
         }
 

@@ -67,8 +67,9 @@ namespace WelneLio.Resource.Unity
             {
                 var str = this.Path;
                 // Example: "assets/resourcesofassetbundlesource/ui/icon.png" gives first index 36,
-                // and the key is "ui/icon".
-                var firstIndex = str.LastIndexOf(ResourcesDirectoryName, StringComparison.OrdinalIgnoreCase) + ResourcesDirectoryName.Length + 1;
+                // and the key is "ui/icon". A path without the marker keeps its whole folder path.
+                var markerIndex = str.LastIndexOf(ResourcesDirectoryName, StringComparison.OrdinalIgnoreCase);
+                var firstIndex = markerIndex < 0 ? 0 : markerIndex + ResourcesDirectoryName.Length + 1;
                 var lastIndex = str.LastIndexOf('.');
                 // The path must contain a '.' after the marker, otherwise the length is negative
                 // and this throws.

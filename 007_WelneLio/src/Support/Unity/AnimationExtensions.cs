@@ -41,21 +41,21 @@ namespace WelneLio.Support.Unity
             anim.Sample();
             anim.Play(clipName);
 
-            return TaskHelper.StartCoroutine(AwaitStopIterator(anim, isForward, ct), null);
+            return TaskHelper.StartCoroutine(AwaitStopIterator(anim, clipName, isForward, ct), null);
         }
 
         /// <summary>
         /// Waits one frame at a time until the Animation stops or is destroyed.
         /// </summary>
-        static IEnumerator AwaitStopIterator(Animation anim, bool isForward, CancellationToken ct)
+        static IEnumerator AwaitStopIterator(Animation anim, string clipName, bool isForward, CancellationToken ct)
         {
             while (anim != null && anim.isPlaying)
             {
                 if (ct.IsCancellationRequested)
                 {
-                    // On cancel the default clip is jumped to its end point for the direction and
+                    // On cancel the played clip is jumped to its end point for the direction and
                     // sampled, so the object is left in its final pose.
-                    var state = anim[anim.clip.name];
+                    var state = anim[clipName];
                     state.time = isForward ? state.length : 0f;
 
                     anim.Sample();
