@@ -24,7 +24,7 @@ namespace DotRike.Tests
 		[Fact]
 		public async Task FloatAnimationReachesTo()
 		{
-			var anim = new FloatAnimation { From = 2, To = 10, Duration = new Duration(50) };
+			var anim = new FloatAnimation { From = 2, To = 10, Duration = new Duration(200) };
 			int ticks = 0;
 			await anim.StartAsync(() => ticks++, CancellationToken.None);
 			Assert.Equal(10f, anim.Value);
