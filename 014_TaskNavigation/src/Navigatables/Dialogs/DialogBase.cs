@@ -12,7 +12,6 @@ using WelneLio.Support.Unity;
 using WelneLio.Timeline;
 using WelneLio.UI.Cache;
 using WelneLio.UI.Controls;
-using TaskNavigation.Support;
 using UniRx.Triggers;
 using UnityEngine;
 using ObservableTriggerExtensions = UniRx.Triggers.ObservableTriggerExtensions;
@@ -216,8 +215,8 @@ namespace TaskNavigation.Navigatables.Dialogs
                     // WhenAny returns the finished task rather than throwing, so its fault is
                     // rethrown by hand.
                     var t = await Task.WhenAny(
-                        Closed.ToFirstTask(ct, exitSilently: false),
-                        ForegroundFadedIn.ToFirstTask(ct, exitSilently: false)
+                        Closed.ToFirstTask(ct, noThrowOnCanceled: false),
+                        ForegroundFadedIn.ToFirstTask(ct, noThrowOnCanceled: false)
                         );
                     if (t.Exception is not null) ExceptionDispatchInfo.Capture(t.Exception).Throw();
                 }
@@ -226,7 +225,7 @@ namespace TaskNavigation.Navigatables.Dialogs
                     // フェードイン＋処理内容
                     _dataContextChanging.OnNext(null);
                     var t = await Task.WhenAny(
-                        Closed.ToFirstTask(ct, exitSilently: false),
+                        Closed.ToFirstTask(ct, noThrowOnCanceled: false),
                         Task.WhenAll(
                             FadeBackgroundAsync(true),
                             SetDataContextAsync(dataContext, ct))
@@ -252,7 +251,7 @@ namespace TaskNavigation.Navigatables.Dialogs
             }
             // ReSharper restore ConstantNullCoalescingCondition ConditionIsAlwaysTrueOrFalse
 
-            _ = await Closed.ToFirstTask(ct, exitSilently: true);
+            _ = await Closed.ToFirstTask(ct, noThrowOnCanceled: true);
             if (ct.IsCancellationRequested) CloseImmediately();
             ct.ThrowIfCancellationRequested();
         }
@@ -263,7 +262,7 @@ namespace TaskNavigation.Navigatables.Dialogs
             // the Closed event, which is never raised if the navigation token is cancelled first.
             if (IsClosed) return Task.CompletedTask;
             Close();
-            return Closed.ToFirstTask(NavigationToken, exitSilently: false);
+            return Closed.ToFirstTask(NavigationToken, noThrowOnCanceled: false);
         }
 
         private Animator? CreateLoadingObject()
@@ -283,7 +282,7 @@ namespace TaskNavigation.Navigatables.Dialogs
             loading.SetTrigger(triggerName);
             var behaviour = loading.GetBehaviour<ObservableStateMachineTrigger>();
             behaviour.OnStateExitAsObservable().Where(x => x.StateInfo.IsName(triggerName))
-                .ToFirstTask(ct, exitSilently: false)
+                .ToFirstTask(ct, noThrowOnCanceled: false)
                 .Fire(_1 =>
                 {
                     // The object is destroyed only after the Hide state exits, so the hide
@@ -303,7 +302,7 @@ namespace TaskNavigation.Navigatables.Dialogs
                 // The wait for the state is subscribed before the trigger is set so that the enter
                 // event cannot be missed.
                 var tEnter = state.OnStateEnterAsObservable().Where(x => x.StateInfo.IsName(triggerName))
-                    .ToFirstTask(ct, exitSilently: false);
+                    .ToFirstTask(ct, noThrowOnCanceled: false);
                 animator.SetTrigger(triggerName);
                 var info = await tEnter;
                 // The wait covers the full length of the state, so the canvas fade runs only after

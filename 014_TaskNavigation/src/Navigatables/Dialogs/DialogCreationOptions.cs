@@ -1,4 +1,3 @@
-using TaskNavigation.Navigatables.Regions;
 using UnityEngine;
 
 namespace TaskNavigation.Navigatables.Dialogs

@@ -1,0 +1,9 @@
+namespace TaskNavigation.Behaviours
+{
+    /// <summary>
+    /// 表示中のページを同じ型への遷移で再利用しないページの目印です(ICacheablePageなら再利用します)
+    /// </summary>
+    public interface INonrecyclablePage
+    {
+    }
+}
