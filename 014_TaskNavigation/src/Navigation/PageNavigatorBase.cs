@@ -202,9 +202,11 @@ namespace TaskNavigation.Navigation
         protected virtual void Dispose()
         {
             _navigatedFrom.Dispose();
+            _dataContextChanged.Dispose();
             _loaded.Dispose();
             _disposing.Dispose();
             _navigatingTo.Dispose();
+            _destroying.Dispose();
 
             _error.Dispose();
             

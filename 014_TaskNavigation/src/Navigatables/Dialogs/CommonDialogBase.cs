@@ -47,6 +47,8 @@ namespace TaskNavigation.Navigatables.Dialogs
             if (data is null)
             {
                 CloseButton.gameObject.SetActive(true);
+                NegativeButton.gameObject.SetActive(false);
+                PositiveButton.gameObject.SetActive(false);
                 if (closeLabel != null)
                     closeLabel.text = FormatButtonText(CloseButtonText);
                 // Each call adds another Click subscription that is never stored, so calling this
@@ -56,6 +58,8 @@ namespace TaskNavigation.Navigatables.Dialogs
             else if (data.Mode == CommonDialogMode.Ok)
             {
                 CloseButton.gameObject.SetActive(true);
+                NegativeButton.gameObject.SetActive(false);
+                PositiveButton.gameObject.SetActive(false);
                 if (closeLabel != null)
                     closeLabel.text = FormatButtonText(data.GetLabel(0) ?? CloseButtonText);
                 CloseButton.Click.Subscribe(_ => Close());
