@@ -33,5 +33,9 @@ namespace BrateVo.DotRike
 		/// 脱出の巻物利用（大剣の岩塩おむすび）
 		/// </summary>
 		EscapeWithOnlyWeaponAndShield = 6,
+		/// <summary>
+		/// もう一度遊ぶ
+		/// </summary>
+		OneMorePlay = 7,
 	}
 }

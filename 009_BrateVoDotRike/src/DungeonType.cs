@@ -25,5 +25,9 @@ namespace BrateVo.DotRike
 		/// BossRush
 		/// </summary>
 		BossRush = 4,
+		/// <summary>
+		/// LastMonster
+		/// </summary>
+		LastMonster = 5,
 	}
 }

@@ -17,6 +17,8 @@ namespace BrateVo.DotRike
 		protected MasterRepository _masters;
 		protected MasterRepository MasterRepository => _masters;
 		public virtual GalleryAchievementType Discriminator => GalleryAchievementType.Enemy;
+		/// <summary>Views this entry as its derived type; another type throws InvalidCastException.</summary>
+		public T As<T>() where T : GalleryAchievement => (T)this;
 		public int GalleryMasterId { get; set; }
 
 		protected GalleryAchievement(int galleryMasterId = 0)

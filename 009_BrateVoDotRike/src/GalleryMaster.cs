@@ -19,6 +19,8 @@ namespace BrateVo.DotRike
         /// <summary>同一タイプ内での表示順</summary>
         public int Order => OrderInternal ?? Id;
         public virtual GalleryMasterType Discriminator => GalleryMasterType.Enemy;
+        /// <summary>この行を派生型として見る (型が違えば InvalidCastException)</summary>
+        public T As<T>() where T : GalleryMaster => (T)this;
 
         public int Id { get; set; }
         internal int? OrderInternal { get; set; }

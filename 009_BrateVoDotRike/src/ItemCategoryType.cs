@@ -65,5 +65,21 @@ namespace BrateVo.DotRike
 		/// 倉庫拡張サービス
 		/// </summary>
 		StorehouseExtension = 15,
+		/// <summary>
+		/// 壊れたお宝
+		/// </summary>
+		BrokenTreasure = 16,
+		/// <summary>
+		/// ギャラリー
+		/// </summary>
+		Gallery = 17,
+		/// <summary>
+		/// ポシェット
+		/// </summary>
+		Pocket = 18,
+		/// <summary>
+		/// 秘薬
+		/// </summary>
+		Cordial = 19,
 	}
 }

@@ -41,5 +41,9 @@ namespace BrateVo.DotRike
 		/// クラウド
 		/// </summary>
 		Cloud = 15,
+		/// <summary>
+		/// ダンジョンガイド
+		/// </summary>
+		DungeonGuide = 16,
 	}
 }

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reactive.Subjects;
 using System.Threading;
 using System.Threading.Tasks;
 using GeneratedCommon.Api;
-using GeneratedCommon.Cryptography;
 using GeneratedCommon.Dependency;
 using GeneratedCommon.Repository;
 using GeneratedCommon.Serialization;
@@ -120,7 +120,7 @@ namespace BrateVo.DotRike.Game
             var mastersStorage = UncachedStorage.OpenFolder("Masters");
 
             // 全部キャッシュを削除
-            string[] names = mastersStorage.GetFiles();
+            string[] names = mastersStorage.GetFiles().ToArray();
             foreach (string name in names)
             {
                 mastersStorage.Delete(name);
@@ -135,7 +135,7 @@ namespace BrateVo.DotRike.Game
                     // repository that is still loading.
                     Masters = masters;
                     MasterVersion = res.MasterVersion;
-                    return masters.LoadAllAsync(res.MasterVersion);
+                    return masters.LoadAllAsync(res.MasterVersion, ct);
                 })
                 .OnSuccess(() =>
                     {

@@ -4,11 +4,13 @@ using System.Linq;
 namespace BrateVo.DotRike.Game
 {
     /// <summary>
-    /// Queries public NTP servers in order and returns the first time that arrives.
+    /// Queries NTP servers in order and returns the first time that arrives. The list comes from
+    /// the settings ("ntp_servers" in Settings/AppSettings, "host" or "host:port"); these public servers
+    /// are used until the settings are applied.
     /// </summary>
     public class TimeService
     {
-        private readonly string[] NtpServers = new string[]{
+        public static string[] NtpServers { get; set; } = new string[]{
             "ntp.nict.jp",
             "time.google.com",
             "time.windows.com"
@@ -45,7 +47,8 @@ namespace BrateVo.DotRike.Game
                 // mode.
                 var sendBytes = new byte[48];
                 sendBytes[0] = 0xB; // ClientMode SNTP
-                udpClient.Send(sendBytes, sendBytes.Length, ntpServer, 123);
+                var hostAndPort = ntpServer.Split(':');
+                udpClient.Send(sendBytes, sendBytes.Length, hostAndPort[0], hostAndPort.Length > 1 ? int.Parse(hostAndPort[1]) : 123);
                 // The timeout is set after Send but before Receive, which is the only call that
                 // blocks.
                 udpClient.Client.ReceiveTimeout = ReceiveTimeout;

@@ -55,16 +55,16 @@ namespace BrateVo.DotRike.Game.Children
 
             switch (type)
             {
-                case DungeonAchievementType.ClearGame:
+                case DungeonAchievementType.Clear:
                     return record.AchievedCount > 0;
 
-                case DungeonAchievementType.SkinDiving:
+                case DungeonAchievementType.SpecialClear:
                     return record.SpecialAchievedCount > 0;
 
-                case DungeonAchievementType.SkinDivingFromCheckpoint:
+                case DungeonAchievementType.SpecialClearFromCheckpoint:
                     return record.SpecialAchievedCountFromCheckpoint > 0;
 
-                case DungeonAchievementType.TimeAttack:
+                case DungeonAchievementType.TargetTimeCleared:
                     return this.IsAchievedTimeAttack;
 
                 default:
@@ -78,23 +78,23 @@ namespace BrateVo.DotRike.Game.Children
             var achievement = new Dictionary<DungeonAchievementType, bool>();
             var record = this.Repository.DungeonRecords.GetItem(dungeonMasterId.ToIdentity());
 
-            achievement.Add(DungeonAchievementType.ClearGame, this.IsAchieved(DungeonAchievementType.ClearGame, record));
+            achievement.Add(DungeonAchievementType.Clear, this.IsAchieved(DungeonAchievementType.Clear, record));
 
             // Which achievement keys exist depends on the dungeon type. ClearGame is always
             // present, and the checkpoint key appears only when a checkpoint exists.
             switch (master.DungeonType)
             {
                 case DungeonType.Normal:
-                    achievement.Add(DungeonAchievementType.SkinDiving, this.IsAchieved(DungeonAchievementType.SkinDiving, record));
+                    achievement.Add(DungeonAchievementType.SpecialClear, this.IsAchieved(DungeonAchievementType.SpecialClear, record));
 
                     if (master.Checkpoint != null)
                     {
-                        achievement.Add(DungeonAchievementType.SkinDivingFromCheckpoint, this.IsAchieved(DungeonAchievementType.SkinDivingFromCheckpoint, record));
+                        achievement.Add(DungeonAchievementType.SpecialClearFromCheckpoint, this.IsAchieved(DungeonAchievementType.SpecialClearFromCheckpoint, record));
                     }
                     break;
 
                 case DungeonType.TimeAttack:
-                    achievement.Add(DungeonAchievementType.TimeAttack, this.IsAchieved(DungeonAchievementType.TimeAttack, record));
+                    achievement.Add(DungeonAchievementType.TargetTimeCleared, this.IsAchieved(DungeonAchievementType.TargetTimeCleared, record));
                     break;
 
                 case DungeonType.Puzzle:
@@ -401,7 +401,7 @@ namespace BrateVo.DotRike.Game.Children
                 // Seal flags are OR-ed in, so seals from earlier clears are kept.
                 dungeonRecord.Sealed |= result.Sealed;
             }
-            else if (resultType == DungeonResultType.Fainted)
+            else if (resultType == DungeonResultType.GameOver)
             {
                 dungeonRecord.FailCount++;
             }
@@ -619,7 +619,7 @@ namespace BrateVo.DotRike.Game.Children
             {
                 // Equipment is only recorded as an acquired id. Every other item goes into the
                 // storehouse.
-                if (item.ItemMaster.Type == ItemCategoryType.Equipment)
+                if (item.ItemMaster.Type == ItemCategoryType.Headgear)
                 {
                     differences.Add(new SyncDifferenceItem("AcquiredItemIds", InventoryItemChangedArg.Add(new Id(item.ItemMasterId))));
                 }

@@ -186,7 +186,7 @@ namespace BrateVo.DotRike.Game.Children
 
             foreach ( var x in rewards )
             {
-                if ( x.Item.ItemMaster.Type == ItemCategoryType.MedalItem )
+                if ( x.Item.ItemMaster.Type == ItemCategoryType.Medal )
                 {
                     // Medals go through the item model and bypass the storehouse diff batch, so
                     // they are stored even if the later batch is not applied.
@@ -336,7 +336,7 @@ namespace BrateVo.DotRike.Game.Children
                 {
                     // A new record is emitted with Update rather than Add. The repository has to
                     // accept an Update for an item it does not yet hold.
-                    rec = new ActionRecordDungeon( id, 0, true, 0, 0, 0, 0, 0, SealType.Empty );
+                    rec = new ActionRecordDungeon( id, 0, true, 0, 0, 0, 0, 0, SealType.None );
                 }
                 rec.Unlocked = true;
 

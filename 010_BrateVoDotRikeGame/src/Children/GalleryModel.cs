@@ -314,9 +314,10 @@ namespace BrateVo.DotRike.Game.Children
                     else
                     {
                         // An item entry is only reported when its acquired flag differs from the
-                        // stored one. The stored object itself is not changed here.
+                        // stored one, which then takes the new flag.
                         if (currentAchievement.As<GalleryAchievementItem>().IsAcquired != achievement.As<GalleryAchievementItem>().IsAcquired)
                         {
+                            currentAchievement.As<GalleryAchievementItem>().IsAcquired = achievement.As<GalleryAchievementItem>().IsAcquired;
                             yield return new SyncDifferenceItem(nameof(Repository.GalleryAchievements), InventoryItemChangedArg.Update(currentAchievement));
                         }
                     }
@@ -355,8 +356,8 @@ namespace BrateVo.DotRike.Game.Children
                 yield break;
             }
 
-            // Only the new ids go into this Reset, so applying it replaces the list.
-            yield return CreateFavoriteMonstersSyncDifferenceItem(newFavorites);
+            // The Reset holds the current favourites followed by the new ids.
+            yield return CreateFavoriteMonstersSyncDifferenceItem(favorites.Concat(newFavorites));
         }
 
         public void DebugUnlockAllEnemyAchievements(bool isUnlockCrystal, bool isTamed)

@@ -1,9 +1,6 @@
 using GeneratedCommon.Dependency;
-using GeneratedCommon.Inventories;
-using GeneratedCommon.Master;
 using GeneratedCommon.Repository;
 using WelneLio.Inventories;
-using OcRx;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -69,7 +66,7 @@ namespace BrateVo.DotRike.Game.Children
 			{
 				foreach (var shop in Masters.Shops)
 				{
-					if (shop.Item.ItemMaster.Type is ItemCategoryType.DungeonDigUp)
+					if (shop.Item.ItemMaster.Type is ItemCategoryType.StorehouseExtension)
 					{
 						var purchasedShop = Repository.PurchasedShopMasterIds.GetItemByAliased(shop.Id);
 						// Returns true while at least one DungeonDigUp shop entry has not been
@@ -94,7 +91,7 @@ namespace BrateVo.DotRike.Game.Children
 		/// <summary>
 		/// 武器
 		/// </summary>
-		public Item EquippedWeapon => EquippedItems?.FirstOrDefault(x => x.ItemMaster.Type is ItemCategoryType.Sword);
+		public Item EquippedWeapon => EquippedItems?.FirstOrDefault(x => x.ItemMaster.Type is ItemCategoryType.Weapon);
 
 		/// <summary>
 		/// 盾
@@ -114,7 +111,7 @@ namespace BrateVo.DotRike.Game.Children
 		{
 			foreach (var shop in Masters.Shops)
 			{
-				if (shop.Item.ItemMaster.Type is ItemCategoryType.DungeonDigUp)
+				if (shop.Item.ItemMaster.Type is ItemCategoryType.StorehouseExtension)
 				{
 					var purchasedShop = Repository.PurchasedShopMasterIds.GetItemByAliased(shop.Id);
 					if (purchasedShop != default(Id))
@@ -250,9 +247,9 @@ namespace BrateVo.DotRike.Game.Children
 			var equippedItemIds = EquippedItemIds.Items.ToList();
 
 			//装備済であれば解除する
-			if (equippedItemIds.Contains<Id>(item.Id))
+			if (equippedItemIds.Contains<Id>(new Id(item.Id)))
 			{
-				equippedItemIds.Remove(item.Id);
+				equippedItemIds.Remove(new Id(item.Id));
 			}
 			else
 			{
@@ -261,7 +258,7 @@ namespace BrateVo.DotRike.Game.Children
 				equippedItemIds.RemoveAll(x => removeItemIds.Contains(x.Value));
 
 				//追加
-				equippedItemIds.Add(item.Id);
+				equippedItemIds.Add(new Id(item.Id));
 			}
 
 			//保存
@@ -523,7 +520,7 @@ namespace BrateVo.DotRike.Game.Children
 					// ギャラリーアイテムはギャラリーに生成する際に追加される
 					case ItemCategoryType.Gallery: continue;
 					// 掘り出し物はダンジョンで追加する
-					case ItemCategoryType.DungeonDigUp: continue;
+					case ItemCategoryType.StorehouseExtension: continue;
 
 					case ItemCategoryType.Gold:// ゴールド
 						gold += reward.Value;
@@ -851,7 +848,7 @@ namespace BrateVo.DotRike.Game.Children
         {
             switch (type)
             {
-                case ItemStorageType.Inventory:
+                case ItemStorageType.Baggage:
                     {
                         var (arrow, nonArrow) = PartitionByArrow(BaggageItems.Items);
                         var equippedItemIds = new HashSet<int>(EquippedItemIds.Items.Select(x => x.Value));

@@ -5,7 +5,6 @@ using UnityEngine;
 using GeneratedCommon;
 using WelneLio;
 using WelneLio.Inventories;
-using BrateVo.DotRike.DataModels;
 
 namespace BrateVo.DotRike.Game.Children
 {
@@ -93,7 +92,7 @@ namespace BrateVo.DotRike.Game.Children
 		/// BehaviorSubject replays the latest language to new subscribers; it starts at Japanese,
 		/// not the stored language, until the setter runs.
 		/// </summary>
-		private BehaviorSubject<LanguageCode> _languageCodeChanged = new BehaviorSubject<LanguageCode>(LanguageCode.Japanese);
+		private BehaviorSubject<LanguageCode> _languageCodeChanged = new BehaviorSubject<LanguageCode>(LanguageCode.Ja);
 		/// <summary>言語</summary>
 		public LanguageCode LanguageCode
 		{
@@ -219,8 +218,8 @@ namespace BrateVo.DotRike.Game.Children
 		1d,							// BGM音量
 		1d,							// SE音量
 		1d,							// ボイス音量
-		LanguageCode.Japanese,      // 言語
-		DashType.AbsoluteDash,      // ダッシュ設定
+		LanguageCode.Ja,      // 言語
+		DashType.Normal,      // ダッシュ設定
 		false,                      // ダッシュ中に床落ちアイテムを取れないようにしない
 		true,                       // ボタンガイドを表示する
 		null,

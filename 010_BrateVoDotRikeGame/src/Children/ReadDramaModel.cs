@@ -1,6 +1,5 @@
 using GeneratedCommon.Repository;
 using WelneLio.Inventories;
-using BrateVo.DotRike.DataModels;
 
 namespace BrateVo.DotRike.Game.Children
 {
@@ -23,7 +22,7 @@ namespace BrateVo.DotRike.Game.Children
 
 			// DBに追加
 			var difItem = new SyncDifferenceItem(
-				nameof(ISyncRepository.ReadDramas),
+				nameof(SyncRepository.ReadDramas),
 				InventoryItemChangedArg.Add(readDrama));
 			// Each change is written to storage at once, so every read mark costs a save.
 			Parent.Repository.ChangeImmediate(difItem);
@@ -71,7 +70,7 @@ namespace BrateVo.DotRike.Game.Children
 		{
 			// リセット
 			var difItem = new SyncDifferenceItem(
-				nameof(ISyncRepository.ReadDramas),
+				nameof(SyncRepository.ReadDramas),
 				InventoryItemChangedArg.Reset<ReadDrama>(null));
 			Parent.Repository.ChangeImmediate(difItem);
 

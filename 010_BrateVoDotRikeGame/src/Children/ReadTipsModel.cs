@@ -27,7 +27,7 @@ namespace BrateVo.DotRike.Game.Children
 
 			// DBに追加
 			var difItem = new SyncDifferenceItem(
-				nameof(ISyncRepository.ReadTips),
+				nameof(SyncRepository.ReadTips),
 				InventoryItemChangedArg.Add(readTips));
 			Parent.Repository.ChangeImmediate(difItem);
 
@@ -58,7 +58,7 @@ namespace BrateVo.DotRike.Game.Children
 		{
 			// リセット
 			var difItem = new SyncDifferenceItem(
-				nameof(ISyncRepository.ReadTips),
+				nameof(SyncRepository.ReadTips),
 				InventoryItemChangedArg.Reset<ReadTips>(null));
 			Parent.Repository.ChangeImmediate(difItem);
 
@@ -77,7 +77,7 @@ namespace BrateVo.DotRike.Game.Children
 				foreach (var read in readTipsList)
 				{
 					difItems.Add(new SyncDifferenceItem(
-						nameof(ISyncRepository.ReadTips),
+						nameof(SyncRepository.ReadTips),
 						InventoryItemChangedArg.Remove(read)));
 				}
 				// 差分データから変更実行プロパティセット

@@ -91,7 +91,7 @@ namespace BrateVo.DotRike.Game.Children
 		private bool IsAvailablePurchase(ShopMaster master)
 		{
 			// 手に入らなくなるわけではないアイテムは常に購入できる
-			if (master.SellingType == SellingType.Common) return true;
+			if (master.SellingType == SellingType.Anytime) return true;
 
 			//頭装備の場合、全キャラ中に同じものを持っていれば購入不可
 			if (master.Item.ItemMaster.Type == ItemCategoryType.Headgear)
@@ -136,7 +136,7 @@ namespace BrateVo.DotRike.Game.Children
 			// DB引数作成
 			var difItems = new SyncDifferenceItem[]
 			{
-				new SyncDifferenceItem(nameof(ISyncRepository.ShopLineupIds), InventoryItemChangedArg.Reset(ids))
+				new SyncDifferenceItem(nameof(SyncRepository.ShopLineupIds), InventoryItemChangedArg.Reset(ids))
 			};
 
 			// DBリセットを行う
@@ -159,7 +159,7 @@ namespace BrateVo.DotRike.Game.Children
 			// 秘薬装備はスルー
 			if (itemMaster.Type == ItemCategoryType.Cordial) return true;
 			// 首飾り装備はスルー
-			if (itemMaster.Type == ItemCategoryType.Necklace) return true;
+			if (itemMaster.Type == ItemCategoryType.Accessory) return true;
 
 			// Only these four equipment types skip the check; everything else needs a free bag
 			// slot, compared with the total bag count.
@@ -202,7 +202,7 @@ namespace BrateVo.DotRike.Game.Children
 				// entry; a repeat id skips the save.
 				pids.Add(refId);
 				Repository.ChangeImmediate(new SyncDifferenceItem(
-					nameof(ISyncRepository.PurchasedShopMasterIds),
+					nameof(SyncRepository.PurchasedShopMasterIds),
 					InventoryItemChangedArg.Reset(pids.Select(x => new Id(x.Value)))));
 				Parent.SaveSyncResult();
 			}
