@@ -14,6 +14,7 @@ using GeneratedCommon.Dependency;
 using GeneratedCommon.Serialization;
 using GeneratedCommon.Serialization.Json;
 using TimeServer;
+using UnityEngine;
 using WelneLio.Inventories;
 using WelneLio.Storage;
 using Xunit;
@@ -23,7 +24,8 @@ namespace DotRike.Tests
 	// The game's models (part 010), each job through a GameModel built as MainScene builds it: storages, the JSON
 	// serializer factory and the save key from game/Resources/Settings/AppSettings.json, masters from the game's server
 	// stand-in, then the save data.
-	public class GameModelTests
+	[Collection("Application")]
+	public class GameModelTests : IDisposable
 	{
 		static readonly JsonSerializerFactory Js = JsonSerializerFactory.Instance;
 		static readonly JsonElement Settings = JsonDocument.Parse(File.ReadAllText(Path.Combine(DrMasterTests.Data, "Settings", "AppSettings.json"))).RootElement;
@@ -38,10 +40,17 @@ namespace DotRike.Tests
 			return port;
 		}
 
-		// Cached and uncached storage over one set of files, as the two storages keep them across starts.
+		// PlayerPrefs (the stand-in's file, one per test) holds the cached and uncached storage of each machine.
+		readonly string _prefs = PlayerPrefs.FilePath;
+		public GameModelTests() => PlayerPrefs.FilePath = Path.Combine(Directory.CreateTempSubdirectory().FullName, "prefs.json");
+		public void Dispose() => PlayerPrefs.FilePath = _prefs;
+
+		static int s_disks;
 		sealed class Disk
 		{
-			public readonly MemoryStorage Cached = new(), Uncached = new();
+			readonly int _n = Interlocked.Increment(ref s_disks);
+			public IStorage Cached => new PlayerPrefsStorage(Settings.GetProperty("cached_storage").GetString() + _n);
+			public IStorage Uncached => new PlayerPrefsStorage(Settings.GetProperty("uncached_storage").GetString() + _n);
 		}
 
 		static async Task<GameModel> Start(Disk disk, string key = null, ApiClientBase api = null, CancellationToken ct = default)
@@ -58,7 +67,8 @@ namespace DotRike.Tests
 		[Fact]
 		public async Task MastersComeFromTheServerOrTheBundledData()
 		{
-			var game = new GameModel(new MemoryStorage(), new MemoryStorage(), Js, "k");
+			var disk = new Disk();
+			var game = new GameModel(disk.Cached, disk.Uncached, Js, "k");
 			var loaded = 0;
 			game.LoadMasters.Subscribe(_ => loaded++);
 			await game.LoadMastersAsync(new HttpApiClient(Server.Value.Url, Js), Js, CancellationToken.None);
@@ -249,26 +259,5 @@ namespace DotRike.Tests
 			var e = await Assert.ThrowsAnyAsync<Exception>(() => Start(new Disk(), api: new CancelAfterVersion(Server.Value.Url, cts), ct: cts.Token));
 			Assert.IsAssignableFrom<OperationCanceledException>(e.GetBaseException());
 		}
-	}
-
-	// An in-memory storage: folders are path prefixes over one set of files.
-	public sealed class MemoryStorage(Dictionary<string, byte[]> files, string prefix) : IStorage
-	{
-		public MemoryStorage() : this(new Dictionary<string, byte[]>(), "") { }
-		string P(string path) => prefix + path;
-		sealed class Sink(Action<byte[]> done) : MemoryStream
-		{
-			protected override void Dispose(bool disposing) { if (disposing) done(ToArray()); base.Dispose(disposing); }
-		}
-		public IStorage OpenFolder(string path) => new MemoryStorage(files, P(path) + "/");
-		public Stream OpenRead(string path) => new MemoryStream(files[P(path)]);
-		public Stream OpenWrite(string path) => new Sink(b => files[P(path)] = b);
-		public void Delete() { foreach (var k in files.Keys.Where(k => k.StartsWith(prefix)).ToArray()) files.Remove(k); }
-		public void Delete(string path) => files.Remove(P(path));
-		public bool Exists(string path) => files.ContainsKey(P(path));
-		public IEnumerable<string> GetFiles() => files.Keys.Where(k => k.StartsWith(prefix) && !k[prefix.Length..].Contains('/')).Select(k => k[prefix.Length..]).ToArray();
-		public IEnumerable<string> GetFolders() => throw new NotSupportedException();
-		public void Move(string s, string d) => throw new NotSupportedException();
-		public void Copy(string s, string d, bool o) => throw new NotSupportedException();
 	}
 }
