@@ -14,9 +14,9 @@ namespace BrateVo.DotRike
             DramaMessageAnchor.UpperLeft => HorizontalAlignment.Left,
             DramaMessageAnchor.MiddleLeft => HorizontalAlignment.Left,
             DramaMessageAnchor.LowerLeft => HorizontalAlignment.Left,
-            DramaMessageAnchor.UpperCenter => HorizontalAlignment.Middle,
-            DramaMessageAnchor.MiddleCenter => HorizontalAlignment.Middle,
-            DramaMessageAnchor.LowerCenter => HorizontalAlignment.Middle,
+            DramaMessageAnchor.UpperCenter => HorizontalAlignment.Center,
+            DramaMessageAnchor.MiddleCenter => HorizontalAlignment.Center,
+            DramaMessageAnchor.LowerCenter => HorizontalAlignment.Center,
             DramaMessageAnchor.UpperRight => HorizontalAlignment.Right,
             DramaMessageAnchor.MiddleRight => HorizontalAlignment.Right,
             DramaMessageAnchor.LowerRight => HorizontalAlignment.Right,
@@ -24,19 +24,19 @@ namespace BrateVo.DotRike
         };
 
         /// <summary>
-        /// The row of the anchor decides the vertical alignment: Upper is Top, Middle is Middle,
+        /// The row of the anchor decides the vertical alignment: Upper is Top, Middle is Center,
         /// Lower is Bottom; an unlisted anchor falls back to Top.
         /// </summary>
         public static VerticalAlignment ToVerticalAlignment(this DramaMessageAnchor anchor) => anchor switch
         {
             DramaMessageAnchor.UpperLeft => VerticalAlignment.Top,
-            DramaMessageAnchor.MiddleLeft => VerticalAlignment.Middle,
+            DramaMessageAnchor.MiddleLeft => VerticalAlignment.Center,
             DramaMessageAnchor.LowerLeft => VerticalAlignment.Bottom,
             DramaMessageAnchor.UpperCenter => VerticalAlignment.Top,
-            DramaMessageAnchor.MiddleCenter => VerticalAlignment.Middle,
+            DramaMessageAnchor.MiddleCenter => VerticalAlignment.Center,
             DramaMessageAnchor.LowerCenter => VerticalAlignment.Bottom,
             DramaMessageAnchor.UpperRight => VerticalAlignment.Top,
-            DramaMessageAnchor.MiddleRight => VerticalAlignment.Middle,
+            DramaMessageAnchor.MiddleRight => VerticalAlignment.Center,
             DramaMessageAnchor.LowerRight => VerticalAlignment.Bottom,
             _ => VerticalAlignment.Top
         };

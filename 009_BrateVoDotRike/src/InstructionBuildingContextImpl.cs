@@ -75,11 +75,11 @@ namespace BrateVo.DotRike
             foreach (PortraitAlignment alignment in alignments)
             {
                 var id = $"{alignment}Portrait";
-                // Left and Center both sit at X 0; only Right is pushed to the right edge.
+                // Left sits at X 0, Center in the middle and Right at the right edge.
                 var x = alignment switch
                 {
                     PortraitAlignment.Left => 0,
-                    PortraitAlignment.Center => 0,
+                    PortraitAlignment.Center => (screenWith - actorWidth) / 2,
                     _ => screenWith - actorWidth
                 };
                 var area = new Rectangle() { X = x, Y = actorY, Width = actorWidth, Height = actorHeight };

@@ -43,7 +43,7 @@ namespace DotRike.Tests
 
 		// Records every sequencer asked of it; all tracks load at once and play until stopped. A stopped channel
 		// ends a moment later, as a frame-driven engine's does (the player stops sequencers while walking the engine's list).
-		class Audio : TestAudioEngine
+		internal class Audio : TestAudioEngine
 		{
 			public List<AudioSequencer> Asked = new();
 			public Audio() => Load.SetResult(new TestAudioData(new Track("any")));
@@ -57,14 +57,14 @@ namespace DotRike.Tests
 			}
 		}
 
-		class States : IElementStateManager
+		internal class States : IElementStateManager
 		{
 			public List<(Element, string)> Log = new();
 			public Task GoToStateAsync(Element element, string state, CancellationToken ct) { lock (Log) Log.Add((element, state)); return Task.CompletedTask; }
 		}
 
 		// Answers Waiting as a view would, a moment later: a click for a plain wait (if Clicks), else the choice showing Pick.
-		class View
+		internal class View
 		{
 			public string Pick;
 			public bool Clicks = true;
@@ -79,9 +79,9 @@ namespace DotRike.Tests
 			});
 		}
 
-		static IEnumerable<Element> All(Element e) => new[] { e }.Concat(e is Panel p ? p.Children.SelectMany(All) : Enumerable.Empty<Element>());
+		internal static IEnumerable<Element> All(Element e) => new[] { e }.Concat(e is Panel p ? p.Children.SelectMany(All) : Enumerable.Empty<Element>());
 		static Drama Of(params Procedure[] procedures) => new Drama { Title = "t", Procedures = procedures };
-		static (DramaPlayer, Audio, States) Player(IDramaSelectionStateHolder holder = null)
+		internal static (DramaPlayer, Audio, States) Player(IDramaSelectionStateHolder holder = null)
 		{
 			var audio = new Audio();
 			var states = new States();
