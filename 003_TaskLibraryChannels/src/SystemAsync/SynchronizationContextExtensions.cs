@@ -7,6 +7,17 @@ namespace SystemAsync
 	public static class SynchronizationContextExtensions
 	{
 		/// <summary>
+		/// コンテキストが null か現在のものならその場で実行し、それ以外なら Post する
+		/// </summary>
+		public static void PostIfNotCurrent(this SynchronizationContext context, Action action)
+		{
+			if (context == null || context == SynchronizationContext.Current)
+				action();
+			else
+				context.Post(_ => action(), null);
+		}
+
+		/// <summary>
 		/// コンテキストが null か現在のものならその場で実行し、それ以外なら Post して完了を待つ
 		/// </summary>
 		public static Task<T> PostIfNotCurrentAsync<T>(this SynchronizationContext context, Func<Task<T>> func)

@@ -2,7 +2,6 @@ namespace WelneLio.UI.Controls
 {
     using WelneLio.ComponentModel;
     using WelneLio.Timer;
-    using ZalnoVex;
     using System;
     using System.ComponentModel;
     using System.Reactive.Disposables;

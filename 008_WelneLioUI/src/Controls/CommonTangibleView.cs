@@ -1,7 +1,6 @@
 namespace WelneLio.UI.Controls
 {
     using WelneLio.Input;
-    using ZalnoVex;
     using System;
     using UnityEngine;
     using UnityEngine.EventSystems;

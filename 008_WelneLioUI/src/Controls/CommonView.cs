@@ -1,6 +1,5 @@
 namespace WelneLio.UI.Controls
 {
-    using ZalnoVex;
     using System;
     using System.Reactive.Subjects;
     using Task = System.Threading.Tasks.Task;

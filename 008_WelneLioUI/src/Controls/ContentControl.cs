@@ -75,6 +75,26 @@ namespace WelneLio.UI.Controls
         
         public GameObject Content { get; private set; } = null;
 
+        /// <summary>
+        /// Chooses the prefab for the new data, clears the old view unless it can be kept, creates
+        /// the new one with its events redirected to this control, and enables it with the data.
+        /// </summary>
+        protected override void SetData(object data)
+        {
+            var prefab = GetPrefab(data);
+            if (Content != null && CanClear(prefab))
+                ClearView();
+            if (Content == null && prefab != null)
+            {
+                Content = CreateViewInternal(prefab);
+                _currentContentPrefab = prefab;
+                var view = Content.GetComponent<CommonView>();
+                if (view != null)
+                    _viewEventWrapper = CommonView.Subscribe(view, this);
+            }
+            Content.Enable(data);
+        }
+
         protected virtual GameObject CreateViewInternal(GameObject prefab)
         {
             var view = prefab.Create(_contentContainer);

@@ -13,7 +13,7 @@ namespace WelneLio.UI.Controls
         /// </summary>
         public static Dictionary<string, GameObject> CreatePrefabTables(this IContentFactory contentFactory)
         {
-            if (contentFactory.ContentPrefabs.Any(x => x == null))
+            if (contentFactory.ContentPrefabs?.Any(x => x == null) == true)
             {
                 throw new InvalidOperationException("All Contents in ContentPrefabs must not be null");
             }

@@ -11,7 +11,7 @@ namespace WelneLio.UI.Controls
         [SerializeField]
         public string ParentKey;
 
-        System.Collections.Generic.Dictionary<string, object> IComposite.DataBag { get; }
+        System.Collections.Generic.Dictionary<string, object> IComposite.DataBag { get; } = new System.Collections.Generic.Dictionary<string, object>();
 
         IComposite[] IComposite.Parents => transform.GetVisualParent();
 

@@ -11,7 +11,7 @@ namespace WelneLio.UI.Controls
         [SerializeField]
         public string Key;
 
-        Dictionary<string, object> IComposite.DataBag { get; }
+        Dictionary<string, object> IComposite.DataBag { get; } = new Dictionary<string, object>();
 
         IComposite[] IComposite.Parents => transform.GetVisualParent();
     }

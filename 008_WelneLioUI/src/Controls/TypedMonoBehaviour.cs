@@ -33,6 +33,15 @@ namespace WelneLio.UI.Controls
             this.Disposables.Add(disposable);
         }
 
+        /// <summary>
+        /// The component of this GameObject, added when it has none.
+        /// </summary>
+        protected T GetCustomComponent<T>() where T : Component
+        {
+            var c = GetComponent<T>();
+            return c != null ? c : gameObject.AddComponent<T>();
+        }
+
         protected void ReportError(Exception ex)
         {
             GeneratedCommon.ApplicationModel.Application.Current.ReportUnhandledException(ex);

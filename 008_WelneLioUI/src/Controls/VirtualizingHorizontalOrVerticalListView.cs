@@ -21,8 +21,7 @@ namespace WelneLio.UI.Controls
         /// Looks for a LayoutElement on this object first; otherwise one is added to the items
         /// container.
         /// </summary>
-        public LayoutElement LayoutElement => _layoutElement
-            ?? GetComponent<LayoutElement>()
+        public LayoutElement LayoutElement => _layoutElement ??= GetComponent<LayoutElement>()
             ?? ItemsContainerTransform.gameObject.AddComponent<LayoutElement>();
 
         /// <summary>

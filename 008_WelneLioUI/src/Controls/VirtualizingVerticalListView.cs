@@ -48,7 +48,7 @@ namespace WelneLio.UI.Controls
                 // Skips updates while the scroll position is outside the normal range, such as
                 // during elastic overscroll, so rows are not recomputed from an out-of-range
                 // position.
-                if (ScrollRectNormalized.y < 0 || ScrollRectNormalized.x > 1)
+                if (ScrollRectNormalized.y < 0 || ScrollRectNormalized.y > 1)
                     return false;
 
                 return true;
