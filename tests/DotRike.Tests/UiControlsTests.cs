@@ -310,5 +310,40 @@ namespace DotRike.Tests
 			Assert.Same(layer, child.transform.parent);
 			Assert.Empty(reported);
 		}
+
+		[Fact]
+		public void ControlsRejectForeignSelectionsBadPrefabTablesAndFailingObservers()
+		{
+			using var _ = Ui.Scope(out var reported);
+			var list = Ui.List<ListView>(Ui.Prefab<UiItem>("item"));
+			list.DataContext = new List<string> { "a" };
+			UnityScope.Until(() => Ui.Bound(list) == "a");
+			Assert.Throws<ArgumentException>(() => list.SelectedItem = "z");
+			list.ReplacePrefabs(null, new GameObject[] { null });
+			Assert.Throws<InvalidOperationException>(() => list.CreatePrefabTables());
+			list.ReplacePrefabs(null, new[] { new GameObject("untyped") });
+			Assert.Throws<InvalidOperationException>(() => list.CreatePrefabTables());
+
+			var target = new GameObject("target").AddComponent<BindingTarget>();
+			target.DataContextChanged.Subscribe(_ => throw new FormatException());
+			Assert.Throws<FormatException>(() => target.DataContext = 1);
+			Assert.IsType<FormatException>(Assert.Single(reported));
+		}
+
+		[Fact]
+		public void PanelClosedOffTheMainThreadIsDisabledButNotDestroyed()
+		{
+			using var _ = Ui.Scope(out var reported);
+			var panel = new GameObject("panel").AddComponent<CommonPanel>();
+			var child = new GameObject("child").AddComponent<CommonView>();
+			child.transform.SetParent(panel.transform);
+			var closing = new Thread(() => panel.Close());
+			closing.Start();
+			closing.Join();
+			EngineLoop.Frame();
+			Assert.True(panel != null);
+			Assert.False(panel.IsEnabled || child.IsEnabled);
+			Assert.Empty(reported);
+		}
 	}
 }
