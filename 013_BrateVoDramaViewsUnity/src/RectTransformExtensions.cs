@@ -65,9 +65,9 @@ namespace BrateVo.Drama.Views.Unity
                     () => { rectTransform.pivot = scale.Center.ToUnityVector2(owner.sizeDelta); }));
             }));
             composite.Add(new Binding(scale, nameof(Scale.ScaleX),
-                () => { rectTransform.localScale = scale.ToUnityVector2(); }));
+                () => { rectTransform.localScale = scale.ToUnityVector3(); }));
             composite.Add(new Binding(scale, nameof(Scale.ScaleY),
-                () => { rectTransform.localScale = scale.ToUnityVector2(); }));
+                () => { rectTransform.localScale = scale.ToUnityVector3(); }));
 
             return composite;
         }

@@ -138,7 +138,7 @@ namespace BrateVo.Drama.Views.Unity
         /// </summary>
         private void OnBackgroundImageOpacityChanged()
         {
-            if (_backgroundImage == null) return;
+            if (_backgroundOpacity == null) return;
 
             if (Scene?.Background == null)
             {

@@ -170,8 +170,13 @@ namespace UnityEngine
         public bool activeInHierarchy => !_destroyed && _activeSelf && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy);
         public bool CompareTag(string t) => tag == t;
 
+        // The new transform takes the old one's place in the hierarchy, as Unity's does.
         internal void ReplaceTransform(Transform t)
         {
+            var old = _transform;
+            if (old._parent != null) { old._parent._children[old._parent._children.IndexOf(old)] = t; t._parent = old._parent; old._parent = null; }
+            foreach (var c in old._children) { c._parent = t; t._children.Add(c); }
+            old._children.Clear();
             _components[0] = t; _transform = t; t._gameObject = this;
         }
 
