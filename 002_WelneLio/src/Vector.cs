@@ -5,7 +5,7 @@ namespace WelneLio
 	/// <summary>
 	/// 2次元ベクトル
 	/// </summary>
-	public readonly struct Vector : IEquatable<Vector>
+	public readonly struct Vector
 	{
 		public Vector(float x, float y)
 		{
@@ -31,18 +31,6 @@ namespace WelneLio
 		/// </summary>
 		public static Vector GetNormal(Vector a, Vector b)
 			=> new Vector(a.Y - b.Y, b.X - a.X);
-
-		public bool Equals(Vector other)
-			=> X == other.X && Y == other.Y;
-
-		public override bool Equals(object obj)
-			=> obj is Vector v && Equals(v);
-
-		public override int GetHashCode()
-			=> HashCode.Combine(X, Y);
-
-		public override string ToString()
-			=> $"({X}, {Y})";
 	}
 
 	/// <summary>

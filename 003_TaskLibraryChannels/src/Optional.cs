@@ -33,8 +33,6 @@ namespace WelneLio
 		public bool HasValue => Array != null;
 
 		public T[] Array { get; }
-
-		public T[] GetValueOrDefault() => Array;
 	}
 
 	public static class Optional

@@ -39,6 +39,20 @@ namespace DotRike.Tests
 		}
 
 		[Fact]
+		public async Task ADisposedSenderDisposesItsLinkedReceiver()
+		{
+			var sender = Channel.CreateSingle<int, string>();
+			var receiver = Channel.CreateSingle<int, string>();
+			var got = new List<int>();
+			receiver.SetHandler((m, ct) => { got.Add(m); return Task.FromResult(""); });
+			sender.AsSender().SetHandler(receiver.AsReceiver());
+			await sender.SendAsync(1);
+			sender.Dispose();
+			Assert.Equal(new[] { 1 }, got);
+			Assert.True(receiver.Completed.IsCompleted);
+		}
+
+		[Fact]
 		public async Task HandlerErrorsAndCancellationReachTheSender()
 		{
 			var c = Channel.CreateSingle<int, int>();

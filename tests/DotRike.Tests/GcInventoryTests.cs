@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reactive.Subjects;
 using WelneLio.ComponentModel.Inventories;
 using WelneLio.Inventories;
 using Xunit;
@@ -83,6 +84,21 @@ namespace DotRike.Tests
 			inv.Update(new It(3, "z"));
 			Assert.Equal("Z", last.Item.V);
 			Assert.Equal("D", last.OldItems.Single().V);
+			var source = new Subject<IInventoryItemChangedArg<It>>();
+			new IdOnly { Changed = source }.Select(x => x).Changed.Subscribe(a => last = a);
+			source.OnNext(InventoryItemChangedArg.Remove<It>(3.ToIdentity()));
+			Assert.Equal(3.ToIdentity(), last.Id);
+		}
+
+		/// <summary>A source that sends a Remove by id only.</summary>
+		class IdOnly : INotifyItemChangedInventory<It>
+		{
+			public IObservable<IInventoryItemChangedArg<It>> Changed { get; set; }
+			public IEnumerable<It> Items => null;
+			public IEnumerable<Identity> Keys => null;
+			public It GetItem(Identity id) => null;
+			public bool TryGetItem(Identity id, out It item) => (item = null) != null;
+			public IEnumerable<It> GetItems(int sortType) => null;
 		}
 
 		[Fact]

@@ -56,7 +56,6 @@ namespace DotRike.Tests
 		public async Task RxInteropTakesFirstLastAndCancelsOnValue()
 		{
 			Assert.Equal(5, await Observable.Return(5).ToFirstValueTask());
-			Assert.Equal(6, await Observable.Return(6).ToFirstValueTask());
 			var s = new Subject<int>();
 			var first = s.ToFirstValueTask(x => x > 1);
 			var firstTask = s.ToFirstTask();

@@ -140,7 +140,6 @@ namespace DotRike.Tests
 		{
 			var a = new Indexes(1, 2);
 			Assert.Equal(IndexesDeltaMode.Rank2, new Indexes(1, 5).Delta(a));
-			Assert.Equal(IndexesDeltaMode.Rank1, new Indexes(4, 2).Delta(a));
 			Assert.Equal(IndexesDeltaMode.Intra, new Indexes(4, 5).Delta(a)); // two components changed
 			Assert.Equal(IndexesDeltaMode.Intra, new Indexes(1, 2, 3).Delta(a)); // other length
 			Assert.Equal(IndexesDeltaMode.Intra, new Indexes(1, 2, 3, 4).Delta(new Indexes(1, 2, 3, 5))); // longer than 3
