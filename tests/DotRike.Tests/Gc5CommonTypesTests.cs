@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using GeneratedCommon.CommonTypes;
 using GeneratedCommon.CommonTypes.Resources;
+using GeneratedCommon.Drama;
+using GeneratedCommon.Drama.Perf;
 using GeneratedCommon.Perf.Serialization;
 using GeneratedCommon.Serialization;
 using GeneratedCommon.Serialization.Json;
@@ -61,6 +63,21 @@ namespace DotRike.Tests
 			Assert.False(new Date(2023, 2, 29).IsValid());
 			Assert.True(new Date(2024, 2, 28).AddDays(2) == new Date(2024, 3, 1));
 			Assert.True(new Date(2023, 12, 31) < new Date(2024, 1, 1));
+		}
+
+		[Fact]
+		public void DramaEnumsTravelAsIntsAndNoEffectFlipsNothing()
+		{
+			var f = new Formatter(16);
+			var (anim, align, fx) = (ActorAnimation.Slide, PortraitAlignment.Center, SpriteEffects.FlipVertically);
+			f.Write(ref anim); f.Write(ref align); f.Write(ref fx);
+			using var memory = f.GetMemory();
+			var p = new Parser(memory.Memory.Span);
+			(anim, align, fx) = (default, default, default);
+			Assert.True(p.Read(ref anim) && p.Read(ref align) && p.Read(ref fx));
+			Assert.Equal((ActorAnimation.Slide, PortraitAlignment.Center), (anim, align));
+			SpriteEffects? read = fx, none = null;
+			Assert.Equal((true, false, false), (read.IsFlipVertically(), read.IsFlipHorizontally(), none.IsFlipVertically()));
 		}
 
 		[Fact]

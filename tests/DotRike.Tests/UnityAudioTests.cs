@@ -44,11 +44,17 @@ namespace DotRike.Tests
 			Assert.Equal(0.5f, source.volume);
 			engine.Volume = 0.5f;
 			Assert.Equal(0.25f, source.volume);
+			var se = new PlayList(AudioCategories.SoundEffect) { Name = "se" };
+			se.Tracks.Add(new Track("bgm"));
+			var effect = player.Play(se, EnsembleMode.None);
 			var fade = player.FadeOut(AudioCategories.Bgm, TimeSpan.FromMilliseconds(60));
 			UnityScope.Until(() => fade.IsCompleted && seq.Task.IsCompleted);
 			Assert.False(source.isPlaying);
 			Assert.Equal(0f, source.volume);
 			Assert.False(seq.IsPlaying);
+			Assert.True(effect.IsPlaying); // another category plays on until FadeOutAll
+			var all = player.FadeOutAll(TimeSpan.FromMilliseconds(60));
+			UnityScope.Until(() => all.IsCompleted && effect.Task.IsCompleted);
 			Assert.Empty(player.AudioSequencers);
 		}
 

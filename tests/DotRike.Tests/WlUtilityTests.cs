@@ -7,6 +7,7 @@ using System.Threading;
 using WelneLio;
 using WelneLio.Collections;
 using WelneLio.Common;
+using WelneLio.Numerics;
 using Xunit;
 
 namespace DotRike.Tests
@@ -82,6 +83,17 @@ namespace DotRike.Tests
 			Assert.Equal("1,234,567", 1234567.ToSeparateString());
 			var text = new Exception("outer", new InvalidOperationException("inner")).ToStringRecursive();
 			Assert.Equal(2, text.Split(Environment.NewLine).Count(l => l.Contains("InvalidOperationException: inner")));
+		}
+
+		[Fact]
+		public void CounterCountsUpUntilReset()
+		{
+			var c = new Counter();
+			c.CountUp();
+			c.CountUp();
+			Assert.Equal(2, c.Count);
+			c.Reset();
+			Assert.Equal(0, c.Count);
 		}
 	}
 }

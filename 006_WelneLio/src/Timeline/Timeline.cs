@@ -27,11 +27,6 @@ namespace WelneLio.Timeline
 
         public TimelineState State { get; private set; }
 
-        /// <summary>
-        /// Time since Start.
-        /// </summary>
-        public TimeSpan CurrentTime { get; private set; }
-
         public bool IsDisposed { get; private set; }
 
         /// <summary>
@@ -42,7 +37,6 @@ namespace WelneLio.Timeline
         public virtual void Start()
         {
             _startTime = Clock.CurrentTime;
-            CurrentTime = TimeSpan.Zero;
             State = TimelineState.Playing;
         }
 
@@ -50,8 +44,7 @@ namespace WelneLio.Timeline
         {
             if (IsDisposed || State != TimelineState.Playing) return;
 
-            CurrentTime = Clock.CurrentTime - _startTime;
-            if (OnTimeChanged(CurrentTime))
+            if (OnTimeChanged(Clock.CurrentTime - _startTime))
             {
                 State = TimelineState.Stop;
                 // Raised after this update, through the current context (the frame loop's), so a

@@ -19,7 +19,5 @@ namespace WelneLio.Times
         public static TimeSpan operator -(ElapsedTime x, ElapsedTime y) => x.Value - y.Value;
         public static bool operator <(ElapsedTime x, ElapsedTime y) => x.Value < y.Value;
         public static bool operator >(ElapsedTime x, ElapsedTime y) => x.Value > y.Value;
-
-        public override string ToString() => Value.ToString();
     }
 }

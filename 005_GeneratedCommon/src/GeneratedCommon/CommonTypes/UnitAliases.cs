@@ -6,7 +6,7 @@ namespace GeneratedCommon.CommonTypes
 	/// <summary>
 	/// A duration in whole milliseconds, in the pattern of IntPercentage: the wire form is a bare int.
 	/// </summary>
-	public struct Millisecond : ITypeAlias<int>, ISerializable
+	public struct Millisecond : ITypeAlias<int>
 	{
 		readonly int _value;
 		public Millisecond(int value) { _value = value; }
@@ -15,9 +15,6 @@ namespace GeneratedCommon.CommonTypes
 		public static explicit operator int(Millisecond x) => x._value;
 		public static explicit operator Millisecond(int x) => new Millisecond(x);
 		public static explicit operator TimeSpan(Millisecond x) => TimeSpan.FromMilliseconds(x._value);
-		public int Discriminator => 0;
-		public void Serialize(ref Formatter f, Indexes i = default) => SerializeExetnsions.Write(ref f, ref MillisecondExtensions.ValueRef(ref this), i);
-		public void Deserialize(ref Parser p, Indexes i = default) => SerializeExetnsions.Read(ref p, ref MillisecondExtensions.ValueRef(ref this), i);
 		public struct Shapes : SActivator<Millisecond>, SRead<Millisecond>, SWrite<Millisecond>
 		{
 			public Millisecond CreateInstance(int discriminator) => default;
@@ -29,7 +26,7 @@ namespace GeneratedCommon.CommonTypes
 	/// <summary>
 	/// A quotient as a double (1.0 is the whole); the wire form is a bare double.
 	/// </summary>
-	public struct Ratio : ITypeAlias<double>, ISerializable
+	public struct Ratio : ITypeAlias<double>
 	{
 		readonly double _value;
 		public Ratio(double value) { _value = value; }
@@ -37,9 +34,6 @@ namespace GeneratedCommon.CommonTypes
 		object ITypeAlias.Value => _value;
 		public static explicit operator double(Ratio x) => x._value;
 		public static explicit operator Ratio(double x) => new Ratio(x);
-		public int Discriminator => 0;
-		public void Serialize(ref Formatter f, Indexes i = default) => SerializeExetnsions.Write(ref f, ref RatioExtensions.ValueRef(ref this), i);
-		public void Deserialize(ref Parser p, Indexes i = default) => SerializeExetnsions.Read(ref p, ref RatioExtensions.ValueRef(ref this), i);
 		public struct Shapes : SActivator<Ratio>, SRead<Ratio>, SWrite<Ratio>
 		{
 			public Ratio CreateInstance(int discriminator) => default;
@@ -51,13 +45,11 @@ namespace GeneratedCommon.CommonTypes
 	/// <summary>
 	/// An angle in 65536 steps per full turn; conversions wrap modulo a turn, as ByteAngle does.
 	/// </summary>
-	public struct ShortAngle : ITypeAlias<ushort>
+	public struct ShortAngle
 	{
 		const float valuePerDegree = 65536f / 360f;
 		readonly ushort _value;
-		public ShortAngle(ushort value) { _value = value; }
-		public ushort Value => _value;
-		object ITypeAlias.Value => _value;
+		ShortAngle(ushort value) { _value = value; }
 		public static ShortAngle FromDegree(float degree) => new ShortAngle((ushort)(int)Math.Round((double)(degree * valuePerDegree)));
 		/// <summary>
 		/// Read as short, so results lie in [-180, 180) degrees.
@@ -65,77 +57,35 @@ namespace GeneratedCommon.CommonTypes
 		public float Degree => (short)_value / valuePerDegree;
 	}
 
-	public struct Second : ITypeAlias<int>
+	public struct Second
 	{
 		readonly int _value;
 		public Second(int value) { _value = value; }
 		public int Value => _value;
-		object ITypeAlias.Value => _value;
-		public static explicit operator int(Second x) => x._value;
-		public static explicit operator Second(int x) => new Second(x);
 	}
 
-	public struct Minute : ITypeAlias<int>
-	{
-		readonly int _value;
-		public Minute(int value) { _value = value; }
-		public int Value => _value;
-		object ITypeAlias.Value => _value;
-		public static explicit operator int(Minute x) => x._value;
-		public static explicit operator Minute(int x) => new Minute(x);
-	}
+	// The aliases below are read and written only through their ValueRef (Array.cs): one field each.
+	public struct Minute { readonly int _value; }
 
 	/// <summary>
 	/// A percentage as a double: 100 is the whole.
 	/// </summary>
-	public struct Percentage : ITypeAlias<double>
-	{
-		readonly double _value;
-		public Percentage(double value) { _value = value; }
-		public double Value => _value;
-		object ITypeAlias.Value => _value;
-		public static explicit operator double(Percentage x) => x._value;
-		public static explicit operator Percentage(double x) => new Percentage(x);
-	}
+	public struct Percentage { readonly double _value; }
 
 	/// <summary>
 	/// Parts per million: 1_000_000 is the whole.
 	/// </summary>
-	public struct PerMillion : ITypeAlias<int>
-	{
-		readonly int _value;
-		public PerMillion(int value) { _value = value; }
-		public int Value => _value;
-		object ITypeAlias.Value => _value;
-		public static explicit operator int(PerMillion x) => x._value;
-		public static explicit operator PerMillion(int x) => new PerMillion(x);
-	}
+	public struct PerMillion { readonly int _value; }
 
 	/// <summary>
 	/// Parts per ten thousand: 10000 is the whole.
 	/// </summary>
-	public struct Permyriad : ITypeAlias<int>
-	{
-		readonly int _value;
-		public Permyriad(int value) { _value = value; }
-		public int Value => _value;
-		object ITypeAlias.Value => _value;
-		public static explicit operator int(Permyriad x) => x._value;
-		public static explicit operator Permyriad(int x) => new Permyriad(x);
-	}
+	public struct Permyriad { readonly int _value; }
 
 	/// <summary>
 	/// A whole-number percentage held in a short: 100 is the whole.
 	/// </summary>
-	public struct ShortPercentage : ITypeAlias<short>
-	{
-		readonly short _value;
-		public ShortPercentage(short value) { _value = value; }
-		public short Value => _value;
-		object ITypeAlias.Value => _value;
-		public static explicit operator short(ShortPercentage x) => x._value;
-		public static explicit operator ShortPercentage(short x) => new ShortPercentage(x);
-	}
+	public struct ShortPercentage { readonly short _value; }
 }
 
 namespace GeneratedCommon.CommonTypes.Perf
