@@ -33,7 +33,7 @@ namespace DotRike.Tests
 
 		internal static Task<MasterRepository> Bundled(string dir = null) => MasterRepository.LoadAsync(new Files(dir ?? Data), Js, CancellationToken.None);
 
-		static StandInServer Server(string dir)
+		internal static StandInServer Server(string dir)
 		{
 			var probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
@@ -92,6 +92,8 @@ namespace DotRike.Tests
 			Assert.Equal(Dump(await Bundled()), Dump(m));
 			Assert.Same(m.GetShop(2), m.GetProduct(1).ShopMaster);
 			Assert.Equal(server.Url, (await api.GetServerUrlAsync(new GetServerUrlRequest())).ServerUrl);
+			Assert.Equal(server.Url, (await api.GetResourceSettingAsync(new GetResourceSettingRequest())).AssetRootUrl);
+			Assert.InRange((await api.GetDateTimeNowAsync()).Now, DateTimeOffset.Now.AddMinutes(-1), DateTimeOffset.Now.AddMinutes(1));
 		}
 
 		[Fact]

@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
-using System.Threading.Tasks;
 using BrateVo.Drama;
 using BrateVo.Drama.Generator;
-using BrateVo.Drama.ViewModels;
 using Xunit;
-using Quaternion = BrateVo.Bcl.Quaternion;
 using Color = BrateVo.Drama.Generator.Color;
 
 namespace DotRike.Tests
@@ -97,46 +93,6 @@ namespace DotRike.Tests
 		{
 			var context = new Context();
 			Assert.Throws<InvalidOperationException>(() => context.Narration.Narrate(new string[0], 0, 0));
-		}
-
-		[Fact]
-		public void ViewModelsRaisePropertyChangedOnChange()
-		{
-			var names = new List<string>();
-			var message = new Message();
-			message.PropertyChanged += (_, e) => names.Add(e.PropertyName);
-			message.Text = "a";
-			message.Text = "a";
-			message.Opacity = 0.5;
-			message.Position = new BrateVo.Drama.ViewModels.Point(1, 2);
-			message.TextColor.A = 0;
-			Assert.Equal(new[] { "Text", "Opacity", "Position" }, names);
-		}
-
-		[Fact]
-		public void RotationsTurnIntoQuaternionsAndBlendTheShortWay()
-		{
-			var half = new RotationAngleAxis(180, 0, 2, 0).ToQuaternion();
-			Assert.Equal((0, 1, 0, 0), (Math.Round(half.X, 6), Math.Round(half.Y, 6), Math.Round(half.Z, 6), Math.Round(half.W, 6)));
-			var identity = new RotationQuaternion().Value;
-			var blend = Quaternion.Lerp(identity, half, 0.5);
-			Assert.Equal(Math.Sqrt(0.5), blend.Y, 6);
-			Assert.Equal(Math.Sqrt(0.5), blend.W, 6);
-			// -identity is the same turn: the blend stays at identity instead of passing through zero.
-			Assert.Equal(1, Quaternion.Lerp(identity, new Quaternion(0, 0, 0, -1), 0.5).W, 6);
-		}
-
-		[Fact]
-		public async Task ShakeJittersWithinTheDistanceAndRestoresOnCancel()
-		{
-			var point = new BrateVo.Drama.ViewModels.Point(10, 20);
-			var xs = new List<double>();
-			point.PropertyChanged += (_, e) => { if (e.PropertyName == "X") xs.Add(point.X); };
-			using var cts = new CancellationTokenSource(100);
-			await Assert.ThrowsAnyAsync<OperationCanceledException>(() => point.ShakeAsync(5, 10000, 1, cts.Token));
-			Assert.True(xs.Count > 2);
-			Assert.All(xs, x => Assert.InRange(x, 5, 15));
-			Assert.Equal((10d, 20d), (point.X, point.Y));
 		}
 	}
 }

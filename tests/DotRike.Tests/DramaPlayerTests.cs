@@ -217,13 +217,11 @@ namespace DotRike.Tests
 			Assert.InRange(f.Opacity, 0.5, 0.99999);
 		}
 
+		// The unknown procedure, the cancelled play and the empty section run through DramaConversionTests.
 		[Fact]
-		public async Task UnknownProcedureCancelledPlayAndEmptySection()
+		public async Task ASecondPlayIsRefusedWhileOnePlays()
 		{
 			var (player, _, _) = Player();
-			await Assert.ThrowsAsync<ArgumentException>(() => player.PlayAsync(Of(new Procedure { Name = "a", Instruction = InstructionFactory.LoadProcedure("nowhere") }), default));
-
-			// A cancelled play stops in its wait and frees the player; a second play meanwhile is refused.
 			using var cts = new CancellationTokenSource();
 			var waiting = Of(new Procedure { Name = "w", Instruction = InstructionFactory.Sequential(new InstructionWait { Duration = 100000 }, InstructionFactory.BackgroundImage("x")) });
 			var play = player.PlayAsync(waiting, cts.Token);
@@ -232,11 +230,6 @@ namespace DotRike.Tests
 			await Assert.ThrowsAnyAsync<OperationCanceledException>(() => play);
 			Assert.False(player.IsPlaying);
 			Assert.Null(player.Scene.Background.Image);
-
-			// An empty section, as the generator builds it, plays nothing and ends.
-			await player.PlayAsync(Of(new Procedure { Name = "empty", Instruction = new Generator().Generate(_ => { }) }), default);
-			Assert.Equal("empty", player.Scene.Name);
-			Assert.Empty(((Panel)player.Scene.Element).Children);
 		}
 	}
 }

@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Threading.Tasks;
+using BrateVo.DotRike;
+using BrateVo.DotRike.Game;
+using GameServer;
+using GeneratedCommon.Api;
+using GeneratedCommon.Serialization.Json;
+using UnityEngine;
+using WelneLio.Storage;
+using Xunit;
+
+namespace DotRike.Tests
+{
+	// More jobs of part 010 through a GameModel built as MainScene builds it (settings, PlayerPrefs storages, server masters).
+	[Collection("Application")]
+	public class Game2Tests : IDisposable
+	{
+		static readonly JsonElement Settings = JsonDocument.Parse(File.ReadAllText(Path.Combine(DrMasterTests.Data, "Settings", "AppSettings.json"))).RootElement;
+		static readonly Lazy<StandInServer> Server = new(() => DrMasterTests.Server(DrMasterTests.Data));
+		readonly string _prefs = PlayerPrefs.FilePath;
+		public Game2Tests() => PlayerPrefs.FilePath = Path.Combine(Directory.CreateTempSubdirectory().FullName, "prefs.json");
+		public void Dispose() => PlayerPrefs.FilePath = _prefs;
+
+		static async Task<GameModel> Start()
+		{
+			string S(string name) => Settings.GetProperty(name).GetString();
+			var game = new GameModel(new PlayerPrefsStorage(S("cached_storage")), new PlayerPrefsStorage(S("uncached_storage")), JsonSerializerFactory.Instance, S("save_key"));
+			await game.LoadMastersAsync(new HttpApiClient(Server.Value.Url, JsonSerializerFactory.Instance), JsonSerializerFactory.Instance, default);
+			game.LoadSyncResult();
+			return game;
+		}
+
+		[Fact]
+		public async Task ItemsComeHomeMoveAndSellWithinTheGoldCap()
+		{
+			var items = (await Start()).ItemModel;
+			items.AddGold(999_999_990);
+			items.AddGold(20);
+			Assert.Equal(999_999_999, items.Gold.Item);
+			items.AddGold(-1_000_000_000);
+			Assert.Equal(0, items.Gold.Item);
+			// What came home replaces the bag, numbered after the held ids; the sword worn in the dungeon stays on.
+			items.AddBaggageItem(2, 0);
+			items.MovePlayerBaggageFromDungeonToHome(new[] { 7 }, new[] { new Item(7, 1, 2), new Item(8, 2, 0) });
+			Assert.Equal(new[] { (2, 1), (3, 2) }, items.BaggageItems.Items.Select(x => (x.Id, x.ItemMasterId)));
+			Assert.Equal(2, items.EquippedWeapon.Id);
+			Assert.True(items.MoveToStorehouse(3));
+			Assert.Equal((30, 3), (items.StorehouseCapacity, items.StorehouseItems.Items.Single().Id));
+			// Selling takes the items from both stores and off the body: the sword +2 for 120, the bread for 10.
+			items.SellItem(2, 3);
+			Assert.Equal((130, 0, 0), (items.Gold.Item, items.BaggageItems.Items.Count() + items.StorehouseItems.Items.Count(), items.EquippedItems.Count()));
+		}
+
+		[Fact]
+		public async Task CharactersUnlockAndReadMarksAreKept()
+		{
+			var game = await Start();
+			var characters = game.CharacterModel;
+			Assert.Equal((false, 1, null, 24), (characters.IsUnlocked(2), characters.LatestSelectedCharacterId, characters.GetNewCharacterId(), characters.GetBaggageCapacity(2)));
+			characters.UnlockCharacter(2);
+			characters.SetLatestSelectedCharacterId(2);
+			Assert.Equal(2, characters.GetNewCharacterId()); // new until the unlocks are taken as seen
+			characters.UpdateUnlockedCharacterIds();
+			Assert.Null(characters.GetNewCharacterId());
+			game.ReadDramaModel.SetDramaAsRead(DramaCategory.Help, 1, 2);
+			game.ReadTipsModel.SetTipsAsRead(1, 2);
+
+			var again = await Start();
+			Assert.Equal((true, 2), (again.CharacterModel.IsUnlocked(2), again.CharacterModel.LatestSelectedCharacterId));
+			var drama = again.ReadDramaModel;
+			Assert.Equal((false, false, true), (drama.IsUnread(DramaCategory.Help, 1, null), drama.IsUnread(DramaCategory.Help, 1, 2), drama.IsUnread(DramaCategory.Help, 1, 1)));
+			Assert.Equal((false, true), (again.ReadTipsModel.IsUnread(1, 2), again.ReadTipsModel.IsUnread(2, 2)));
+			drama.ClearReadDramas();
+			again.ReadTipsModel.ClearReadTips();
+			Assert.True(drama.IsUnread(DramaCategory.Help, 1, null) && again.ReadTipsModel.IsUnread(1, 2));
+		}
+	}
+}
