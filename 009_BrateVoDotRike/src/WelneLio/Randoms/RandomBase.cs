@@ -56,15 +56,13 @@ namespace WelneLio.Randoms
     }
 
     /// <summary>
-    /// Xorshift (128bit)。引数なしでは時刻から種を作る。
+    /// Xorshift (128bit)。時刻から種を作る。
     /// </summary>
     public class XorshiftRandom : RandomBase
     {
         uint _x = 123456789, _y = 362436069, _z = 521288629, _w;
 
-        public XorshiftRandom() : this((uint)Environment.TickCount ^ (uint)Guid.NewGuid().GetHashCode()) { }
-
-        public XorshiftRandom(uint seed) => _w = seed == 0 ? 88675123u : seed;
+        public XorshiftRandom() => _w = ((uint)Environment.TickCount ^ (uint)Guid.NewGuid().GetHashCode()) | 1;
 
         public override uint NextUInt()
         {
