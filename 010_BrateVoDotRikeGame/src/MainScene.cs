@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using BrateVo.Drama.Player;
 using BrateVo.Drama.ViewModels;
+using BrateVo.Drama.Views.Unity;
 using GeneratedCommon.Api;
 using GeneratedCommon.Serialization.Json;
 using TaskNavigation.Behaviours;
@@ -26,6 +27,11 @@ namespace BrateVo.DotRike.Game
     /// </summary>
     public class MainScene : CachedPageMainSceneBase
     {
+        /// <summary>
+        /// The drama's layer of the main scene: it shows the DramaPlayer's Scene.
+        /// </summary>
+        [SerializeField] private SceneView _dramaView = null;
+
         protected override void AwakeInternal()
         {
             base.AwakeInternal();
@@ -46,10 +52,13 @@ namespace BrateVo.DotRike.Game
             game.LoadSyncResult();
             this.SetDataBagValue(game);
 
-            // The drama: a page converts a DramaMaster with ToGeneralDrama and plays it here.
+            // The drama: a page converts a DramaMaster with ToGeneralDrama and plays it here, shown
+            // by the drama view (its element views made in code, as no templates are in the tree).
             var audio = new AudioPlayer(new UnityAudioEngine(new UnityResourcesResourceProvider { RootPath = "Sounds" }, gameObject));
             this.SetDataBagValue(audio);
-            this.SetDataBagValue(new DramaPlayer(new Scene(), audio));
+            _dramaView.ElementViewFactory = new DynamicElementViewFactory();
+            _dramaView.Scene = new Scene();
+            this.SetDataBagValue(new DramaPlayer(_dramaView.Scene, audio, new ElementStateManager(_dramaView)));
 
             await base.StartAsync(ct);
             Debug.Log($"MainScene started: masters from {Setting("server_url")} ({game.Masters.Dungeons.Count()} dungeons, {game.Masters.Items.Count()} items), save data ({game.ItemModel.Gold.Item} gold), navigator started");

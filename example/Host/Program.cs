@@ -1,6 +1,6 @@
 // The start's host: it does Unity's part and no more. It builds the main scene in code as Unity would load it from
-// the scene file (the root GameObject with MainScene, its page panel, page cache panel and camera set into MainScene's
-// serialized fields), then drives the stand-in engine's frame loop. The game's server and time stand-ins run in this
+// the scene file (the root GameObject with MainScene, its page panel, page cache panel, camera and drama view set into
+// MainScene's serialized fields), then drives the stand-in engine's frame loop. The game's server and time stand-ins run in this
 // process, at the addresses of game/Resources/Settings/AppSettings.json.
 // Options: --frames N stops after N frames; without it the host runs until Enter is pressed or input closes.
 // Exit code: 1 if the program logged an error, else 0.
@@ -13,8 +13,8 @@ using System.Reflection;
 using System.Text.Json;
 using System.Threading;
 using BrateVo.DotRike.Game;
+using BrateVo.Drama.Views.Unity;
 using GameServer;
-using TaskNavigation.Behaviours;
 using TimeServer;
 using UnityEngine;
 
@@ -49,6 +49,9 @@ static class Host
         Set(scene, "_pagePanel", Child(root, "Pages").transform);
         Set(scene, "_pageCachePanel", Child(root, "PageCache").transform);
         Set(scene, "_camera", Child(root, "Camera").AddComponent<Camera>());
+        var drama = Child(root, "Drama").AddComponent<SceneView>();
+        Set(drama, "_elementRoot", Child(drama.gameObject, "Elements").transform);
+        Set(scene, "_dramaView", drama);
         root.SetActive(true);
 
         if (frames == null) Console.WriteLine("Running: press Enter to stop.");
@@ -83,5 +86,8 @@ static class Host
     }
 
     static void Set(object target, string field, object value)
-        => typeof(CachedPageMainSceneBase).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+    {
+        for (var t = target.GetType(); t != null; t = t.BaseType)
+            t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)?.SetValue(target, value);
+    }
 }

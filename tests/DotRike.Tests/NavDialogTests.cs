@@ -72,6 +72,12 @@ namespace DotRike.Tests
 			Assert.Equal("Later", d.transform.Find("No/Label").GetComponent<Text>().text);
 			Tap(d, "No");
 			Assert.False(UnityScope.Result(cancel));
+
+			// A model with no dialog of its own gets the common dialog, showing it with the close button only.
+			(var plain, d) = Show(group, g => g.ShowAsync<bool>(42));
+			Assert.Equal(("Int32", "42", "Close"), (d.transform.Find("Title").GetComponent<Text>().text, d.transform.Find("Description").GetComponent<Text>().text, Buttons(d)));
+			Tap(d, "Close");
+			Assert.False(UnityScope.Result(plain));
 			UnityScope.Until(() => !manager.IsShowing);
 		}
 

@@ -146,9 +146,18 @@ namespace DotRike.Tests
 		{
 			using var _ = new UnityScope();
 			var created = new List<string>();
+			PageNavigatorBase main = null;
+			var mainEvents = 0;
 			var scene = NavHost.Start(nav =>
 			{
 				nav.PageNavigatorCreated.Subscribe(n => created.Add(nav.CurrentGroupKey));
+				nav.PageNavigatorCreated.Subscribe(n =>
+				{
+					if (main != null) return;
+					main = (PageNavigatorBase)n;
+					n.Destroying.Subscribe((_, _) => { mainEvents++; return Task.CompletedTask; });
+					n.DataContextChanged.Subscribe((_, _) => { mainEvents++; return Task.CompletedTask; });
+				});
 				nav.Add("main", typeof(string), () => new NavAbNavigator("model"));
 				nav.Add("shop", typeof(int), () => new NavAbNavigator("shop model", 2));
 			});
@@ -160,6 +169,11 @@ namespace DotRike.Tests
 			Assert.Equal("shop model", Object.FindObjectOfType<NavBPage>().DataContext);
 			Assert.Same(scene.GroupNavigator.FindItem(typeof(int)), scene.GroupNavigator.FindItem(typeof(int)));
 			Assert.Equal("shop", scene.GroupNavigator.CurrentGroupKey);
+
+			// The ended navigator let go of all its handlers: a navigation through it reaches none.
+			Assert.Equal(2, mainEvents);
+			UnityScope.Result(main.NavigateAsync<NavAPage>("late", CancellationToken.None));
+			Assert.Equal(2, mainEvents);
 		}
 
 		[Fact]

@@ -5,6 +5,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using BrateVo.DotRike.Game;
 using BrateVo.Drama.Player;
+using BrateVo.Drama.ViewModels;
+using BrateVo.Drama.Views.Unity;
 using GameServer;
 using GeneratedCommon.Tasks;
 using TaskNavigation.Behaviours;
@@ -34,6 +36,9 @@ namespace DotRike.Tests
 			var scene = root.AddComponent<MainScene>();
 			NavHost.Set(scene, typeof(CachedPageMainSceneBase), "_pagePanel", NavHost.Child(root.transform, "Pages").transform);
 			NavHost.Set(scene, typeof(CachedPageMainSceneBase), "_pageCachePanel", NavHost.Child(root.transform, "PageCache").transform);
+			var drama = NavHost.Child(root.transform, "Drama", typeof(SceneView)).GetComponent<SceneView>();
+			Ui.Set(drama, "_elementRoot", NavHost.Child(drama.transform, "Elements").transform);
+			Ui.Set(scene, "_dramaView", drama);
 			root.SetActive(true);
 			UnityScope.Until(() => scene.InitializedTask.IsCompleted, 20000);
 			return scene;
@@ -54,7 +59,9 @@ namespace DotRike.Tests
 				var scene = Boot();
 				Assert.Same(EngineLoop.SynchronizationContext, Application.Current.SynchronizationContext);
 				Assert.Same(scene.GroupNavigator, scene.GetDataBagValue<PageGroupNavigator>());
-				Assert.NotNull(scene.GetDataBagValue<DramaPlayer>());
+				// The drama view shows the player's scene, its element views made in code.
+				scene.GetDataBagValue<DramaPlayer>().Scene.Element = new Panel();
+				Assert.IsType<PanelView>(scene.GetComponentInChildren<SceneView>().ElementViews.Single());
 				var game = scene.GetDataBagValue<GameModel>();
 				Assert.Equal(new[] { 1, 2, 3 }, game.Masters.Shops.Select(x => x.Id));
 				Assert.Empty(errors);
