@@ -135,6 +135,48 @@ namespace DotRike.Tests
 			Assert.True(views.OfType<PanelView>().All(v => v.transform.Find("Root").gameObject.activeSelf));
 		}
 
+		[Fact]
+		public void PrefabViewsShowTheirPrefabsAndPassStatesToThem()
+		{
+			using var _ = new UnityScope();
+			// The prefabs: a portrait and a message window (its text and waiting icon), each with a state group.
+			var holder = new GameObject("Prefabs", typeof(RectTransform));
+			holder.SetActive(false);
+			Resources.Register("Actor/Portrait", Add<AnimatorElementStateGroup>(holder.transform, "Portrait").gameObject);
+			var window = Add<MessageComponent>(holder.transform, "Window");
+			window.gameObject.AddComponent<AnimatorElementStateGroup>();
+			Ui.Set(window, "_text", Add<Text>(window, "Text"));
+			Ui.Set(window, "_waitingIcon", Child(window, "Icon"));
+			Resources.Register("Window/Plain", window.gameObject);
+
+			var parent = new GameObject("Views", typeof(RectTransform));
+			T View<T>() where T : Component { var v = Add<T>(parent.transform, typeof(T).Name); Ui.Set(v, "_elementRoot", Child(v, "Root")); return v; }
+			var image = View<PrefabImageView>();
+			image.ResourceProvider = new UnityResourcesResourceProvider();
+			Ui.Set(image, "_mask", Add<Mask>(image, "Mask"));
+			image.Element = new BrateVo.Drama.ViewModels.Image { Source = new Uri("Actor/Portrait", UriKind.Relative) };
+			var message = View<PrefabMessageView>();
+			message.ResourceProvider = new UnityResourcesResourceProvider();
+			var text = new Message { Text = "Hello", IsTyping = true, FontSize = 20.5, Background = { Image = new Uri("Window/Plain", UriKind.Relative) } };
+			message.Element = text;
+			UnityScope.Until(() => message.GetComponentInChildren<MessageComponent>() != null);
+
+			// The window catches up with the values set before it loaded, then follows them.
+			var shown = message.GetComponentInChildren<MessageComponent>();
+			Assert.Equal(("Hello", 20, false), (shown.Text.text, shown.Text.fontSize, shown.WaitingIcon.activeSelf));
+			text.Text = "Bye";
+			text.IsTyping = false;
+			UnityScope.Until(() => shown.WaitingIcon.activeSelf);
+			Assert.Equal("Bye", shown.Text.text);
+
+			// A state reaches the groups of the loaded prefabs; a source removed takes its instance away.
+			UnityScope.Wait(Task.WhenAll(image.GoToStateAsync("Shown"), message.GoToStateAsync("Shown")));
+			Assert.Equal(new[] { "Shown", "Shown" }, parent.GetComponentsInChildren<AnimatorElementStateGroup>().Select(x => x.CurrentState));
+			image.Element.Source = null;
+			EngineLoop.Frame();
+			Assert.Null(image.GetComponentInChildren<AnimatorElementStateGroup>());
+		}
+
 		class Other : Element { }
 
 		[Fact]
