@@ -58,7 +58,6 @@ namespace UniRx.Triggers
     {
         bool _called;
         Subject<Unit> _onDestroy;
-        public bool IsCalledOnDestroy => _called;
 
         void OnDestroy()
         {
@@ -120,7 +119,6 @@ namespace UniRx.Triggers
         public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) => _onStateExit?.OnNext(new OnStateInfo(animator, stateInfo, layerIndex));
 
         public IObservable<OnStateInfo> OnStateEnterAsObservable() => _onStateEnter ??= new Subject<OnStateInfo>();
-        public IObservable<OnStateInfo> OnStateUpdateAsObservable() => _onStateUpdate ??= new Subject<OnStateInfo>();
         public IObservable<OnStateInfo> OnStateExitAsObservable() => _onStateExit ??= new Subject<OnStateInfo>();
     }
 }

@@ -16,13 +16,8 @@ namespace UnityEngine
         public static float unscaledTime { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float smoothDeltaTime => deltaTime;
         public static float realtimeSinceStartup { get; internal set; }
-        public static double timeAsDouble => time;
-        public static float timeSinceLevelLoad => time - EngineLoop.LevelLoadTime;
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
     }
 
     /// <summary>Stand-in only (not a Unity API): the host's frame loop.</summary>
@@ -89,16 +84,6 @@ namespace UnityEngine
             for (var i = 0; i < count; i++) Frame(deltaTime);
         }
 
-        /// <summary>Runs frames until the condition holds; false if it did not within maxFrames.</summary>
-        public static bool RunUntil(Func<bool> condition, int maxFrames = 10000, float deltaTime = DefaultDeltaTime)
-        {
-            for (var i = 0; i < maxFrames; i++)
-            {
-                if (condition()) return true;
-                Frame(deltaTime);
-            }
-            return condition();
-        }
 
         /// <summary>Destroys every object, clears coroutines, operations and posted work, and resets Time (for tests).</summary>
         public static void Reset()
@@ -272,9 +257,7 @@ namespace UnityEngine
             done.Wait();
             if (error != null) throw error;
         }
-        public override SynchronizationContext CreateCopy() => this;
 
-        public int PendingCount { get { lock (_queue) return _queue.Count; } }
 
         /// <summary>Runs what was posted before this call on the calling thread; what those post runs at the next call, as in Unity.</summary>
         public void RunPending()

@@ -32,7 +32,6 @@ namespace UnityEngine.EventSystems
     {
         readonly EventSystem _eventSystem;
         public BaseEventData(EventSystem eventSystem) { _eventSystem = eventSystem; }
-        public GameObject selectedObject { get => _eventSystem?.currentSelectedGameObject; set => _eventSystem?.SetSelectedGameObject(value, this); }
     }
 
     public class PointerEventData : BaseEventData
@@ -42,15 +41,8 @@ namespace UnityEngine.EventSystems
         public int pointerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
         public InputButton button { get; set; }
-        public int clickCount { get; set; }
         public bool dragging { get; set; }
-        public bool eligibleForClick { get; set; }
-        public GameObject pointerEnter { get; set; }
-        public GameObject pointerPress { get; set; }
-        public GameObject rawPointerPress { get; set; }
-        public GameObject pointerDrag { get; set; }
     }
 
     public class UIBehaviour : MonoBehaviour
@@ -65,7 +57,6 @@ namespace UnityEngine.EventSystems
         protected virtual void OnCanvasGroupChanged() { }
         protected virtual void OnDidApplyAnimationProperties() { }
         public virtual bool IsActive() => isActiveAndEnabled;
-        public bool IsDestroyed() => this == null;
     }
 
     // Each frame (its Update) sends OnUpdateSelected to the selected object, as Unity's input module does.
@@ -75,7 +66,6 @@ namespace UnityEngine.EventSystems
         GameObject _selected;
         public static EventSystem current { get => s_current != null ? s_current : null; set => s_current = value; }
         public GameObject currentSelectedGameObject => _selected != null ? _selected : null;
-        public GameObject firstSelectedGameObject { get; set; }
         public bool alreadySelecting { get; private set; }
         public bool isFocused => true;
 
@@ -113,16 +103,9 @@ namespace UnityEngine.EventSystems
 
         public static EventFunction<IPointerDownHandler> pointerDownHandler { get; } = (h, d) => h.OnPointerDown(ValidateEventData<PointerEventData>(d));
         public static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (h, d) => h.OnPointerUp(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (h, d) => h.OnPointerClick(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } = (h, d) => h.OnPointerEnter(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IPointerExitHandler> pointerExitHandler { get; } = (h, d) => h.OnPointerExit(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IBeginDragHandler> beginDragHandler { get; } = (h, d) => h.OnBeginDrag(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IDragHandler> dragHandler { get; } = (h, d) => h.OnDrag(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IEndDragHandler> endDragHandler { get; } = (h, d) => h.OnEndDrag(ValidateEventData<PointerEventData>(d));
         public static EventFunction<ISelectHandler> selectHandler { get; } = (h, d) => h.OnSelect(d);
         public static EventFunction<IDeselectHandler> deselectHandler { get; } = (h, d) => h.OnDeselect(d);
         public static EventFunction<IUpdateSelectedHandler> updateSelectedHandler { get; } = (h, d) => h.OnUpdateSelected(d);
-        public static EventFunction<ISubmitHandler> submitHandler { get; } = (h, d) => h.OnSubmit(d);
 
         // Calls the handler on each active and enabled component of target that implements T; true if any did.
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
@@ -136,19 +119,6 @@ namespace UnityEngine.EventSystems
                 handled = true;
             }
             return handled;
-        }
-        public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
-        {
-            for (var t = root != null ? root.transform : null; t != null; t = t.parent)
-                if (Execute(t.gameObject, eventData, callbackFunction)) return t.gameObject;
-            return null;
-        }
-        public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler => go != null && go.GetComponent<T>() != null;
-        public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
-        {
-            for (var t = root != null ? root.transform : null; t != null; t = t.parent)
-                if (CanHandleEvent<T>(t.gameObject)) return t.gameObject;
-            return null;
         }
     }
 }

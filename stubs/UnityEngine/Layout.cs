@@ -28,11 +28,8 @@ namespace UnityEngine.UI
         public static float GetMinHeight(RectTransform rect) => Get(rect, e => e.minHeight, 0);
         public static float GetPreferredWidth(RectTransform rect) => Math.Max(GetMinWidth(rect), Get(rect, e => e.preferredWidth, 0));
         public static float GetPreferredHeight(RectTransform rect) => Math.Max(GetMinHeight(rect), Get(rect, e => e.preferredHeight, 0));
-        public static float GetFlexibleWidth(RectTransform rect) => Get(rect, e => e.flexibleWidth, 0);
-        public static float GetFlexibleHeight(RectTransform rect) => Get(rect, e => e.flexibleHeight, 0);
         public static float GetMinSize(RectTransform rect, int axis) => axis == 0 ? GetMinWidth(rect) : GetMinHeight(rect);
         public static float GetPreferredSize(RectTransform rect, int axis) => axis == 0 ? GetPreferredWidth(rect) : GetPreferredHeight(rect);
-        public static float GetFlexibleSize(RectTransform rect, int axis) => axis == 0 ? GetFlexibleWidth(rect) : GetFlexibleHeight(rect);
     }
 
     public static class LayoutRebuilder
@@ -185,8 +182,6 @@ namespace UnityEngine.UI
         public bool childForceExpandHeight { get; set; } = true;
         public bool childControlWidth { get; set; } = true;
         public bool childControlHeight { get; set; } = true;
-        public bool childScaleWidth { get; set; }
-        public bool childScaleHeight { get; set; }
         public bool reverseArrangement { get; set; }
 
         float ChildSize(RectTransform c, int axis, bool control) => control ? LayoutUtility.GetPreferredSize(c, axis) : c.sizeDelta[axis];
@@ -243,13 +238,6 @@ namespace UnityEngine.UI
         }
     }
 
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
-        public override void CalculateLayoutInputHorizontal() { base.CalculateLayoutInputHorizontal(); CalcAlongAxis(0, false); }
-        public override void CalculateLayoutInputVertical() => CalcAlongAxis(1, false);
-        public override void SetLayoutHorizontal() => SetChildrenAlongAxis(0, false);
-        public override void SetLayoutVertical() => SetChildrenAlongAxis(1, false);
-    }
 
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
     {

@@ -50,7 +50,6 @@ namespace UnityEngine
         public float length { get; set; }
         public int samples { get; set; }
         public int channels { get; set; } = 2;
-        public int frequency { get; set; } = 44100;
         /// <summary>Stand-in only: a clip of the given length in seconds.</summary>
         public static AudioClip Create(string name, float length) => new AudioClip { name = name, length = length, samples = (int)(length * 44100) };
         // A WAV header gives the length; other formats give 0.
@@ -79,17 +78,14 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
         public bool isPlaying => _playing && !_paused;
         public void Play() { _playing = clip != null; _paused = false; time = 0; }
-        public void PlayDelayed(float delay) => Play();
         public void PlayOneShot(AudioClip c) { }
         public void PlayOneShot(AudioClip c, float volumeScale) { }
         public void Stop() { _playing = false; _paused = false; time = 0; }
         public void Pause() { if (_playing) _paused = true; }
-        public void UnPause() => _paused = false;
         void ITick.Tick(float dt, float unscaled)
         {
             if (!isPlaying || !isActiveAndEnabled || clip == null) return;
@@ -106,7 +102,6 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length { get; set; } = 1f;
-        public float frameRate { get; set; } = 60f;
         public WrapMode wrapMode { get; set; }
         public bool legacy { get; set; } = true;
     }
@@ -130,16 +125,13 @@ namespace UnityEngine
         List<AnimationState> _states = new List<AnimationState>();
         public Animation() { EngineLoop.RegisterTicker(this); }
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
         public bool isPlaying => _states.Any(s => s.enabled);
-        public int GetClipCount() => _states.Count;
 
         public AnimationState this[string name] => _states.FirstOrDefault(s => s.name == name) ?? (clip != null && clip.name == name ? AddClipState(clip, name) : null);
         AnimationState AddClipState(AnimationClip c, string n) { var s = new AnimationState { name = n, clip = c, wrapMode = c.wrapMode }; _states.Add(s); return s; }
         public void AddClip(AnimationClip c, string newName) { RemoveClip(newName); AddClipState(c, newName); }
         public void RemoveClip(string n) => _states.RemoveAll(s => s.name == n);
-        public AnimationClip GetClip(string n) => this[n]?.clip;
 
         public bool Play() => clip != null && Play(clip.name);
         public bool Play(string animation)
@@ -183,9 +175,6 @@ namespace UnityEngine
         public string name { get; set; }
         public AnimatorControllerParameterType type { get; set; }
         public int nameHash => Animator.StringToHash(name);
-        public float defaultFloat { get; set; }
-        public int defaultInt { get; set; }
-        public bool defaultBool { get; set; }
     }
 
     public struct AnimatorStateInfo
@@ -195,7 +184,6 @@ namespace UnityEngine
         public bool IsName(string name) => _name != null && (name == _name || name.EndsWith("." + _name));
         public float length => _length;
         public float normalizedTime => _length > 0 ? _time / _length : 1f;
-        public int shortNameHash => Animator.StringToHash(_name ?? "");
         public int fullPathHash => Animator.StringToHash("Base Layer." + _name);
         public int nameHash => fullPathHash;
         public bool loop => false;
@@ -212,9 +200,6 @@ namespace UnityEngine
         internal readonly List<AnimatorControllerParameter> _parameters = new List<AnimatorControllerParameter>();
         /// <summary>Stand-in only.</summary>
         public RuntimeAnimatorController AddState(string name, float length) { _states[name] = length; return this; }
-        /// <summary>Stand-in only.</summary>
-        public RuntimeAnimatorController AddParameter(string name, AnimatorControllerParameterType type) { _parameters.Add(new AnimatorControllerParameter { name = name, type = type }); return this; }
-        public AnimationClip[] animationClips => _states.Select(s => new AnimationClip { name = s.Key, length = s.Value }).ToArray();
     }
 
     public class StateMachineBehaviour : ScriptableObject
@@ -235,18 +220,13 @@ namespace UnityEngine
         public Animator() { EngineLoop.RegisterTicker(this); }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;
-        public bool isInitialized => true;
         public AnimatorControllerParameter[] parameters => runtimeAnimatorController?._parameters.ToArray() ?? Array.Empty<AnimatorControllerParameter>();
         public static int StringToHash(string name) { unchecked { var h = 0; foreach (var c in name) h = h * 31 + c; return h; } }
 
         public void SetTrigger(string name) => _triggers.Add(name);
-        public void ResetTrigger(string name) => _triggers.Remove(name);
         public void SetInteger(string name, int value) => _values[name] = value;
-        public int GetInteger(string name) => _values.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void SetFloat(string name, float value) => _values[name] = value;
         public float GetFloat(string name) => _values.TryGetValue(name, out var v) && v is float f ? f : 0f;
-        public void SetBool(string name, bool value) => _values[name] = value;
-        public bool GetBool(string name) => _values.TryGetValue(name, out var v) && v is bool b && b;
         public void Play(string stateName) { _triggers.Clear(); Enter(stateName); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => _state;
 
@@ -257,7 +237,6 @@ namespace UnityEngine
             if (b == null && !typeof(T).IsAbstract) { b = ScriptableObject.CreateInstance<T>(); _behaviours.Add(b); }
             return b;
         }
-        public T[] GetBehaviours<T>() where T : StateMachineBehaviour => _behaviours.OfType<T>().ToArray();
 
         void Enter(string state)
         {
@@ -298,13 +277,10 @@ namespace UnityEngine
         public static Camera main => Object.FindObjectOfType<Camera>();
     }
 
-    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
 
     public sealed class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
-        public int sortingOrder { get; set; }
     }
 
     public sealed class CanvasGroup : Behaviour

@@ -21,7 +21,6 @@ namespace UnityEngine
         }
         public void StopCoroutine(Coroutine routine) => routine?.Stop();
         public void StopCoroutine(IEnumerator routine) => Coroutine.StopWhere(c => c._owner == this && c._root == routine);
-        public void StopAllCoroutines() => Coroutine.StopWhere(c => c._owner == this);
 
         internal void EnabledChanged()
         {
@@ -39,7 +38,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     // A CustomYieldInstruction is an IEnumerator: the coroutine runner keeps it on its stack while keepWaiting is true.
     public abstract class CustomYieldInstruction : IEnumerator

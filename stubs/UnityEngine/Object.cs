@@ -18,7 +18,6 @@ namespace UnityEngine
         internal bool _destroyScheduled;
 
         public virtual string name { get => _name ?? ""; set => _name = value; }
-        public int GetInstanceID() => _id;
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o._destroyed;
         public static bool operator ==(Object a, Object b)
@@ -262,10 +261,6 @@ namespace UnityEngine
             }
         }
 
-        public void SendMessage(string methodName)
-        {
-            foreach (var mb in _components.OfType<MonoBehaviour>().ToArray()) MessageCache.Invoke(mb, methodName);
-        }
 
         public static GameObject Find(string name) => EngineLoop.AllGameObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
     }
@@ -291,7 +286,6 @@ namespace UnityEngine
             }
         }
 
-        public static bool Has(MonoBehaviour mb, string name) => Find(mb.GetType(), name) != null;
 
         // Calls the message; an exception is logged, not thrown, as Unity does. IEnumerator results start a coroutine.
         public static void Invoke(MonoBehaviour mb, string name)

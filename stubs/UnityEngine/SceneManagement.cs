@@ -18,7 +18,6 @@ namespace UnityEngine.SceneManagement
         public int buildIndex => SceneManager.Info(this)?.BuildIndex ?? -1;
         public bool isLoaded => SceneManager.Info(this)?.Loaded ?? false;
         public bool IsValid() => _handle != 0 && SceneManager.Info(this) != null;
-        public int rootCount => GetRootGameObjects().Length;
         public GameObject[] GetRootGameObjects() { var self = this; return Object.FindObjectsOfTypeAll().Where(g => g.transform.parent == null && g._scene == self).ToArray(); }
         public static bool operator ==(Scene a, Scene b) => a._handle == b._handle;
         public static bool operator !=(Scene a, Scene b) => a._handle != b._handle;
@@ -51,7 +50,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static int sceneCount => s_scenes.Count(s => s.Loaded);
-        public static int sceneCountInBuildSettings => s_registry.Count;
 
         internal static SceneInfo Info(Scene s) => s_scenes.FirstOrDefault(x => x.Handle == s._handle) ?? (s_ddol != null && s_ddol.Handle == s._handle ? s_ddol : null);
         static Scene ToScene(SceneInfo i) => i == null ? default : new Scene(i.Handle);
@@ -72,17 +70,7 @@ namespace UnityEngine.SceneManagement
         internal static void ResetScenes() { s_scenes.Clear(); s_active = null; s_building = null; s_ddol = null; }
 
         public static Scene GetActiveScene() => ActiveSceneForNewObjects;
-        public static bool SetActiveScene(Scene scene)
-        {
-            var i = Info(scene);
-            if (i == null || !i.Loaded) return false;
-            var old = GetActiveScene();
-            s_active = i;
-            activeSceneChanged?.Invoke(old, scene);
-            return true;
-        }
         public static Scene GetSceneByName(string name) => ToScene(s_scenes.FirstOrDefault(s => s.Loaded && s.Name == name));
-        public static Scene GetSceneByBuildIndex(int buildIndex) => ToScene(s_scenes.FirstOrDefault(s => s.Loaded && s.BuildIndex == buildIndex));
         public static Scene GetSceneAt(int index) => ToScene(s_scenes.Where(s => s.Loaded).ElementAt(index));
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);

@@ -26,13 +26,10 @@ namespace UnityEngine
         }
         public static void Log(object message) => Write(LogType.Log, message, null);
         public static void Log(object message, Object context) => Write(LogType.Log, message, context);
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args), null);
         public static void LogWarning(object message) => Write(LogType.Warning, message, null);
         public static void LogWarning(object message, Object context) => Write(LogType.Warning, message, context);
-        public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args), null);
         public static void LogError(object message) => Write(LogType.Error, message, null);
         public static void LogError(object message, Object context) => Write(LogType.Error, message, context);
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args), null);
         public static void LogException(Exception exception) => LogException(exception, null);
         public static void LogException(Exception exception, Object context) => Write(LogType.Exception, exception, context, exception?.StackTrace);
     }
@@ -89,7 +86,6 @@ namespace UnityEngine
         public static float GetFloat(string key) => GetFloat(key, 0f);
         public static float GetFloat(string key, float defaultValue) => Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
         public static void SetString(string key, string value) => Set(key, value ?? "");
-        public static void SetInt(string key, int value) => Set(key, value);
         public static void SetFloat(string key, float value) => Set(key, value);
         public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
@@ -172,8 +168,6 @@ namespace UnityEngine
 
         /// <summary>Stand-in only: makes Load(path) return this object, the way Unity finds a prefab in a Resources folder.</summary>
         public static void Register(string path, Object asset) => s_registered[Normalize(path)] = asset;
-        /// <summary>Stand-in only: removes what Register put under path.</summary>
-        public static void Unregister(string path) => s_registered.Remove(Normalize(path));
         /// <summary>Stand-in only: forgets registrations and cached file loads.</summary>
         public static void ClearRegistered() { s_registered.Clear(); s_loaded.Clear(); }
 
@@ -235,7 +229,6 @@ namespace UnityEngine
             op.Begin(() => s_loaded.Clear());
             return op;
         }
-        public static void UnloadAsset(Object assetToUnload) { }
     }
 
     // ---- async operations: they finish at the start of the next frame (allowSceneActivation=false holds them at 0.9) ----
@@ -287,11 +280,6 @@ namespace UnityEngine
         public Object[] allAssets => _all;
     }
 
-    public class AssetBundleCreateRequest : AsyncOperation
-    {
-        internal AssetBundle _bundle;
-        public AssetBundle assetBundle => _bundle;
-    }
 
     // An asset bundle is a folder on disk; asset names are the files' paths relative to it, lower case with '/'.
     public class AssetBundle : Object
@@ -305,12 +293,6 @@ namespace UnityEngine
             var b = new AssetBundle { _root = Path.GetFullPath(path), name = Path.GetFileName(path.TrimEnd('/', '\\')) };
             s_loaded.Add(b);
             return b;
-        }
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path)
-        {
-            var r = new AssetBundleCreateRequest();
-            r.Begin(() => r._bundle = LoadFromFile(path));
-            return r;
         }
 
         public string[] GetAllAssetNames() =>

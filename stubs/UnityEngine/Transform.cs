@@ -86,7 +86,6 @@ namespace UnityEngine
             index = Math.Clamp(index, 0, list.Count);
             list.Insert(index, this);
         }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         // Find by name or by a path "a/b/c" among the descendants.

@@ -90,20 +90,17 @@ namespace UnityEngine.UI
     {
         Color _color = Color.white;
         public virtual Color color { get => _color; set => _color = value; }
-        public virtual bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform => transform as RectTransform;
         public Canvas canvas => GetComponentInParent<Canvas>();
         public virtual Texture mainTexture => null;
         public virtual void SetAllDirty() { SetLayoutDirty(); }
         public virtual void SetLayoutDirty() => LayoutRebuilder.MarkLayoutForRebuild(rectTransform);
-        public virtual void SetVerticesDirty() { }
         public virtual void SetNativeSize() { }
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = color; c.a = alpha; color = c; }
     }
 
     public class MaskableGraphic : Graphic
     {
-        public bool maskable { get; set; } = true;
     }
 
     public class Text : MaskableGraphic, ILayoutElement
@@ -114,15 +111,10 @@ namespace UnityEngine.UI
         public int fontSize { get; set; } = 14;
         public FontStyle fontStyle { get; set; }
         public TextAnchor alignment { get; set; }
-        public bool alignByGeometry { get; set; }
         public bool supportRichText { get; set; } = true;
-        public bool resizeTextForBestFit { get; set; }
-        public int resizeTextMinSize { get; set; } = 10;
-        public int resizeTextMaxSize { get; set; } = 40;
         public float lineSpacing { get; set; } = 1f;
         public HorizontalWrapMode horizontalOverflow { get; set; }
         public VerticalWrapMode verticalOverflow { get; set; }
-        public TextGenerator cachedTextGenerator { get; } = new TextGenerator();
         public TextGenerator cachedTextGeneratorForLayout { get; } = new TextGenerator();
         public TextGenerationSettings GetGenerationSettings(Vector2 extents) => new TextGenerationSettings
         {
@@ -157,17 +149,9 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic, ILayoutElement
     {
         public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
-        public enum FillMethod { Horizontal = 0, Vertical = 1, Radial90 = 2, Radial180 = 3, Radial360 = 4 }
         Sprite _sprite;
         public Sprite sprite { get => _sprite; set { _sprite = value; SetAllDirty(); } }
-        public Sprite overrideSprite { get => _sprite; set => sprite = value; }
         public Type type { get; set; }
-        public FillMethod fillMethod { get; set; }
-        public float fillAmount { get; set; } = 1f;
-        public bool fillClockwise { get; set; } = true;
-        public int fillOrigin { get; set; }
-        public bool preserveAspect { get; set; }
-        public bool fillCenter { get; set; } = true;
         public override Texture mainTexture => _sprite?.texture;
         public override void SetNativeSize() { if (_sprite != null && rectTransform != null) rectTransform.sizeDelta = _sprite.rect.size; }
         public virtual float minWidth => 0;
@@ -184,17 +168,14 @@ namespace UnityEngine.UI
     public class RawImage : MaskableGraphic
     {
         public Texture texture { get; set; }
-        public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
         public override Texture mainTexture => texture;
         public override void SetNativeSize() { if (texture != null && rectTransform != null) rectTransform.sizeDelta = new Vector2(texture.width, texture.height); }
     }
 
     public class Mask : UIBehaviour
     {
-        public bool showMaskGraphic { get; set; } = true;
         public RectTransform rectTransform => transform as RectTransform;
         public Graphic graphic => GetComponent<Graphic>();
-        public virtual bool MaskEnabled() => IsActive() && graphic != null;
     }
 
     // ---- selectables ----
@@ -204,7 +185,6 @@ namespace UnityEngine.UI
         protected enum SelectionState { Normal = 0, Highlighted = 1, Pressed = 2, Selected = 3, Disabled = 4 }
 
         static readonly List<Selectable> s_all = new List<Selectable>();
-        public static Selectable[] allSelectablesArray => s_all.ToArray();
         bool _interactable = true;
         bool _pressed, _inside, _selected;
 
@@ -256,7 +236,6 @@ namespace UnityEngine.UI
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         ButtonClickedEvent _onClick = new ButtonClickedEvent();
-        public ButtonClickedEvent onClick { get => _onClick; set => _onClick = value; }
 
         void Press()
         {
@@ -362,7 +341,6 @@ namespace UnityEngine.UI
     public class InputField : Selectable, IUpdateSelectedHandler, IPointerClickHandler, ISubmitHandler
     {
         public enum ContentType { Standard = 0, Autocorrected = 1, IntegerNumber = 2, DecimalNumber = 3, Alphanumeric = 4, Name = 5, EmailAddress = 6, Password = 7, Pin = 8, Custom = 9 }
-        public enum InputType { Standard = 0, AutoCorrect = 1, Password = 2 }
         public enum CharacterValidation { None = 0, Integer = 1, Decimal = 2, Alphanumeric = 3, Name = 4, EmailAddress = 5 }
         public enum LineType { SingleLine = 0, MultiLineSubmit = 1, MultiLineNewline = 2 }
         protected enum EditState { Continue = 0, Finish = 1 }
@@ -374,7 +352,6 @@ namespace UnityEngine.UI
         string _text = "";
         bool _focused;
         public string text { get => _text; set => SetText(value, true); }
-        public void SetTextWithoutNotify(string value) => SetText(value, false);
         void SetText(string value, bool notify)
         {
             value ??= "";
@@ -389,7 +366,6 @@ namespace UnityEngine.UI
         public Graphic placeholder { get; set; }
         public int characterLimit { get; set; }
         public ContentType contentType { get; set; }
-        public InputType inputType { get; set; }
         public LineType lineType { get; set; }
         public CharacterValidation characterValidation { get; set; }
         public bool readOnly { get; set; }

@@ -172,9 +172,16 @@ namespace DotRike.Tests
 			source.clip = AudioClip.Create("se", 0.1f);
 			source.Play();
 			var played = source.ToTask();
-			UnityScope.Until(() => op.IsCompleted && played.IsCompleted);
+			var file = System.IO.Path.GetTempFileName();
+			System.IO.File.WriteAllText(file, "www");
+			var www = new WWW(file);
+			var disposed = false;
+			var loaded = System.Reactive.Disposables.Disposable.Create(() => disposed = true).DisposeOn(www.ToTask());
+			UnityScope.Until(() => op.IsCompleted && played.IsCompleted && loaded.IsCompleted);
 			Assert.True(op.Result.isDone);
 			Assert.False(source.isPlaying);
+			Assert.Equal("www", www.text);
+			Assert.True(disposed);
 		}
 
 		[Fact]
