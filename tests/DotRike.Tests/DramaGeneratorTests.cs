@@ -131,8 +131,9 @@ namespace DotRike.Tests
 		{
 			var point = new BrateVo.Drama.ViewModels.Point(10, 20);
 			var xs = new List<double>();
-			point.PropertyChanged += (_, e) => { if (e.PropertyName == "X") xs.Add(point.X); };
-			using var cts = new CancellationTokenSource(100);
+			using var cts = new CancellationTokenSource();
+			// Cancelled at the third jitter, however long the frames take.
+			point.PropertyChanged += (_, e) => { if (e.PropertyName == "X") xs.Add(point.X); if (xs.Count == 3) cts.Cancel(); };
 			await Assert.ThrowsAnyAsync<OperationCanceledException>(() => point.ShakeAsync(5, 10000, 1, cts.Token));
 			Assert.True(xs.Count > 2);
 			Assert.All(xs, x => Assert.InRange(x, 5, 15));

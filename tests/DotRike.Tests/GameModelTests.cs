@@ -61,11 +61,21 @@ namespace DotRike.Tests
 			return game;
 		}
 
+		// Runs a test as MainScene runs the game: on the engine's main-thread context, its continuations in the frames
+		// driven here, never on the thread pool.
+		static void OnEngine(Func<Task> test)
+		{
+			using var _ = new UnityScope();
+			var task = test();
+			UnityScope.Until(() => task.IsCompleted, 30000);
+			task.GetAwaiter().GetResult();
+		}
+
 		static AdventureResult Result(GameModel game, int score, int gold = 0) => new AdventureResult(dungeonMasterId: 1, characterMasterId: 1, gold: gold,
 			completedFloorNumber: 3, score: score, date: DateTimeOffset.Now.AddSeconds(score)).With(game.Masters);
 
 		[Fact]
-		public async Task MastersComeFromTheServerOrTheBundledData()
+		public void MastersComeFromTheServerOrTheBundledData() => OnEngine(async () =>
 		{
 			var disk = new Disk();
 			var game = new GameModel(disk.Cached, disk.Uncached, Js, "k");
@@ -77,10 +87,10 @@ namespace DotRike.Tests
 			await game.LoadMastersAsync(new DrMasterTests.Files(DrMasterTests.Data), Js, CancellationToken.None);
 			Assert.Equal("Meadow", game.Masters.GetDungeon(1).DungeonName);
 			Assert.Equal(2, loaded);
-		}
+		});
 
 		[Fact]
-		public async Task SaveDataIsSavedLoadedAndDeleted()
+		public void SaveDataIsSavedLoadedAndDeleted() => OnEngine(async () =>
 		{
 			var disk = new Disk();
 			(await Start(disk)).ItemModel.AddGold(30);
@@ -90,10 +100,10 @@ namespace DotRike.Tests
 			Assert.Equal(30, again.ItemModel.Gold.Item);
 			again.DeleteSyncResult();
 			Assert.Equal(0, (await Start(disk)).ItemModel.Gold.Item);
-		}
+		});
 
 		[Fact]
-		public async Task OptionsAreStoredAndReadBack()
+		public void OptionsAreStoredAndReadBack() => OnEngine(async () =>
 		{
 			var disk = new Disk();
 			var options = (await Start(disk)).OptionModel;
@@ -107,10 +117,10 @@ namespace DotRike.Tests
 			var back = (await Start(disk)).OptionModel;
 			Assert.Equal((0.25f, LanguageCode.En, true, true, false), (back.BgmVolume, back.LanguageCode, back.IsFullScreen, back.IsFullScreenHasValue, back.ScrrenSizeIndexHasValue));
 			Assert.Equal(new[] { LanguageCode.Ja, LanguageCode.En }, languages);
-		}
+		});
 
 		[Fact]
-		public async Task BuyingAnItemTakesTheGoldAndAddsTheItem()
+		public void BuyingAnItemTakesTheGoldAndAddsTheItem() => OnEngine(async () =>
 		{
 			var game = await Start(new Disk());
 			game.ItemModel.AddGold(100);
@@ -122,10 +132,10 @@ namespace DotRike.Tests
 			Assert.True(game.ShopModel.BuyItem(game.Masters.GetShop(3)));
 			Assert.Equal(0, game.ItemModel.Medal.Item);
 			Assert.Equal(new[] { 2, 1 }, game.ItemModel.BaggageItems.Items.Select(x => x.ItemMasterId));
-		}
+		});
 
 		[Fact]
-		public async Task ADungeonResultUpdatesRecordsAndRanking()
+		public void ADungeonResultUpdatesRecordsAndRanking() => OnEngine(async () =>
 		{
 			var game = await Start(new Disk());
 			Assert.False(game.DungeonModel.IsUnlocked(2));
@@ -136,10 +146,10 @@ namespace DotRike.Tests
 			Assert.Equal(new[] { 200, 100 }, game.DungeonModel.RankingStorage.Ranking[1].Select(x => x.Score));
 			// The clear meets the unlock conditions of the second dungeon and the expedition.
 			Assert.True(game.DungeonModel.IsUnlocked(2) && game.ExpeditionModel.IsUnlocked(1));
-		}
+		});
 
 		[Fact]
-		public async Task AnExpeditionDrawsItsRewards()
+		public void AnExpeditionDrawsItsRewards() => OnEngine(async () =>
 		{
 			var game = await Start(new Disk());
 			var now = DateTimeOffset.Now;
@@ -149,10 +159,10 @@ namespace DotRike.Tests
 			Assert.All(result.Rewards, x => Assert.Contains(x.Item.ItemMasterId, new[] { 1, 2 }));
 			Assert.Equal(result.Rewards.Select(x => x.Item.Id), game.ItemModel.StorehouseItems.Items.Select(x => x.Id));
 			Assert.Equal((0, 3), (game.ExpeditionModel.ExpeditionTickets.Item, game.ExpeditionModel.GetExpeditionExecCount(1, now)));
-		}
+		});
 
 		[Fact]
-		public async Task ABackupRestores()
+		public void ABackupRestores() => OnEngine(async () =>
 		{
 			var game = await Start(new Disk());
 			var result = Result(game, 100, gold: 70);
@@ -167,10 +177,10 @@ namespace DotRike.Tests
 			Assert.Equal((70, 1), (restarted.ItemModel.Gold.Item, restarted.DungeonModel.GetAchievedCount(1)));
 			Assert.Equal(100, restarted.DungeonModel.GetBestAdventureResult(1).Score);
 			Assert.Equal(new byte[] { 7, 8 }, restarted.DungeonModel.DungeonReplayStorage.Read(result.ReplayDataFileNamePrefix).Data);
-		}
+		});
 
 		[Fact]
-		public async Task GiftsAreGivenOnceTheDailyOneOncePerDay()
+		public void GiftsAreGivenOnceTheDailyOneOncePerDay() => OnEngine(async () =>
 		{
 			var game = await Start(new Disk());
 			using var time = new SntpStandIn("127.0.0.1:0").Start();
@@ -186,10 +196,10 @@ namespace DotRike.Tests
 			game.HomeModel.OpenOneTimeGift(2);
 			Assert.Empty(game.HomeModel.OneTimeGifts);
 			Assert.Equal(new[] { 2, 1, 2 }, game.ItemModel.StorehouseItems.Items.Select(x => x.ItemMasterId));
-		}
+		});
 
 		[Fact]
-		public async Task TheGalleryKeepsFavouritesAndMarksItemsAcquired()
+		public void TheGalleryKeepsFavouritesAndMarksItemsAcquired() => OnEngine(async () =>
 		{
 			var game = await Start(new Disk());
 			var gallery = game.GalleryModel;
@@ -200,10 +210,10 @@ namespace DotRike.Tests
 			Assert.False(((GalleryAchievementItem)gallery.GalleryAchievements.GetItem(new Identity(2))).IsAcquired);
 			game.ItemModel.AddBaggageItem(1, 0);
 			Assert.True(((GalleryAchievementItem)gallery.GalleryAchievements.GetItem(new Identity(2))).IsAcquired);
-		}
+		});
 
 		[Fact]
-		public async Task TheShopRefusesWithoutMoneyOrRoom()
+		public void TheShopRefusesWithoutMoneyOrRoom() => OnEngine(async () =>
 		{
 			var game = await Start(new Disk());
 			game.ItemModel.AddGold(10);
@@ -219,10 +229,10 @@ namespace DotRike.Tests
 			Assert.False(game.ItemModel.MoveToBaggage(1, 20));
 			Assert.False(game.ItemModel.AddBread(1));
 			Assert.Equal((20, 1), (game.ItemModel.BaggageItems.Items.Count(), game.ItemModel.StorehouseItems.Items.Count()));
-		}
+		});
 
 		[Fact]
-		public async Task NoGiftPastItsExpiryOrWithoutNetworkTime()
+		public void NoGiftPastItsExpiryOrWithoutNetworkTime() => OnEngine(async () =>
 		{
 			var dir = Directory.CreateTempSubdirectory().FullName;
 			foreach (var f in Directory.GetFiles(DrMasterTests.Data)) File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
@@ -235,7 +245,7 @@ namespace DotRike.Tests
 			using var silent = new UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0));
 			TimeService.NtpServers = new[] { silent.Client.LocalEndPoint.ToString(), "127.0.0.1:" + FreePort() };
 			Assert.False(game.HomeModel.TryGetDailyGift(out _, out _));
-		}
+		});
 
 		// Cancels its token once the server's master version has arrived.
 		sealed class CancelAfterVersion(string url, CancellationTokenSource cts) : HttpApiClient(url, Js)
@@ -249,7 +259,7 @@ namespace DotRike.Tests
 		}
 
 		[Fact]
-		public async Task SaveDataNeedsItsKeyAndLoadingStopsWhenCancelled()
+		public void SaveDataNeedsItsKeyAndLoadingStopsWhenCancelled() => OnEngine(async () =>
 		{
 			var disk = new Disk();
 			(await Start(disk)).ItemModel.AddGold(30);
@@ -258,6 +268,6 @@ namespace DotRike.Tests
 			using var cts = new CancellationTokenSource();
 			var e = await Assert.ThrowsAnyAsync<Exception>(() => Start(new Disk(), api: new CancelAfterVersion(Server.Value.Url, cts), ct: cts.Token));
 			Assert.IsAssignableFrom<OperationCanceledException>(e.GetBaseException());
-		}
+		});
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
 using GeneratedCommon.ApplicationModel;
 using WelneLio;
@@ -72,27 +73,34 @@ namespace DotRike.Tests
 		}
 
 		[Fact]
-		public async Task BufferedProviderSharesOneLoadPerPathAndKeepsIt()
+		public void BufferedProviderSharesOneLoadPerPathAndKeepsIt()
 		{
-			var inner = new GateProvider();
-			var p = new BufferedResourceProvider(inner);
-			var a = p.LoadAsync<string>("a");
-			var b = p.LoadAsync<string>("a");
-			Assert.Equal(1, inner.Calls);
-			inner.Gate.SetResult("v");
-			Assert.Equal(("v", "v"), (await a, await b));
-			await Task.Delay(100); // the cache write and the release of the path run queued after the load
-			Assert.Equal("v", await p.LoadAsync<string>("a"));
-			Assert.Equal(1, inner.Calls);
-			Assert.Null(p.LoadAsync<string>("none"));
-			// A failed load is neither kept nor cached: the next call asks again.
-			inner.Gate = new();
-			var failed = p.LoadAsync<string>("f");
-			inner.Gate.SetException(new IOException());
-			await Assert.ThrowsAsync<IOException>(() => failed);
-			await Task.Delay(100);
-			p.LoadAsync<string>("f");
-			Assert.Equal(4, inner.Calls);
+			var frame = new WlTimelineTests.FrameContext(); // the main thread's frame: posts run when it is pumped
+			var previous = SynchronizationContext.Current;
+			SynchronizationContext.SetSynchronizationContext(frame);
+			try
+			{
+				var inner = new GateProvider();
+				var p = new BufferedResourceProvider(inner);
+				var a = p.LoadAsync<string>("a");
+				var b = p.LoadAsync<string>("a");
+				Assert.Equal(1, inner.Calls);
+				inner.Gate.SetResult("v");
+				frame.Pump(); // the load, then the cache write and the release of the path queued after it
+				Assert.Equal(("v", "v"), (a.Result, b.Result));
+				Assert.Equal("v", p.LoadAsync<string>("a").Result);
+				Assert.Equal(1, inner.Calls);
+				Assert.Null(p.LoadAsync<string>("none"));
+				// A failed load is neither kept nor cached: the next call asks again.
+				inner.Gate = new();
+				var failed = p.LoadAsync<string>("f");
+				inner.Gate.SetException(new IOException());
+				frame.Pump();
+				Assert.Throws<IOException>(() => failed.GetAwaiter().GetResult());
+				p.LoadAsync<string>("f");
+				Assert.Equal(4, inner.Calls);
+			}
+			finally { SynchronizationContext.SetSynchronizationContext(previous); }
 		}
 
 		class Package : IResourcePackage

@@ -14,7 +14,7 @@ namespace DotRike.Tests
 		class ManualClock : IClock { public TimeSpan CurrentTime { get; set; } }
 
 		// The frame loop's context: posts run when it is pumped.
-		class FrameContext : SynchronizationContext
+		internal class FrameContext : SynchronizationContext
 		{
 			readonly Queue<Action> _posts = new Queue<Action>();
 			public override void Post(SendOrPostCallback d, object state) => _posts.Enqueue(() => d(state));
@@ -24,11 +24,13 @@ namespace DotRike.Tests
 		[Fact]
 		public async Task FloatAnimationReachesTo()
 		{
-			var anim = new FloatAnimation { From = 2, To = 10, Duration = new Duration(200) };
+			// Each frame moves the clock on 50 ms, whatever real time the frame took.
+			var clock = new ManualClock();
+			var anim = new FloatAnimation { From = 2, To = 10, Duration = new Duration(200), Clock = clock };
 			int ticks = 0;
-			await anim.StartAsync(() => ticks++, CancellationToken.None);
+			await anim.StartAsync(() => { ticks++; clock.CurrentTime += TimeSpan.FromMilliseconds(50); }, CancellationToken.None);
 			Assert.Equal(10f, anim.Value);
-			Assert.True(ticks > 1);
+			Assert.Equal(5, ticks);
 		}
 
 		[Fact]
