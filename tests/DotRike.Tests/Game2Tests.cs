@@ -34,7 +34,7 @@ namespace DotRike.Tests
 		}
 
 		[Fact]
-		public async Task ItemsComeHomeMoveAndSellWithinTheGoldCap()
+		public void ItemsComeHomeMoveAndSellWithinTheGoldCap() => GameModelTests.OnEngine(async () =>
 		{
 			var items = (await Start()).ItemModel;
 			items.AddGold(999_999_990);
@@ -52,10 +52,10 @@ namespace DotRike.Tests
 			// Selling takes the items from both stores and off the body: the sword +2 for 120, the bread for 10.
 			items.SellItem(2, 3);
 			Assert.Equal((130, 0, 0), (items.Gold.Item, items.BaggageItems.Items.Count() + items.StorehouseItems.Items.Count(), items.EquippedItems.Count()));
-		}
+		});
 
 		[Fact]
-		public async Task CharactersUnlockAndReadMarksAreKept()
+		public void CharactersUnlockAndReadMarksAreKept() => GameModelTests.OnEngine(async () =>
 		{
 			var game = await Start();
 			var characters = game.CharacterModel;
@@ -76,6 +76,6 @@ namespace DotRike.Tests
 			drama.ClearReadDramas();
 			again.ReadTipsModel.ClearReadTips();
 			Assert.True(drama.IsUnread(DramaCategory.Help, 1, null) && again.ReadTipsModel.IsUnread(1, 2));
-		}
+		});
 	}
 }

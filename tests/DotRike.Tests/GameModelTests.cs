@@ -63,7 +63,7 @@ namespace DotRike.Tests
 
 		// Runs a test as MainScene runs the game: on the engine's main-thread context, its continuations in the frames
 		// driven here, never on the thread pool.
-		static void OnEngine(Func<Task> test)
+		internal static void OnEngine(Func<Task> test)
 		{
 			using var _ = new UnityScope();
 			var task = test();
