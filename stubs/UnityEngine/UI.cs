@@ -307,6 +307,17 @@ namespace UnityEngine.UI
             ap[axis] += delta;
             content.anchoredPosition = ap;
             velocity = Vector2.zero;
+            ValueChanged();
+        }
+        // As Unity's LateUpdate: a change of the content's position or size, or of the view's size, is reported once.
+        Vector2 _prevPosition; Rect _prevContent, _prevView;
+        protected virtual void LateUpdate()
+        {
+            if (content != null && (content.anchoredPosition != _prevPosition || content.rect != _prevContent || viewRect.rect != _prevView)) ValueChanged();
+        }
+        void ValueChanged()
+        {
+            _prevPosition = content.anchoredPosition; _prevContent = content.rect; _prevView = viewRect.rect;
             onValueChanged.Invoke(normalizedPosition);
         }
         float ContentMin(int axis) => content.localPosition[axis] + content.rect.min[axis];
@@ -321,7 +332,7 @@ namespace UnityEngine.UI
             if (horizontal) ap.x += d.x;
             if (vertical) ap.y += d.y;
             content.anchoredPosition = ap;
-            onValueChanged.Invoke(normalizedPosition);
+            ValueChanged();
         }
         public virtual void OnEndDrag(PointerEventData eventData) { }
         public virtual void CalculateLayoutInputHorizontal() { }
