@@ -12,6 +12,8 @@ using WelneLio.Audio;
 using WelneLio.Resource.Unity;
 using Xunit;
 using Image = UnityEngine.UI.Image;
+using Color = UnityEngine.Color;
+using Size = BrateVo.Drama.ViewModels.Size;
 
 namespace DotRike.Tests
 {
@@ -133,6 +135,14 @@ namespace DotRike.Tests
 			// The root panel holds the portraits, the window (its caption and dialog) and the narration; the choices are gone.
 			Assert.Equal((2, 3, 3), (views.OfType<PanelView>().Count(), portraits.Length, views.OfType<ImmediateMessageView>().Count()));
 			Assert.True(views.OfType<PanelView>().All(v => v.transform.Find("Root").gameObject.activeSelf));
+			// The drama sizes the scene and leaves its place and colour (none: clear); the view then follows the Scene's changes.
+			var (rect, colour) = ((RectTransform)view.transform, view.transform.Find("BackgroundColor").GetComponent<Image>());
+			Assert.Equal((new Vector2(1280, 720), Vector2.zero, Color.clear), (rect.sizeDelta, rect.anchoredPosition, colour.color));
+			view.Scene.Position.Y = 10;
+			view.Scene.Size = new Size(640, 360);
+			view.Scene.Background.Color = new BrateVo.Drama.ViewModels.Color(255, 255, 0, 0);
+			view.Scene.Background.Color.G = 255;
+			Assert.Equal((new Vector2(0, -10), new Vector2(640, 360), new Color(1, 1, 0, 1)), (rect.anchoredPosition, rect.sizeDelta, colour.color));
 		}
 
 		[Fact]
