@@ -7,6 +7,7 @@ using BrateVo.DotRike;
 using BrateVo.DotRike.Game;
 using GameServer;
 using GeneratedCommon.Api;
+using GeneratedCommon.Serialization;
 using GeneratedCommon.Serialization.Json;
 using UnityEngine;
 using WelneLio.Storage;
@@ -76,6 +77,48 @@ namespace DotRike.Tests
 			drama.ClearReadDramas();
 			again.ReadTipsModel.ClearReadTips();
 			Assert.True(drama.IsUnread(DramaCategory.Help, 1, null) && again.ReadTipsModel.IsUnread(1, 2));
+		});
+			[Fact]
+		public void RankingDropOutsAndClearingDeleteTheirReplaysWhileDebugDeleteKeepsPlayerPrefs() => GameModelTests.OnEngine(async () =>
+		{
+			var game = await Start();
+			var dungeons = game.DungeonModel;
+			var results = Enumerable.Range(1, 11).Select(i => GameModelTests.Result(game, i)).ToArray();
+			bool Replayed(AdventureResult r) => dungeons.DungeonReplayStorage.Read(r.ReplayDataFileNamePrefix) != null;
+			foreach (var r in results)
+			{
+				dungeons.DungeonReplayStorage.Save(r.ReplayDataFileNamePrefix, new DungeonReplayData(1, new byte[] { 1 }));
+				dungeons.AddAdventureResult(DungeonResultType.GameOver, r);
+			}
+			// The eleventh result pushes the lowest score out of the top ten, and its replay with it.
+			Assert.Equal(Enumerable.Range(2, 10).Reverse(), dungeons.RankingStorage.Ranking[1].Select(x => x.Score));
+			Assert.Equal(results.Skip(1), results.Where(Replayed));
+			dungeons.ClearScoreRankings();
+			Assert.Empty(dungeons.RankingStorage.Ranking);
+			Assert.DoesNotContain(results, Replayed);
+			// PlayerPrefs keys cannot be listed, so deleting a whole PlayerPrefs storage keeps the save data.
+			game.ItemModel.AddGold(5);
+			game.DebugDeleteAllStorage();
+			Assert.Equal(5, (await Start()).ItemModel.Gold.Item);
+		});
+
+		// Writes what an interrupted run leaves behind, with the storage's own file name, serializer and key.
+		sealed class InterruptionWriter(GameModel game) : SaveDataStorage<PackedInterruptionData>(game.CachedStorage, game.Serializer, game.AesKey, false)
+		{
+			public void Write(PackedInterruptionData data) => SaveStorage("PackedInterruptionData.dat1", data);
+		}
+
+		[Fact]
+		public void ItemsAreRescuedFromAnInterruptedRun() => GameModelTests.OnEngine(async () =>
+		{
+			var game = await Start();
+			Assert.False(game.DungeonModel.RescueItemsFromDungeonInterruptionData());
+			// A bread and a cursed sword worn in the dungeon: both come home, the cursed sword unworn.
+			var player = new PlayerInterruptionData(items: new[] { new ItemInterruptionData(new Item(3, 1)), new ItemInterruptionData(new Item(4, 2, isCursed: true)) }, equipmentItemIds: new[] { 4 });
+			new InterruptionWriter(game).Write(new PackedInterruptionData(new DungeonInterruptionData(dungeonId: 1, playerInterruptionData: player)));
+			Assert.True(game.DungeonModel.RescueItemsFromDungeonInterruptionData());
+			Assert.Equal(new[] { 1, 2 }, game.ItemModel.BaggageItems.Items.Select(x => x.ItemMasterId));
+			Assert.Empty(game.ItemModel.EquippedItems);
 		});
 	}
 }

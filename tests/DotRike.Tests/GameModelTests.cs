@@ -71,7 +71,7 @@ namespace DotRike.Tests
 			task.GetAwaiter().GetResult();
 		}
 
-		static AdventureResult Result(GameModel game, int score, int gold = 0) => new AdventureResult(dungeonMasterId: 1, characterMasterId: 1, gold: gold,
+		internal static AdventureResult Result(GameModel game, int score, int gold = 0) => new AdventureResult(dungeonMasterId: 1, characterMasterId: 1, gold: gold,
 			completedFloorNumber: 3, score: score, date: DateTimeOffset.Now.AddSeconds(score)).With(game.Masters);
 
 		[Fact]
