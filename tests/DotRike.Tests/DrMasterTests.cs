@@ -33,14 +33,16 @@ namespace DotRike.Tests
 
 		internal static Task<MasterRepository> Bundled(string dir = null) => MasterRepository.LoadAsync(new Files(dir ?? Data), Js, CancellationToken.None);
 
-		internal static StandInServer Server(string dir)
+		internal static int FreePort()
 		{
 			var probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			var port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
-			return new StandInServer($"http://127.0.0.1:{port}/", dir).Start();
+			return port;
 		}
+
+		internal static StandInServer Server(string dir) => new StandInServer($"http://127.0.0.1:{FreePort()}/", dir).Start();
 
 		static InitApi Api(StandInServer s) => new InitApi(new HttpApiClient(s.Url, Js));
 

@@ -29,16 +29,8 @@ namespace DotRike.Tests
 	{
 		static readonly JsonSerializerFactory Js = JsonSerializerFactory.Instance;
 		static readonly JsonElement Settings = JsonDocument.Parse(File.ReadAllText(Path.Combine(DrMasterTests.Data, "Settings", "AppSettings.json"))).RootElement;
-		static readonly Lazy<StandInServer> Server = new(() => { var p = FreePort(); return new StandInServer($"http://127.0.0.1:{p}/", DrMasterTests.Data).Start(); });
+		static readonly Lazy<StandInServer> Server = new(() => DrMasterTests.Server(DrMasterTests.Data));
 
-		static int FreePort()
-		{
-			var probe = new TcpListener(System.Net.IPAddress.Loopback, 0);
-			probe.Start();
-			var port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			return port;
-		}
 
 		// PlayerPrefs (the stand-in's file, one per test) holds the cached and uncached storage of each machine.
 		readonly string _prefs = PlayerPrefs.FilePath;
@@ -243,7 +235,7 @@ namespace DotRike.Tests
 			Assert.Empty(game.HomeModel.OneTimeGifts);
 
 			using var silent = new UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0));
-			TimeService.NtpServers = new[] { silent.Client.LocalEndPoint.ToString(), "127.0.0.1:" + FreePort() };
+			TimeService.NtpServers = new[] { silent.Client.LocalEndPoint.ToString(), "127.0.0.1:" + DrMasterTests.FreePort() };
 			Assert.False(game.HomeModel.TryGetDailyGift(out _, out _));
 		});
 

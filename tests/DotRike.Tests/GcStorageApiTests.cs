@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -125,10 +124,7 @@ namespace DotRike.Tests
 
 			public Server()
 			{
-				var probe = new TcpListener(IPAddress.Loopback, 0);
-				probe.Start();
-				Url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
-				probe.Stop();
+				Url = $"http://127.0.0.1:{DrMasterTests.FreePort()}/";
 				_listener.Prefixes.Add(Url);
 				_listener.Start();
 				Task.Run(async () =>

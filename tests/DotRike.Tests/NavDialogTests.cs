@@ -25,9 +25,9 @@ namespace DotRike.Tests
 			Text Label(Transform parent, string name) => NavHost.Child(parent, name, typeof(Text)).GetComponent<Text>();
 			CommonView Button(string name) { var b = NavHost.Child(go.transform, name, typeof(CommonTangibleView)); Label(b.transform, "Label"); return b.GetComponent<CommonView>(); }
 			var dialog = go.GetComponent<CommonDialog>();
-			NavHost.Set(dialog, typeof(CommonDialogBase), "_titleText", Label(go.transform, "Title"));
-			NavHost.Set(dialog, typeof(CommonDialogBase), "_descriptionText", Label(go.transform, "Description"));
-			NavHost.Set(dialog, typeof(CommonDialogBase), "_buttons", new List<CommonView> { Button("No"), Button("Yes"), Button("Close") });
+			Ui.Set(dialog, "_titleText", Label(go.transform, "Title"));
+			Ui.Set(dialog, "_descriptionText", Label(go.transform, "Description"));
+			Ui.Set(dialog, "_buttons", new List<CommonView> { Button("No"), Button("Yes"), Button("Close") });
 		}
 
 		// Shows a dialog and waits until it is loaded.

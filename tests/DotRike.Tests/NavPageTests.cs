@@ -61,7 +61,6 @@ namespace DotRike.Tests
 
 	static class NavHost
 	{
-		public static void Set(object o, Type t, string field, object value) => t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
 
 		// Prefabs live under an inactive holder, so they never wake, as assets don't.
 		public static GameObject Prefab(string path, string name, params Type[] components)
@@ -92,9 +91,9 @@ namespace DotRike.Tests
 			root.SetActive(false);
 			var scene = root.AddComponent<NavMainScene>();
 			scene.Init = nav => { nav.PageNavigatorCreated.Subscribe(LogEvents); init(nav); };
-			Set(scene, typeof(CachedPageMainSceneBase), "_isPreferPrefab", true);
-			Set(scene, typeof(CachedPageMainSceneBase), "_pagePanel", new GameObject("Pages").transform);
-			Set(scene, typeof(CachedPageMainSceneBase), "_pageCachePanel", new GameObject("Cache").transform);
+			Ui.Set(scene, "_isPreferPrefab", true);
+			Ui.Set(scene, "_pagePanel", new GameObject("Pages").transform);
+			Ui.Set(scene, "_pageCachePanel", new GameObject("Cache").transform);
 			root.SetActive(true);
 			return scene;
 		}

@@ -22,20 +22,14 @@ namespace DotRike.Tests
 	[Collection("Application")]
 	public class StartTests
 	{
-		static int FreePort()
-		{
-			var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-			probe.Start();
-			try { return ((System.Net.IPEndPoint)probe.LocalEndpoint).Port; } finally { probe.Stop(); }
-		}
 
 		static MainScene Boot()
 		{
 			var root = new GameObject("MainScene");
 			root.SetActive(false);
 			var scene = root.AddComponent<MainScene>();
-			NavHost.Set(scene, typeof(CachedPageMainSceneBase), "_pagePanel", NavHost.Child(root.transform, "Pages").transform);
-			NavHost.Set(scene, typeof(CachedPageMainSceneBase), "_pageCachePanel", NavHost.Child(root.transform, "PageCache").transform);
+			Ui.Set(scene, "_pagePanel", NavHost.Child(root.transform, "Pages").transform);
+			Ui.Set(scene, "_pageCachePanel", NavHost.Child(root.transform, "PageCache").transform);
 			var drama = NavHost.Child(root.transform, "Drama", typeof(SceneView)).GetComponent<SceneView>();
 			Ui.Set(drama, "_elementRoot", NavHost.Child(drama.transform, "Elements").transform);
 			Ui.Set(scene, "_dramaView", drama);
@@ -49,7 +43,7 @@ namespace DotRike.Tests
 		{
 			using var _ = new UnityScope();
 			PlayerPrefs.FilePath = Path.Combine(Directory.CreateTempSubdirectory().FullName, "prefs.json");
-			using var server = new StandInServer($"http://127.0.0.1:{FreePort()}/", DrMasterTests.Data).Start();
+			using var server = DrMasterTests.Server(DrMasterTests.Data);
 			Resources.Register("Settings/AppSettings", new TextAsset(File.ReadAllText(Path.Combine(DrMasterTests.Data, "Settings", "AppSettings.json")).Replace("http://127.0.0.1:5080/", server.Url)));
 			var errors = new List<string>();
 			Action<string, string, LogType> log = (m, _, t) => { if (t != LogType.Log) errors.Add(m); };
