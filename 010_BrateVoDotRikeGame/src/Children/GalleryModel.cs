@@ -297,9 +297,10 @@ namespace BrateVo.DotRike.Game.Children
         /// </summary>
         internal IEnumerable<SyncDifferenceItem> GetGalleryAchievementSyncDifferenceItems(IEnumerable<GalleryAchievement> galleryAchievement)
         {
+            var added = new Dictionary<int, GalleryAchievement>(); // galleries new in this batch: later entries count into them
             foreach (var achievement in galleryAchievement)
             {
-                var currentAchievement = Repository.GalleryAchievements.GetItem(achievement.GalleryMasterId.ToIdentity());
+                var currentAchievement = Repository.GalleryAchievements.GetItem(achievement.GalleryMasterId.ToIdentity()) ?? added.GetValueOrDefault(achievement.GalleryMasterId);
                 if (currentAchievement != null)
                 {
                     if (currentAchievement.Discriminator == GalleryAchievementType.Enemy)
@@ -324,6 +325,7 @@ namespace BrateVo.DotRike.Game.Children
                 }
                 else
                 {
+                    added[achievement.GalleryMasterId] = achievement;
                     yield return new SyncDifferenceItem(nameof(Repository.GalleryAchievements), InventoryItemChangedArg.Add(achievement));
                 }
             }
