@@ -125,11 +125,12 @@ namespace TaskNavigation.Behaviours
             // Loading the new page and tearing down the old one run in parallel, so both exist in
             // the hierarchy for a short time.
             var sceneName = GetSceneName(typeof(T));
+            var oldPage = GetOldPageView();
             // シーン読み込み
             var tNewPageView = LoadFromPrefabOrSceneAsync<T>(sceneName);
 
             // シーン切り替え前処理
-            var tOldPageDestroying = onDestroying().OnSuccess(DestroyOrStoreToCacheOldPage);
+            var tOldPageDestroying = onDestroying().OnSuccess(() => DestroyOrStoreToCacheOldPage(oldPage));
 
             // The old page is cached or destroyed only after onDestroying succeeds. Both tasks
             // must finish before the new page is returned.
@@ -159,7 +160,8 @@ namespace TaskNavigation.Behaviours
             }
 
             //Sceneからロード
-            await SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive);
+            var tLoad = SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive);
+            if (tLoad != null) await tLoad;
 
             // Only the first root object of the loaded scene is used; it must contain the page
             // view.
@@ -225,7 +227,7 @@ namespace TaskNavigation.Behaviours
 
             // 表示シーン情報をキャッシュへ移して
             // ページを表示
-            DestroyOrStoreToCacheOldPage();
+            DestroyOrStoreToCacheOldPage(GetOldPageView());
             var pageObject = FindPageObject(page.gameObject);
 
             // ページ用コンテナーへ入れて
@@ -292,10 +294,8 @@ namespace TaskNavigation.Behaviours
         /// <summary>
         /// ページ遷移で発生した古いシーンはキャッシュします
         /// </summary>
-        private void DestroyOrStoreToCacheOldPage()
+        private void DestroyOrStoreToCacheOldPage(TView oldPage)
         {
-            var oldPage = GetOldPageView();
-
             var pageObject = oldPage != null ? FindPageObject(oldPage.gameObject) : null;
             var cacheable = oldPage as ICacheablePage;
             if (cacheable != null)

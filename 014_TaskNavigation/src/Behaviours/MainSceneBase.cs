@@ -89,6 +89,7 @@ namespace TaskNavigation.Behaviours
                 {
                     pageNavigator.MainScene = this;
                     pageNavigator.SynchronizationContext = SynchronizationContext;
+                    this.SetDataBagValue<IPageNavigationTokenGetter>(pageNavigator);
                 }
             }));
             // The navigator is published to the data bag before initialization, so lookups made

@@ -16,7 +16,7 @@ namespace TaskNavigation.Navigation
     /// Shows one page at a time. Each navigation waits for the one before it, and async events are
     /// raised as each page loads and is disposed.
     /// </summary>
-    public abstract class PageNavigatorBase : IPageNavigatorBase
+    public abstract class PageNavigatorBase : IPageNavigatorBase, IPageNavigationTokenGetter
     {
         private AsyncHandlerList<NavigationEventArgs> _navigatedFrom
             = new AsyncHandlerList<NavigationEventArgs>();
@@ -115,15 +115,16 @@ namespace TaskNavigation.Navigation
             var lastPage = CurrentPage;
             if (lastPage != null)
                 await DisposePageAsync(lastPage);
+            CurrentPage = null;
 
-            return await NavigateAsyncInternal<TPage>(dataContext, ct);
+            return await NavigateAsyncInternal<TPage>(lastPage, dataContext, ct);
         }
 
         public PageViewBase CurrentPage { get; private set; }
 
         object IPageNavigatorBase.CurrentPage => CurrentPage;
 
-        private Task<TPage> NavigateAsyncInternal<TPage>(object dataContext, CancellationToken ct)
+        private Task<TPage> NavigateAsyncInternal<TPage>(PageViewBase lastPage, object dataContext, CancellationToken ct)
             where TPage : PageViewBase
         {
             // The previous navigation is cancelled before the new one is chained behind it.
@@ -133,20 +134,20 @@ namespace TaskNavigation.Navigation
 
             // The task is stored before it runs to completion, so a navigation requested next
             // waits for this one.
-            var t = NavigateAsyncInternal<TPage>(_lastNavigation, dataContext, ct2);
+            var t = NavigateAsyncInternal<TPage>(_lastNavigation, lastPage, dataContext, ct2);
             _lastNavigation = t;
             
             return t;
         }
 
-        private async Task<TPage> NavigateAsyncInternal<TPage>(Task lastNavigation, object dataContext, CancellationToken ct)
+        private async Task<TPage> NavigateAsyncInternal<TPage>(Task lastNavigation, PageViewBase lastPage, object dataContext, CancellationToken ct)
             where TPage : PageViewBase
         {
-            // If the previous navigation faulted or was cancelled, awaiting it rethrows, so this
-            // navigation fails as well.
+            // The previous navigation is waited for whatever its outcome: its fault or
+            // cancellation is its own and does not fail this navigation.
             if (lastNavigation != null && !lastNavigation.IsCompleted)
             {
-                await lastNavigation;
+                await lastNavigation.NoThrow();
             }
 
             if (MainScene == null)
@@ -154,16 +155,15 @@ namespace TaskNavigation.Navigation
 
             // The page work is posted to SynchronizationContext, so the scene is only touched from
             // that context.
-            return await SynchronizationContext.PostAsync(async () => await NavigatePageAsync<TPage>(dataContext, ct));
+            return await SynchronizationContext.PostAsync(async () => await NavigatePageAsync<TPage>(lastPage, dataContext, ct));
         }
 
-        private async Task<TPage> NavigatePageAsync<TPage>(object dataContext, CancellationToken ct)
+        private async Task<TPage> NavigatePageAsync<TPage>(PageViewBase lastPage, object dataContext, CancellationToken ct)
             where TPage : PageViewBase
         {
-            // CurrentPage has not been replaced yet, so Destroying handlers receive the outgoing
-            // page.
+            // Destroying handlers receive the outgoing page.
             var page = await MainScene.NavigateAsync<TPage>(
-                () =>_destroying.InvokeAsync(this, new NavigationEventArgs(CurrentPage,
+                () =>_destroying.InvokeAsync(this, new NavigationEventArgs(lastPage,
                     dataContext)));
             await _navigatedFrom.InvokeAsync(this, new NavigationEventArgs(page, dataContext));
             await page.InitializedTask;
@@ -198,6 +198,8 @@ namespace TaskNavigation.Navigation
         IAsyncEvent<NavigationEventArgs> IPageNavigatorBase.Destroying => _destroying;
 
         IObservable<NavigationErrorArg> IPageNavigatorBase.Error => _error;
+
+        public CancellationToken GetPageNavigationToken() => _lastCts?.Token ?? new CancellationToken(true);
         
         protected virtual void Dispose()
         {

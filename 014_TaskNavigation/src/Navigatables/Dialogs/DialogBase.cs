@@ -122,7 +122,7 @@ namespace TaskNavigation.Navigatables.Dialogs
         {
             GameObject prefab;
             if (provider is not null)
-                prefab = await provider.LoadAsync<GameObject>(prefabName);
+                prefab = await (provider.LoadAsync<GameObject>(prefabName) ?? Task.FromResult<GameObject>(null!));
             else
                 prefab = Resources.Load<GameObject>("Dialogs/" + prefabName);
 
