@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using TaskNavigation.Behaviours;
@@ -70,7 +69,7 @@ namespace DotRike.Tests
 		public void ADialogManagerWithAProviderShowsTheCommonDialogForAModelWithNoPrefab()
 		{
 			using var _ = new UnityScope();
-			typeof(NavDialogTests).GetMethod("CommonDialogPrefab", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+			NavDialogTests.CommonDialogPrefab();
 			var group = new DialogManager(null, new UnityResourcesResourceProvider { RootPath = "Dialogs/" })
 				.Create(new GameObject("Main"), new GameObject("Page"), CancellationToken.None, 0);
 			DialogBase d = null;

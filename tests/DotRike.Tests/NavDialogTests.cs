@@ -19,7 +19,7 @@ namespace DotRike.Tests
 	{
 		// The CommonDialog prefab under "Dialogs/": a background CanvasGroup, title, text and the
 		// buttons No, Yes, Close, each with a label.
-		static void CommonDialogPrefab()
+		internal static void CommonDialogPrefab()
 		{
 			var go = NavHost.Prefab("Dialogs/CommonDialog", "CommonDialog", typeof(CanvasGroup), typeof(CommonDialog));
 			Text Label(Transform parent, string name) => NavHost.Child(parent, name, typeof(Text)).GetComponent<Text>();
