@@ -201,7 +201,7 @@ namespace WelneLio
 
         public void CopyTo(T[] array, int arrayIndex)
         {
-            throw new NotImplementedException();
+            RangeCollection.ToList().CopyTo(array, arrayIndex);
         }
 
         public bool Remove(T item)

@@ -50,13 +50,14 @@ namespace WelneLio
         }
 
         /// <summary>
-        /// Updates until empty, or until loopHandler returns true. On timeout it returns the items
-        /// still live; otherwise it returns null. It sleeps 1 ms between passes.
+        /// Updates until empty, items added since the last Update included, or until loopHandler
+        /// returns true. On timeout it returns the items still live; otherwise it returns null. It
+        /// sleeps 1 ms between passes.
         /// </summary>
         public IUpdatable[] Stop(Func<bool> loopHandler, TimeSpan timeout)
         {
             var t = DateTime.Now;
-            while (_list.Count > 0)
+            while (_list.Count > 0 || _addTemp.Count > 0)
             {
                 Update();
                 if (loopHandler())

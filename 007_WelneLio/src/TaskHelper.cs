@@ -50,7 +50,7 @@ namespace WelneLio
         public static Task ToTask(this AudioSource source)
         {
             // A destroyed AudioSource (== null) counts as finished, so waiting on it cannot hang.
-            return SingletonBehaviour<TaskHelperBehaviour>.Instance.WaitUntil(x => x == null || !((AudioSource)x).isPlaying, source, CancellationToken.None).AsTask();
+            return SingletonBehaviour<TaskHelperBehaviour>.Instance.WaitUntil(x => (AudioSource)x == null || !((AudioSource)x).isPlaying, source, CancellationToken.None).AsTask();
         }
 
         public static TaskAwaiter GetAwaiter(this AudioSource source) => source.ToTask().GetAwaiter();

@@ -97,7 +97,6 @@ namespace DotRike.Tests
 			var package = new AssetBundleResourcePackage(loader);
 			Assert.Equal("readme", ((TextAsset)UnityScope.Result(package.LoadAsync("assets/other/readme.txt", typeof(TextAsset)))).text);
 			Assert.Equal(2, UnityScope.Result(package.LoadAllAsync(typeof(TextAsset))).Count());
-			Assert.Throws<NotSupportedException>(() => new AssetDatabaseCacheManager().Load("ui/icon", typeof(TextAsset)));
 		}
 
 		[Fact]

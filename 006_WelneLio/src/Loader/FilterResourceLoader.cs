@@ -26,7 +26,7 @@ namespace WelneLio.Loader
 
         Task<object> IResourceLoader.LoadAsync()
         {
-            return Loader.LoadAsync();
+            return LoadAsync().OnSuccess(r => (object)r);
         }
     }
 

@@ -150,8 +150,14 @@ namespace WelneLio.Updatables
                 if (IsCompleted || IsDisposed) return;
                 if (_instructions.All(x => x.IsCompleted))
                 {
-                    // One canceled child cancels the whole set, even if the others succeeded.
-                    if (_instructions.Any(x => x.IsCanceled))
+                    // One faulted child fails the whole set with its exception, and one canceled
+                    // child cancels it, even if the others succeeded.
+                    var faulted = _instructions.FirstOrDefault(x => x.IsFaulted);
+                    if (faulted != null)
+                    {
+                        SetException(faulted.Exception);
+                    }
+                    else if (_instructions.Any(x => x.IsCanceled))
                     {
                         Cancel();
                     }
@@ -224,9 +230,14 @@ namespace WelneLio.Updatables
                 if (IsCompleted || IsDisposed) return;
                 if (_instructions.Any(x => x.IsCompleted))
                 {
-                    // If any child has been canceled by then, the result is a cancellation and not
-                    // a success.
-                    if (_instructions.Any(x => x.IsCanceled))
+                    // If any child has faulted or been canceled by then, the result is that fault
+                    // or a cancellation and not a success.
+                    var faulted = _instructions.FirstOrDefault(x => x.IsFaulted);
+                    if (faulted != null)
+                    {
+                        SetException(faulted.Exception);
+                    }
+                    else if (_instructions.Any(x => x.IsCanceled))
                     {
                         Cancel();
                     }

@@ -135,8 +135,8 @@ namespace UIData
 
         private void CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // Move and Reset are ignored, so after such a change the containers no longer match
-            // the items.
+            // A move removes the container and inserts a new one at the new index; a reset drops
+            // every container and binds the items again from index 0.
             switch (e.Action)
             {
                 case NotifyCollectionChangedAction.Add:
@@ -147,6 +147,13 @@ namespace UIData
                     break;
                 case NotifyCollectionChangedAction.Replace:
                     Replace(e);
+                    break;
+                case NotifyCollectionChangedAction.Move:
+                    Remove(e);
+                    Insert(e);
+                    break;
+                case NotifyCollectionChangedAction.Reset:
+                    Reset();
                     break;
             }
         }
@@ -181,6 +188,16 @@ namespace UIData
                 RemoveAt(oldStartIndex);
             }
             _end?.Invoke();
+        }
+
+        private void Reset()
+        {
+            _begin?.Invoke();
+            while (_disposers.Count > 0)
+                RemoveAt(_disposers.Count - 1);
+            _end?.Invoke();
+            if (_items.Any())
+                Insert(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, _items.ToArray(), 0));
         }
 
         private void Insert(Item item, ItemContainer container, int index)
