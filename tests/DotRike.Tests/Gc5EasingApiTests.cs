@@ -33,7 +33,7 @@ namespace DotRike.Tests
 		public void StepsRejectsACountBelowOne()
 		{
 			var s = new Steps();
-			Assert.Equal(1f, s.Ease(0)); // a single step is full at once
+			Assert.Equal(1f, s.Ease(0.1f)); // a single step is full once t leaves 0
 			Assert.Throws<ArgumentOutOfRangeException>(() => s.StepCount = 0);
 			s.StepCount = 3;
 			Assert.Equal(3, s.StepCount);

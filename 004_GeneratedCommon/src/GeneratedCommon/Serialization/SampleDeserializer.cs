@@ -22,7 +22,10 @@ namespace GeneratedCommon.Serialization
 
         public object Deserialize(Type t)
         {
-            // int, double and string are read here; other primitives go on to the type repository.
+            // A line holding one NUL character is a null.
+            if (_s.Peek() == '\0') { _s.ReadLine(); return null; }
+            // int, double, bool (a number), enums and string are read here; other primitives go on to
+            // the type repository.
             if (t == typeof(string))
                 return _s.ReadLine();
             if (t.IsPrimitive)
@@ -31,7 +34,11 @@ namespace GeneratedCommon.Serialization
                     return int.Parse(_s.ReadLine());
                 if (t == typeof(double))
                     return double.Parse(_s.ReadLine());
+                if (t == typeof(bool))
+                    return long.Parse(_s.ReadLine()) != 0;
             }
+            else if (t.IsEnum)
+                return Enum.ToObject(t, long.Parse(_s.ReadLine()));
             else if (t.IsNullable())
                 return Deserialize(t.GetGenericArguments()[0]);
 

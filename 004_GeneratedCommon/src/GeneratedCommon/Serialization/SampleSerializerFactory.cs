@@ -38,12 +38,17 @@ namespace GeneratedCommon.Serialization
 
 		public void Serialize(object value)
 		{
-			// A null value writes nothing, not even an empty line, so a reader cannot tell that a
-			// null array item or field was there.
-			if (value == null) return;
+			// A null value is written as a line holding one NUL character, so a reader can tell
+			// that a null array item or field was there.
+			if (value == null) { _s.WriteLine('\0'); return; }
 
 			var ti = TypeRepository.Get(value.GetType());
-			if (ti.IsSimple)
+			// Enums and bools are written as numbers (a bool as 1 or 0).
+			if (ti.IsEnum() || value is bool)
+			{
+				_s.WriteLine(Convert.ToInt64(value));
+			}
+			else if (ti.IsSimple)
 			{
 				_s.WriteLine(value.ToString());
 			}
@@ -71,8 +76,7 @@ namespace GeneratedCommon.Serialization
 					var cti = (ComplexTypeInfo)ti;
 					foreach (var item in cti.Fields)
 					{
-						// Each field is written as its key line followed by its value. A null
-						// value leaves the key with nothing after it.
+						// Each field is written as its key line followed by its value.
 						_s.WriteLine(item.Key);
 
 						var longValue = accessor.Get(item.Index);

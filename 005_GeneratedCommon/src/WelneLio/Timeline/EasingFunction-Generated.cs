@@ -551,9 +551,10 @@ namespace WelneLio.Timeline
         }
         protected override float Function(float t)
         {
-            // A single step jumps straight to full progress for every t, which also keeps the
-            // division below from using StepCount - 1 = 0.
-            if (this.StepCount == 1) { return 1f; }
+            // A single step jumps straight to full progress once t leaves 0 (so every mode still
+            // starts at 0 and ends at 1), which also keeps the division below from using
+            // StepCount - 1 = 0.
+            if (this.StepCount == 1) { return t > 0 ? 1f : 0f; }
             else
             {
                 var thresholdInterval = 1f / this.StepCount;

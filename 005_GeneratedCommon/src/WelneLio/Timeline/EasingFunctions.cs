@@ -405,6 +405,9 @@ namespace WelneLio.Timeline
 
         protected override float Function(float t)
         {
+            // The bounce below is the ease-out shape; it is taken at 1 - t and flipped, so the
+            // core is the ease-in shape like the other curves.
+            t = 1 - t;
             // Each segment is a parabola with the same 7.5625 factor, and the segments join
             // without a jump. At t = 0.363636 the first gives about 7.5625 × 0.1322 ≈ 1.0. The
             // second gives 7.5625 × 0.0331 + 0.75 ≈ 1.0.
@@ -436,7 +439,7 @@ namespace WelneLio.Timeline
                 t = q * r * t + 0.984375f;
             }
 
-            return t;
+            return 1 - t;
         }
     }
 
@@ -612,7 +615,9 @@ namespace WelneLio.Timeline
             if (t == 1) return 1;
             var p = 0.3f; // this is the period. 
             var s = p / (2 * Math.PI) * Math.Asin(1);
-            return (float)(Math.Pow(2, -10 * t) * Math.Sin((t * 1 - s) * (2 * Math.PI) / p) + 1);
+            // The ease-out shape taken at 1 - t and flipped, so the core is the ease-in shape.
+            t = 1 - t;
+            return (float)-(Math.Pow(2, -10 * t) * Math.Sin((t * 1 - s) * (2 * Math.PI) / p));
         }
     }
 

@@ -89,11 +89,11 @@ namespace GeneratedCommon.Perf.Serialization
         }
 
         /// <summary>
-        /// Components past Length come out as 0.
+        /// Components past Length come out as -1, as the head of the empty path does.
         /// </summary>
         public void Deconstruct(out int i1, out int i2, out int i3, out int i4)
         {
-            i1 = _1; i2 = _2; i3 = _3; i4 = _4;
+            i1 = Length > 0 ? _1 : -1; i2 = Length > 1 ? _2 : -1; i3 = Length > 2 ? _3 : -1; i4 = Length > 3 ? _4 : -1;
         }
 
         public void Deconstruct(out int i1, out int i2, out int i3, out int i4, out int i5, out int i6, out int i7)

@@ -16,9 +16,12 @@ namespace GeneratedCommon.Perf.Serialization
             TWrite shapes = default;
 
             if (rank != -1) {
-                // The indexed path reads x[rank] before any null check, so x must be non-null and
-                // hold the key when rank is set.
-                var value = x[rank];
+                // A key no longer held is written as null, which ReadMap takes as its removal; x
+                // must be non-null when rank is set.
+                if (!x.TryGetValue(rank, out var value)) {
+                    f.WriteNull();
+                    return;
+                }
                 shapes.Write(ref f, ref value, indexes);
                 return;
             }
