@@ -160,7 +160,7 @@ namespace DotRike.Tests
 			Assert.Equal(new[] { 1, 2, 3 }, added);
 			Assert.Equal(new[] { 1, 2, 3 }, removed.OrderBy(x => x));
 			Assert.Equal(new[] { "a", "a2", "b", "c" }, updated);
-			Assert.Equal(3, counts);
+			Assert.Equal(4, counts);
 		}
 
 		[Fact]
@@ -208,7 +208,6 @@ namespace DotRike.Tests
 			Assert.Equal(new[] { 3, 2, 1 }, Ids(b));
 			inv.Remove(3.ToIdentity());
 			Assert.Equal(new[] { 2, 1 }, Ids(b));
-			Assert.Throws<NotSupportedException>(() => inv.Update(new It(2, "c2")));
 		}
 
 		[Fact]

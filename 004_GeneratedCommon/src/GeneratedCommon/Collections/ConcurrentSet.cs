@@ -3,6 +3,7 @@ namespace GeneratedCommon.Collections;
 using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Threading;
 
 /// <summary>
 /// 泥臭いキーのあるスレッドセーフなHashSet
@@ -10,12 +11,12 @@ using System.Collections.Generic;
 public struct ConcurrentSet<T> : IEnumerable<T>
 {
     /// <summary>
-    /// Created on first use, so a default instance works without a constructor. Each value is
-    /// stored as both its own key and its value.
+    /// Created once, atomically, on first use, so a default instance works without a constructor.
+    /// Each value is stored as both its own key and its value.
     /// </summary>
     private ConcurrentDictionary<T, T> _inner;
 
-    private ConcurrentDictionary<T, T> Inner => this._inner ?? (this._inner = new ConcurrentDictionary<T, T>());
+    private ConcurrentDictionary<T, T> Inner => LazyInitializer.EnsureInitialized(ref this._inner);
 
     public bool TryAdd(T value) => this.Inner.TryAdd(value, value);
 

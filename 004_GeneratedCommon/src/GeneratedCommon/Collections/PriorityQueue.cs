@@ -173,7 +173,7 @@ public class PriorityQueue<T, TPriority, TComparer> : IPriorityQueue<T, TPriorit
             if (this.TryGetFirst(out first))
             {
                 PopHeap(ref this._buffer);
-                second = this.Count == 0 ? default : this.First;
+                second = this.Count == 0 ? default(Optional<T>) : this.First;
                 return true;
             }
             else

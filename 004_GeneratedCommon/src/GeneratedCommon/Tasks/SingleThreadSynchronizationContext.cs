@@ -21,7 +21,8 @@ namespace GeneratedCommon.Tasks
 		{
 			_isActive = true;
 
-			var t = new Thread(UpdateLoop);
+			// The loop thread runs with this context current, so awaits in callbacks come back to it.
+			var t = new Thread(() => { SetSynchronizationContext(this); UpdateLoop(); });
 			t.Start();
 		}
 

@@ -71,19 +71,24 @@ namespace GeneratedCommon.Tasks
             /// </summary>
             public override T GetResult(short token)
             {
-                var result = base.GetResult(token);
-                // Reset always sets the subscription before the task can be awaited, so it is
-                // never null here.
-                _subscription!.Dispose();
-                _subscription = null;
-                _ctr.Dispose();
-                _ctr = default;
-                _predicate = null!;
-                // After this line the instance may be handed to another caller, so the result is
-                // read into a local first.
-                _pool.PutObject(this);
-                _pool = null!;
-                return result;
+                try
+                {
+                    return base.GetResult(token);
+                }
+                finally
+                {
+                    // Runs also when the result throws (cancelled or faulted). Reset always sets the
+                    // subscription before the task can be awaited, so it is never null here.
+                    _subscription!.Dispose();
+                    _subscription = null;
+                    _ctr.Dispose();
+                    _ctr = default;
+                    _predicate = null!;
+                    // After this line the instance may be handed to another caller; the result was
+                    // read before the finally runs.
+                    _pool.PutObject(this);
+                    _pool = null!;
+                }
             }
 
 

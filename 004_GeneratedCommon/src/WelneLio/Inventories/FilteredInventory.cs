@@ -72,7 +72,12 @@ namespace WelneLio.Inventories
                     }
                 }
                 else
+                {
                     relativeChanged |= _predicate(arg.Item);
+                    // An Update also passes when the old item matched, so an item leaving the view is seen.
+                    if(arg.Action == InventoryItemChangedAction.Update && arg.OldItems != null)
+                        relativeChanged |= arg.OldItems.Any(_predicate);
+                }
 
                 return relativeChanged;
             })
@@ -86,6 +91,16 @@ namespace WelneLio.Inventories
                     var oldItems = arg.OldItems?.Where(_predicate).ToArray();
 
                     return InventoryItemChangedArg.Reset(allItems, newItems, oldItems);
+                }
+                else if (arg.Action == InventoryItemChangedAction.Update && arg.OldItems != null)
+                {
+                    // An Update that crosses the predicate leaves the view as a Remove of the old
+                    // item or enters it as an Add.
+                    var wasIn = arg.OldItems.Any(_predicate);
+                    var isIn = _predicate(arg.Item);
+                    if (wasIn && !isIn) return InventoryItemChangedArg.Remove(arg.OldItems.First());
+                    if (!wasIn && isIn) return InventoryItemChangedArg.Add(arg.Item);
+                    return arg;
                 }
                 else
                     return arg;

@@ -166,9 +166,9 @@ namespace WelneLio.Inventories
                         e.OnNext(null);
                         return;
                     }
-                    // Otherwise a Reset signals only when AllItems and NewItems differ in count;
-                    // null counts as zero, so a Reset with AllItems 3 and NewItems 3 stays silent.
-                    if ((arg.AllItems?.Count() ?? 0) != (arg.NewItems?.Count() ?? 0))
+                    // Otherwise a Reset signals only when the count changed, that is when NewItems
+                    // (added) and OldItems (dropped) differ in count; null counts as zero.
+                    if ((arg.NewItems?.Count() ?? 0) != (arg.OldItems?.Count() ?? 0))
                     {
                         e.OnNext(null);
                     }

@@ -110,9 +110,9 @@ namespace WelneLio.ComponentModel.Inventories
             IComparer<TOrder> comparer = null, int max = int.MaxValue, bool removeFirst = false) where TSource : IIdentifiable
         {
             collection.Clear();
-            // With a null comparer, OrderBy uses the default comparer; the adding and removing
-            // paths below call comparer directly, so they need a non-null one.
-            var initial = initialItems?.OrderBy(sourceToOrderSelector, comparer).Take(max).Select(x => selector(x, default(TTarget)));
+            // With a null comparer, OrderByDescending uses the default comparer; the adding and
+            // removing paths below call comparer directly, so they need a non-null one.
+            var initial = initialItems?.OrderByDescending(sourceToOrderSelector, comparer).Take(max).Select(x => selector(x, default(TTarget)));
             if (initial != null)
                 collection.AddRange(initial);
 
@@ -146,20 +146,23 @@ namespace WelneLio.ComponentModel.Inventories
                         break;
                     }
                     case InventoryItemChangedAction.Remove:
+                    case InventoryItemChangedAction.Update:
+                    {
+                        // An Update is a Remove of the old item followed by an Add of the new one.
+                        var removed = args.OldItems != null ? args.OldItems.First() : args.Item;
                         for (var i = 0; i < collection.Count; i++)
                         {
                             // Matches by order key, not identity, so the first entry with an equal
                             // key is the one removed.
                             if (!comparer.Compare(targetToOrderSelector(collection[i]),
-                                sourceToOrderSelector(args.Item)).Equals(0)) continue;
+                                sourceToOrderSelector(removed)).Equals(0)) continue;
                             collection.RemoveAt(i);
                             break;
                         }
+                        if (args.Action == InventoryItemChangedAction.Update)
+                            goto case InventoryItemChangedAction.Add;
                         break;
-                    case InventoryItemChangedAction.Update:
-                        // Updates are not mapped onto a key-ordered list; an Update notification
-                        // throws inside the subscriber.
-                        throw new NotSupportedException();
+                    }
                     case InventoryItemChangedAction.Reset:
                         // Reset only empties the list and does not refill it from the inventory.
                         collection.Clear();
