@@ -88,7 +88,7 @@ namespace WelneLio.UI.Cache
             // throw ObjectDisposedException.
             _cache = null;
 
-            await cache;
+            (await cache).ClearCache();
         }
 
         private Task<ContentCache<TComponent>> GetContentCache()

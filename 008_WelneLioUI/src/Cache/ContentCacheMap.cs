@@ -31,13 +31,13 @@ namespace WelneLio.UI.Cache
 
         public async ValueTask<TContentType> GetContentAsync(TKey key, GameObject parent, CancellationToken ct)
         {
-            return (await GetContentCacheAsync(key, 1, ct)).GetContent(parent);
+            return (await GetContentCacheAsync(key, 1, ct))?.GetContent(parent);
         }
 
         public async ValueTask<TContentType> GetContentAsync(TKey key, Transform parent, CancellationToken ct,
             int? layer = null)
         {
-            return (await GetContentCacheAsync(key, 1, ct)).GetContent(parent, layer);
+            return (await GetContentCacheAsync(key, 1, ct))?.GetContent(parent, layer);
         }
 
         private async ValueTask<ContentCache<TContentType>> GetContentCacheAsync(TKey key, int initialCount,
@@ -80,7 +80,8 @@ namespace WelneLio.UI.Cache
         {
             var prefab = await _prefabLoader.Invoke(key, ct);
             ct.ThrowIfCancellationRequested();
-            return new ContentCache<TContentType>(initialCount, prefab.gameObject, CacheLayer.gameObject, _releaseMode);
+            // A missing prefab gives no cache, so the caller gets no content.
+            return prefab == null ? null : new ContentCache<TContentType>(initialCount, prefab.gameObject, CacheLayer.gameObject, _releaseMode);
         }
 
         public void ReleaseContent(TKey key, TContentType content)
@@ -126,14 +127,14 @@ namespace WelneLio.UI.Cache
             {
                 if (task.Status == TaskStatus.RanToCompletion)
                 {
-                    task.Result.ClearCache();
+                    task.Result?.ClearCache();
                 }
             }
             else
             {
                 try
                 {
-                    (await task).ClearCache();
+                    (await task)?.ClearCache();
                 }
                 catch (OperationCanceledException)
                 {

@@ -129,6 +129,11 @@ namespace WelneLio.UI.Controls
                 .Where(_ => this.IsPullup)
                 .Where(_ => !this.ItemsSource.IsFrontEnd)
                 .Subscribe(_ => RefreshingAsync(ItemsSource.MoveFront).FireAndForget());
+            this._dragBehaviour
+                .OnEndDrag
+                .Where(_ => this.IsPulldown)
+                .Where(_ => !this.ItemsSource.IsBackEnd)
+                .Subscribe(_ => RefreshingAsync(ItemsSource.MoveBack).FireAndForget());
         }
 
         [SerializeField, Tooltip("ミリ秒")]

@@ -19,7 +19,7 @@ namespace WelneLio.UI.Controls
     {
         /// <summary>
         /// Keyed by item index; null means the row has not been measured yet, so DefaultContentSize
-        /// stands in for it in the content size and in averages.
+        /// stands in for it in the content size.
         /// </summary>
         internal Dictionary<int, float?> HeightCache { get; } = new Dictionary<int, float?>();
         private ListItemManager _listItems = new ListItemManager();
@@ -89,8 +89,9 @@ namespace WelneLio.UI.Controls
             _scrollRectContentSize = (DefaultContentSize + Layout.spacing) * ItemsSource.Count - Layout.spacing;
 
             // Initialize clears the visible rows, so the next range query returns the initializing
-            // range and the list is rebuilt from index 0.
+            // range and the list is rebuilt from index 0; the layout restacks from the top.
             _listItems.Initialize(this);
+            Layout.Clear();
 
             UpdateItems();
         }
@@ -336,8 +337,8 @@ namespace WelneLio.UI.Controls
                 if (!_visibleItems.Any())
                     return VisibleIndexRange.InitialzingRange;
 
-                // The average is computed at most once and shared by both searches below; it is
-                // never smaller than DefaultContentSize.
+                // The average of the measured rows is computed at most once and shared by both
+                // searches below; DefaultContentSize stands in while no row is measured.
                 float? averageHeight = null;
 
                 var count = items.Count;
@@ -352,9 +353,9 @@ namespace WelneLio.UI.Controls
                         if (averageHeight != null)
                             return averageHeight.GetValueOrDefault();
 
-                        averageHeight = Math.Max(
-                            _owner.HeightCache.Values.Where(x => x != null).Average().GetValueOrDefault(),
-                            _owner.DefaultContentSize);
+                        averageHeight =
+                            _owner.HeightCache.Values.Where(x => x != null).Average() ??
+                            _owner.DefaultContentSize;
                         return averageHeight.GetValueOrDefault();
                     },
                     min: 0,
@@ -369,9 +370,9 @@ namespace WelneLio.UI.Controls
                         if (averageHeight != null)
                             return averageHeight.GetValueOrDefault();
 
-                        averageHeight = Math.Max(
-                            _owner.HeightCache.Values.Where(x => x != null).Average().GetValueOrDefault(),
-                            _owner.DefaultContentSize);
+                        averageHeight =
+                            _owner.HeightCache.Values.Where(x => x != null).Average() ??
+                            _owner.DefaultContentSize;
                         return averageHeight.GetValueOrDefault();
                     },
                     min: 0,
