@@ -88,7 +88,7 @@ namespace DotRike.Tests
 			CommonDialogPrefab();
 			var back = new Subject<Null>();
 			var group = Group(new CachedDialogManager(back,
-				(name, ct) => Task.FromResult(Resources.Load<GameObject>("Dialogs/" + name).GetComponent<DialogBase>()), new GameObject("Cache").transform));
+				(name, ct) => Task.FromResult(Resources.Load<GameObject>("Dialogs/" + name)?.GetComponent<DialogBase>()), new GameObject("Cache").transform));
 			var (yes, first) = Show(group, g => g.ShowAsync("Title", "Save?", CommonDialogMode.OkCancel));
 			Tap(first, "Yes");
 			Assert.True(UnityScope.Result(yes));
@@ -105,6 +105,12 @@ namespace DotRike.Tests
 			Assert.False(fixedDialog.IsCompleted);
 			Tap(d, "Close");
 			Assert.False(UnityScope.Result(fixedDialog));
+
+			// A model whose prefab the cache cannot load falls back to the common dialog.
+			(var plain, d) = Show(group, g => g.ShowAsync<bool>(42));
+			Assert.Equal("Close", Buttons(d));
+			Tap(d, "Close");
+			Assert.False(UnityScope.Result(plain));
 		}
 	}
 }
