@@ -56,7 +56,9 @@ namespace BrateVo.DotRike.Game
             // by the drama view (its element views made in code, as no templates are in the tree).
             var audio = new AudioPlayer(new UnityAudioEngine(new UnityResourcesResourceProvider { RootPath = "Sounds" }, gameObject));
             this.SetDataBagValue(audio);
-            _dramaView.ElementViewFactory = new DynamicElementViewFactory();
+            // Its art (backgrounds, portraits) loads from Resources, as the sounds do from Resources/Sounds.
+            _dramaView.ResourceProvider = new UnityResourcesResourceProvider();
+            _dramaView.ElementViewFactory = new DynamicElementViewFactory { ResourceProvider = _dramaView.ResourceProvider };
             _dramaView.Scene = new Scene();
             this.SetDataBagValue(new DramaPlayer(_dramaView.Scene, audio, new ElementStateManager(_dramaView)));
 

@@ -177,10 +177,10 @@ namespace BrateVo.Drama.Player
         {
             Scene.Name = libetto.Name;
             // Only the given dimensions change. Example: Width 800 with no Height keeps the
-            // current height.
+            // current height. The root panel is sized with the scene.
             if (libetto.Width != null || libetto.Height != null)
             {
-                Scene.Size = new Size(libetto.Width ?? Scene.Size.Width, libetto.Height ?? Scene.Size.Height);
+                Scene.Size = context.Root.Size = new Size(libetto.Width ?? Scene.Size.Width, libetto.Height ?? Scene.Size.Height);
             }
 
             await PlayAsync(libetto.Instruction, context, ct);
@@ -898,16 +898,14 @@ namespace BrateVo.Drama.Player
             // Every choice is put into its selection state before listening, so all options are
             // presented before a reaction can be accepted.
             await Task.WhenAll(dic.Select(x => ElementStateManager!.GoToStateAsync(x.Value, "Selection", ct)));
-            var resultElement = await _waiting.Receive(dic.Values, ct);
+            // A reaction naming an element outside the offered set (a plain tap) is not an answer:
+            // the choice waits on until one of the offered elements is chosen.
+            Element resultElement;
+            do resultElement = await _waiting.Receive(dic.Values, ct);
+            while (!dic.Values.Contains(resultElement));
 
-            // A reaction naming an element outside the offered set matches nothing. selectedItem
-            // is then null and the method returns with no state change and no selection recorded.
             var selectedKv = dic.FirstOrDefault(kv => kv.Value == resultElement);
             var selectedItem = action.Items.FirstOrDefault(x => x.ElementName == selectedKv.Key);
-            if (selectedItem == null)
-            {
-                return;
-            }
 
             var unselectedElement = dic.Values.Where(x => x != selectedKv.Value);
             await Task.WhenAll(

@@ -1,5 +1,6 @@
 using System;
 using BrateVo.Drama.ViewModels;
+using WelneLio.Resource;
 using UnityEngine;
 using Image = BrateVo.Drama.ViewModels.Image;
 
@@ -7,6 +8,11 @@ namespace BrateVo.Drama.Views.Unity
 {
     public partial class DynamicElementViewFactory : IElementViewFactory
     {
+        /// <summary>
+        /// Loads the sprites of the image and message views it makes.
+        /// </summary>
+        public IResourceProvider ResourceProvider { get; set; }
+
         public IElementView CreateElementView(Element element, Transform parent)
         {
             // The object is named after the element type; for example a Panel gives "PanelView".

@@ -78,6 +78,12 @@ namespace BrateVo.Drama.Views.Unity
 
             // With a null background, the previous image stays because nothing clears it.
             disposable.Add(_background.Bind(Element.Background, ResourceProvider));
+            // Its colour too, followed when it is replaced; none leaves the image's colour as it is.
+            var background = Element.Background;
+            disposable.Add(new Binding(background, nameof(Background.Color), (CompositeDisposable d) =>
+            {
+                if (background.Color != null) d.Add(_background.Bind(background.Color));
+            }));
         }
     }
 }

@@ -154,15 +154,13 @@ namespace BrateVo.Drama.Views.Unity
         {
             if (_elementRoot == null) return;
 
-            if (Scene == null || Scene.Element == null)
+            // Every existing child view is destroyed, so the previous root element's view goes.
+            foreach (Transform child in _elementRoot)
             {
-                // With no root element every existing child view is destroyed.
-                foreach (Transform child in _elementRoot)
-                {
-                    Destroy(child.gameObject);
-                }
-                return;
+                Destroy(child.gameObject);
             }
+
+            if (Scene == null || Scene.Element == null) return;
 
             ElementViewFactory.CreateElementView(Scene.Element, this._elementRoot);
         }

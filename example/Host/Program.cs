@@ -1,7 +1,8 @@
 // The start's host: it does Unity's part and no more. It builds the main scene in code as Unity would load it from
 // the scene file (the root GameObject with MainScene, its page panel, page cache panel, camera and drama view set into
-// MainScene's serialized fields), then drives the stand-in engine's frame loop. The game's server and time stand-ins run in this
-// process, at the addresses of game/Resources/Settings/AppSettings.json.
+// MainScene's serialized fields, and the drama view's background, element root and name into its own), then drives the
+// stand-in engine's frame loop. The game's server and time stand-ins run in this process, at the addresses of
+// game/Resources/Settings/AppSettings.json.
 // Options: --frames N stops after N frames; without it the host runs until Enter is pressed or input closes.
 // Exit code: 1 if the program logged an error, else 0.
 using System;
@@ -17,6 +18,7 @@ using BrateVo.Drama.Views.Unity;
 using GameServer;
 using TimeServer;
 using UnityEngine;
+using UnityEngine.UI;
 
 static class Host
 {
@@ -50,7 +52,12 @@ static class Host
         Set(scene, "_pageCachePanel", Child(root, "PageCache").transform);
         Set(scene, "_camera", Child(root, "Camera").AddComponent<Camera>());
         var drama = Child(root, "Drama").AddComponent<SceneView>();
+        Set(drama, "_backgroundColor", Child(drama.gameObject, "BackgroundColor").AddComponent<Image>());
+        var background = Child(drama.gameObject, "BackgroundImage").AddComponent<Image>();
+        Set(drama, "_backgroundImage", background);
+        Set(drama, "_backgroundOpacity", background.gameObject.AddComponent<CanvasGroup>());
         Set(drama, "_elementRoot", Child(drama.gameObject, "Elements").transform);
+        Set(drama, "_name", Child(drama.gameObject, "Name").AddComponent<Text>());
         Set(scene, "_dramaView", drama);
         root.SetActive(true);
 
@@ -87,7 +94,8 @@ static class Host
 
     static void Set(object target, string field, object value)
     {
+        // The nearest declaration: SceneView's _name, not the engine Object's.
         for (var t = target.GetType(); t != null; t = t.BaseType)
-            t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)?.SetValue(target, value);
+            if (t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is { } f) { f.SetValue(target, value); return; }
     }
 }
