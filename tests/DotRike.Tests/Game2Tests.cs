@@ -10,6 +10,7 @@ using GeneratedCommon.Api;
 using GeneratedCommon.Serialization;
 using GeneratedCommon.Serialization.Json;
 using UnityEngine;
+using WelneLio.Inventories;
 using WelneLio.Storage;
 using Xunit;
 
@@ -119,6 +120,15 @@ namespace DotRike.Tests
 			Assert.True(game.DungeonModel.RescueItemsFromDungeonInterruptionData());
 			Assert.Equal(new[] { 1, 2 }, game.ItemModel.BaggageItems.Items.Select(x => x.ItemMasterId));
 			Assert.Empty(game.ItemModel.EquippedItems);
+		});
+
+		[Fact]
+		public void KillsOfOneNewGalleryInOneBatchCountTogether() => GameModelTests.OnEngine(async () =>
+		{
+			var gallery = (await Start()).GalleryModel;
+			// Slimes (enemy 1) and a golem (enemy 2) both belong to gallery 1, not yet in the book.
+			gallery.AddGalleryAchievements(new GalleryAchievement[] { gallery.CreateGalleryAchievementEnemy(1, killedCount: 3), gallery.CreateGalleryAchievementEnemy(2, killedCount: 2), gallery.CreateGalleryAchievementEnemy(1, killedCount: 4) });
+			Assert.Equal(9, ((GalleryAchievementEnemy)gallery.GalleryAchievements.GetItem(new Identity(1))).KilledCount);
 		});
 	}
 }

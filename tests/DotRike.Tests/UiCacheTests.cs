@@ -14,14 +14,14 @@ namespace DotRike.Tests
 	[Collection("Application")]
 	public class UiCacheTests
 	{
-		static PooledView Prefab()
+		internal static PooledView Prefab()
 		{
 			var prefab = new GameObject("prefab");
 			prefab.AddComponent<BindingTarget>();
 			return prefab.AddComponent<PooledView>();
 		}
 
-		static T Get<T>(ValueTask<T> task) => UnityScope.Result(task.AsTask());
+		internal static T Get<T>(ValueTask<T> task) => UnityScope.Result(task.AsTask());
 
 		[Fact]
 		public void PooledContentIsReleasedAndReused()

@@ -12,7 +12,7 @@ using Bag = DotRike.Tests.Gc5CommonTypesTests.Bag;
 
 namespace DotRike.Tests
 {
-	public class Issue17FormatEasingTests
+	public class GcFormatEasingTests
 	{
 		static void Carry(Bag src, Bag dst, Indexes change)
 		{

@@ -20,7 +20,7 @@ namespace DotRike.Tests
 	// A drama played as a page plays it: MainScene booted as example/Host boots it, the GameModel and the DramaPlayer taken
 	// from the DataBag, a DramaMaster of the loaded masters converted with ToGeneralDrama, shown by MainScene's own drama view.
 	[Collection("Application")]
-	public class Issue20DramaInMainSceneTests
+	public class DramaInMainSceneTests
 	{
 		static MainScene Boot(string serverUrl)
 		{

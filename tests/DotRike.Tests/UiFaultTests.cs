@@ -10,12 +10,13 @@ using UnityEngine.UI;
 using WelneLio.UI.Cache;
 using WelneLio.UI.Controls;
 using Xunit;
+using static DotRike.Tests.UiCacheTests;
 
 namespace DotRike.Tests
 {
-	// Issue 19, part 008: the controls tried as a new user would.
+	// Part 008: faults seen when the controls were tried as a new user would.
 	[Collection("Application")]
-	public class Issue19ControlsTests
+	public class UiFaultTests
 	{
 		static ScrollRect Scroll(float viewHeight, out RectTransform content)
 		{
@@ -54,15 +55,6 @@ namespace DotRike.Tests
 			Assert.EndsWith(Rows(22, 27), Ui.Bound(list));
 			Assert.Empty(reported);
 		}
-
-		static PooledView Prefab()
-		{
-			var prefab = new GameObject("prefab");
-			prefab.AddComponent<BindingTarget>();
-			return prefab.AddComponent<PooledView>();
-		}
-
-		static T Get<T>(ValueTask<T> task) => UnityScope.Result(task.AsTask());
 
 		[Fact]
 		public void DisposedCacheDestroysItsPoolAndAMissingPrefabGivesNoContent()

@@ -16,9 +16,9 @@ namespace DotRike.Tests
 	// A page with neither a prefab under "Pages/" nor a scene.
 	public class NavDPage : NavPage { }
 
-	// Issue 19, part 014: pages, navigation and dialogs as a new user builds them on the stand-in.
+	// Part 014: pages, navigation and dialogs as a new user builds them on the stand-in.
 	[Collection("Application")]
-	public class Issue19NavigationTests
+	public class NavFaultTests
 	{
 		[Fact]
 		public void TheFirstPageFromAPrefabIsShownAndAPageWithNeitherPrefabNorSceneIsNotFound()

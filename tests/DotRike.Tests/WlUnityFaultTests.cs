@@ -16,7 +16,7 @@ using Object = UnityEngine.Object;
 namespace DotRike.Tests
 {
 	[Collection("Application")]
-	public class Issue18Tests
+	public class WlUnityFaultTests
 	{
 		static DelegateResourceLoader<byte[]> Piece(params byte[] b) => new(_ => Task.FromResult(b));
 

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace DotRike.Tests
 {
-	public class Issue17InventoryTaskTests
+	public class GcInventoryTaskTests
 	{
 		class Weapon : IIdentifiable
 		{
