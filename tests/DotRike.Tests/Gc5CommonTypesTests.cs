@@ -100,7 +100,7 @@ namespace DotRike.Tests
 			protected override void ReadImpl(Indexes i, ref Parser p) { var (_, rest) = i; MapSerializeExetnsions.ReadMap<IdValue<Bag>, IdValue<Bag>.Shapes>(ref p, ref Items, rest); }
 		}
 
-		static void Carry(Bag src, Bag dst, params Indexes[] changes)
+		internal static void Carry(Bag src, Bag dst, params Indexes[] changes)
 		{
 			var f = new Formatter(16);
 			src.Write(changes, ref f);

@@ -9,20 +9,12 @@ using WelneLio.Inventories;
 using WelneLio.Timeline;
 using Xunit;
 using Bag = DotRike.Tests.Gc5CommonTypesTests.Bag;
+using static DotRike.Tests.Gc5CommonTypesTests;
 
 namespace DotRike.Tests
 {
 	public class GcFormatEasingTests
 	{
-		static void Carry(Bag src, Bag dst, Indexes change)
-		{
-			var f = new Formatter(16);
-			src.Write(change, ref f);
-			using var memory = f.GetMemory();
-			var p = new Parser(memory.Memory.Span);
-			dst.Read(ref p);
-		}
-
 		[Fact]
 		public void BoundPerfMapSeesAWholeMapChangeAsResetAndACarriedRemoval()
 		{
