@@ -212,25 +212,36 @@ namespace UnityEngine
             }
         }
 
+        // As Unity does: the whole hierarchy gets OnDisable, then OnDestroy, while all of it is alive; only then is it dropped.
         static void DestroyTree(GameObject go)
         {
-            foreach (var c in go._components.ToArray()) if (!(c is Transform)) DestroyComponent(c);
-            foreach (var child in go.transform._children.ToArray()) DestroyTree(child.gameObject);
-            Coroutine.StopOwnedBy(go);
-            go.transform._destroyed = true;
-            go._destroyed = true;
-            s_gameObjects.Remove(go);
+            var tree = go.transform.DepthFirst().ToList();
+            var parts = tree.SelectMany(g => g._components.Where(c => !(c is Transform))).ToList();
+            foreach (var c in parts) if (c is MonoBehaviour mb && mb._enableState && !mb._destroyed) { mb._enableState = false; MessageCache.Invoke(mb, "OnDisable"); }
+            foreach (var c in parts) SendDestroy(c);
+            foreach (var c in parts) if (!c._destroyed) MarkDestroyed(c);
+            foreach (var g in tree)
+            {
+                Coroutine.StopOwnedBy(g);
+                g.transform._destroyed = true;
+                g._destroyed = true;
+                s_gameObjects.Remove(g);
+            }
         }
 
-        static void DestroyComponent(Component c)
+        static void DestroyComponent(Component c) { SendDestroy(c); MarkDestroyed(c); }
+
+        static void SendDestroy(Component c)
         {
-            if (c is MonoBehaviour mb)
-            {
-                if (mb._enableState) { mb._enableState = false; MessageCache.Invoke(mb, "OnDisable"); }
-                Coroutine.StopWhere(x => x._owner == mb);
-                if (mb._awoken) MessageCache.Invoke(mb, "OnDestroy");
-                s_behaviours.Remove(mb);
-            }
+            if (!(c is MonoBehaviour mb) || mb._destroyed) return;
+            if (mb._enableState) { mb._enableState = false; MessageCache.Invoke(mb, "OnDisable"); }
+            Coroutine.StopWhere(x => x._owner == mb);
+            if (mb._awoken) MessageCache.Invoke(mb, "OnDestroy");
+        }
+
+        static void MarkDestroyed(Component c)
+        {
+            if (c is MonoBehaviour mb) s_behaviours.Remove(mb);
             if (c is ITick t) s_tickers.Remove(t);
             c._destroyed = true;
             c.OnDestroyedByEngine();

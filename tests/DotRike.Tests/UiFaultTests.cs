@@ -57,6 +57,28 @@ namespace DotRike.Tests
 		}
 
 		[Fact]
+		public void VerticalListDestroyedWithItsHolderClearsItsViewsWithoutAnError()
+		{
+			using var _ = Ui.Scope(out var reported);
+			var holder = new GameObject("page", typeof(RectTransform));
+			var scroll = Scroll(300, out var content);
+			scroll.transform.SetParent(holder.transform, false);
+			content.gameObject.AddComponent<VirtualizingVerticalLayoutGroup>();
+			var list = Ui.List<VirtualizingVerticalListView>(Ui.Prefab<UiItem>("row"), content.gameObject);
+			list.DataContext = new ObservableCollection<string>(Enumerable.Range(0, 40).Select(i => $"r{i:00}"));
+			UnityScope.Until(() => Ui.Bound(list).StartsWith("r00"), 50);
+			scroll.verticalNormalizedPosition = 0.5f;
+			EngineLoop.Frame();
+			Assert.NotEmpty(list.HeightCache);
+
+			UnityEngine.Object.Destroy(holder);
+			EngineLoop.Frame();
+			Assert.True(list == null);
+			Assert.Empty(list.HeightCache);
+			Assert.Empty(reported);
+		}
+
+		[Fact]
 		public void DisposedCacheDestroysItsPoolAndAMissingPrefabGivesNoContent()
 		{
 			using var _ = Ui.Scope(out var reported);
