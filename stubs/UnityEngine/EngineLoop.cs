@@ -217,7 +217,7 @@ namespace UnityEngine
         {
             var tree = go.transform.DepthFirst().ToList();
             var parts = tree.SelectMany(g => g._components.Where(c => !(c is Transform))).ToList();
-            foreach (var c in parts) if (c is MonoBehaviour mb && mb._enableState && !mb._destroyed) { mb._enableState = false; MessageCache.Invoke(mb, "OnDisable"); }
+            HierarchyActiveChanged(go, false);
             foreach (var c in parts) SendDestroy(c);
             foreach (var c in parts) if (!c._destroyed) MarkDestroyed(c);
             foreach (var g in tree)
