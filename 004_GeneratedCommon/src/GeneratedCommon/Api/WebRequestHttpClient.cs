@@ -34,7 +34,16 @@ namespace GeneratedCommon.Api
         {
             var req = CreateRequest(url, headers);
             req.Method = "GET";
-            return await SendAsBytesAsync(req).ConfigureAwait(false);
+            ct.ThrowIfCancellationRequested();
+            using var registration = ct.Register(() => req.Abort());
+            try
+            {
+                return await SendAsBytesAsync(req).ConfigureAwait(false);
+            }
+            catch (Exception) when (ct.IsCancellationRequested)
+            {
+                throw new OperationCanceledException(ct);
+            }
         }
 
         public override async Task<byte[]> PostAsync(string url, byte[] content, Dictionary<string, string>? headers, CancellationToken ct, IProgress<float>? progress)
@@ -45,16 +54,20 @@ namespace GeneratedCommon.Api
             if (content == null)
                 content = new byte[0];
             byte[]? res = null;
+            ct.ThrowIfCancellationRequested();
+            using var registration = ct.Register(() => req.Abort());
             try
             {
                 using (var reqStream = req.GetRequestStream())
                 {
-                    await reqStream.WriteAsync(content, 0, content.Length);
+                    await reqStream.WriteAsync(content, 0, content.Length, ct);
                 }
                 res = await SendAsBytesAsync(req).ConfigureAwait(false);
             }
             catch (Exception ex)
             {
+                if (ct.IsCancellationRequested)
+                    throw new OperationCanceledException(ct);
                 // HandleException always throws, so res is set whenever this method returns.
                 HandleException(ex, url);
             }
@@ -75,7 +88,10 @@ namespace GeneratedCommon.Api
             {
                 foreach (var kv in headers)
                 {
-                    req.Headers[kv.Key] = kv.Value;
+                    if (string.Equals(kv.Key, "Content-Type", StringComparison.OrdinalIgnoreCase))
+                        req.ContentType = kv.Value;
+                    else
+                        req.Headers[kv.Key] = kv.Value;
                 }
             }
             return req;
