@@ -54,9 +54,9 @@ namespace GeneratedCommon.Common
             public bool MoveNext() { ++_i; return _e.MoveNext(); }
             object IEnumerator.Current => Current;
             /// <summary>
-            /// The inner enumerator is not disposed here.
+            /// Disposes the inner enumerator.
             /// </summary>
-            public void Dispose() { }
+            public void Dispose() => _e?.Dispose();
             public void Reset() => throw new NotImplementedException();
         }
     }
