@@ -21,8 +21,11 @@ namespace GeneratedCommon.Logging
             var m = SplitMessage(message);
             var stream = GetWriter(level, m.Key);
             var bytes = System.Text.Encoding.UTF8.GetBytes(m.Body + Environment.NewLine);
-            stream.Write(bytes, 0, bytes.Length);
-            Flush(stream);
+            lock (stream)
+            {
+                stream.Write(bytes, 0, bytes.Length);
+                Flush(stream);
+            }
         }
 
         protected virtual void Flush(FileStream writer)
