@@ -36,10 +36,10 @@ namespace GeneratedCommon.Perf
     {
         /// <summary>
         /// The continuation runs on completion whether the task succeeded, faulted or was
-        /// cancelled, so any fault is dropped and the result is still default. ExecuteSynchronously
+        /// cancelled; a fault or cancellation is rethrown, otherwise the result is default. ExecuteSynchronously
         /// lets it run on the completing thread.
         /// </summary>
         public static Task<Dummy> AsDummy(this Task t) =>
-            t.ContinueWith(_ => default(Dummy), TaskContinuationOptions.ExecuteSynchronously);
+            t.ContinueWith(c => { c.GetAwaiter().GetResult(); return default(Dummy); }, TaskContinuationOptions.ExecuteSynchronously);
     }
 }
