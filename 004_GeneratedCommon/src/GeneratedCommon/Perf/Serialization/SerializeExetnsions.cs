@@ -1238,10 +1238,10 @@ namespace GeneratedCommon.Perf.Serialization
             TRead t = default;
             if (index != -1)
             {
-                // The index path returns true whatever the inner read reports, and stores the
-                // temporary back even if that read failed.
+                // The index path returns what the inner read reports, and stores the temporary
+                // back only when that read succeeded.
                 var tmp = x[index];
-                t.Read(ref p, ref tmp, nextI);
+                if (!t.Read(ref p, ref tmp, nextI)) return false;
                 x[index] = tmp;
                 return true;
             }
@@ -1313,7 +1313,7 @@ namespace GeneratedCommon.Perf.Serialization
 
         /// <summary>
         /// Nullable-element version of the ObservableCollection reader. The index path again
-        /// returns true regardless of the inner result.
+        /// returns the inner result and stores the item back only on success.
         /// </summary>
         public static bool ReadNullableArray<T, TRead>(this ref Parser p, ref ObservableCollection<T?> x, Indexes indexes = default)
             where T : struct
@@ -1323,7 +1323,7 @@ namespace GeneratedCommon.Perf.Serialization
             if (index != -1)
             {
                 var tmp = x[index];
-                ReadNullable<T, TRead>(ref p, ref tmp, nextI);
+                if (!ReadNullable<T, TRead>(ref p, ref tmp, nextI)) return false;
                 x[index] = tmp;
                 return true;
             }
