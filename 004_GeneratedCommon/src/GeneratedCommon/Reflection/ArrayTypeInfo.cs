@@ -22,7 +22,7 @@ namespace GeneratedCommon.Reflection
         /// </summary>
         public override Array GetArray(int length)
         {
-            return ElementType.GetArray(length);
+            return ElementType is ArrayTypeInfo ? Array.CreateInstance(ElementType.Type, length) : ElementType.GetArray(length);
         }
 
         public override object GetInstance()
