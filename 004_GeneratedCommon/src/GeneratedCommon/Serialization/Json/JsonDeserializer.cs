@@ -248,6 +248,7 @@ namespace GeneratedCommon.Serialization.Json
             }
             else if ((tInfo = TypeRepository.Get(t)).IsEmptyType())
             {
+                if (nextToken != JsonToken.NULL && nextToken != JsonToken.NONE && nextToken != JsonToken.TRUE && nextToken != JsonToken.FALSE) EatObject();
                 return null;
             }
             else if (tInfo.IsArray()) // Array
@@ -298,7 +299,7 @@ namespace GeneratedCommon.Serialization.Json
             else if (t.IsAlias())
             {
                 var origin = t.GetAliasOrigin();
-                var value = Deserialize(origin);
+                var value = Deserialize(origin, nextToken);
                 var aliasInfo = (AliasTypeInfo)tInfo;
                 return aliasInfo.GetAlias(value);
             }
