@@ -116,16 +116,22 @@ namespace GeneratedCommon.Perf.Serialization
 
         private static object[] UnpackArray(int len, ref ReadBuffer data)
         {
-            var array = new object[len];
+            if (len < 0) throw new FormatException();
+            var array = new object[Math.Min(len, ushort.MaxValue)];
             for (int i = 0; i < len; i++)
+            {
+                if (i == array.Length)
+                    Array.Resize(ref array, (int) Math.Min((long) len, 2L * i));
                 array[i] = Unpack(ref data);
+            }
             return array;
         }
 
         private static CompactDictionary<string, object, StringEqualityComparer>
             UnpackMap(int len, ref ReadBuffer data)
         {
-            var map = new CompactDictionary<string, object, StringEqualityComparer>(len);
+            if (len < 0) throw new FormatException();
+            var map = new CompactDictionary<string, object, StringEqualityComparer>(Math.Min(len, ushort.MaxValue));
 
             for (int i = 0; i < len; i++)
             {
