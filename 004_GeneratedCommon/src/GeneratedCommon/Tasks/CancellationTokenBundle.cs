@@ -21,6 +21,12 @@ namespace GeneratedCommon.Tasks
 		}
 
 		/// <summary>
+		/// The default bundle, such as None, holds no array and reads as holding no tokens.
+		/// </summary>
+		private KeyValuePair<TDiscriminator, CancellationToken>[] Tokens =>
+			_tokens ?? Array.Empty<KeyValuePair<TDiscriminator, CancellationToken>>();
+
+		/// <summary>
 		/// Key of the first canceled token in array order, or default(TDiscriminator) when none is
 		/// canceled.
 		/// </summary>
@@ -28,7 +34,7 @@ namespace GeneratedCommon.Tasks
 		{
 			get
 			{
-				foreach(var t in _tokens)
+				foreach(var t in Tokens)
 					if(t.Value.IsCancellationRequested)
 						return t.Key;
 
@@ -41,17 +47,17 @@ namespace GeneratedCommon.Tasks
 		/// run once per canceled token, each time with that token's key.
 		/// </summary>
 		public IDisposable Register(Action<TDiscriminator> callback) =>
-			new CompositeDisposable(_tokens.Select(t => (IDisposable)t.Value.Register(() => callback(t.Key))));
+			new CompositeDisposable(Tokens.Select(t => (IDisposable)t.Value.Register(() => callback(t.Key))));
 
 		/// <summary>
 		/// A missing key gives a default token, which never cancels. With duplicate keys the first
 		/// wins.
 		/// </summary>
 		public CancellationToken this[TDiscriminator key] =>
-			_tokens.FirstOrDefault(x => Equals(x.Key, key)).Value;
+			Tokens.FirstOrDefault(x => Equals(x.Key, key)).Value;
 
 		public CancellationTokenBundle<TOther> Convert<TOther>(Func<TDiscriminator, TOther> keyConverter) =>
-			new CancellationTokenBundle<TOther>(_tokens.Select(t => new KeyValuePair<TOther, CancellationToken>(keyConverter(t.Key), t.Value)).ToArray());
+			new CancellationTokenBundle<TOther>(Tokens.Select(t => new KeyValuePair<TOther, CancellationToken>(keyConverter(t.Key), t.Value)).ToArray());
 
 		/// <summary>
 		/// Compares array references, so two bundles built separately from the same tokens are not
