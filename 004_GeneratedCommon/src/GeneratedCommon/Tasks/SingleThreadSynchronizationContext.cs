@@ -47,6 +47,18 @@ namespace GeneratedCommon.Tasks
 		{
 			while(_isActive)
 			{
+				ExecutePending();
+
+				// While idle, polls about once a millisecond instead of waiting for a signal.
+				Thread.Sleep(1);
+			}
+
+			// The task from Stop() completes only after the batch in progress has finished.
+			_tcs.TrySetResult(null);
+		}
+
+		void ExecutePending()
+		{
 				while(true)
 				{
 					lock(_sync)
@@ -77,20 +89,14 @@ namespace GeneratedCommon.Tasks
 
 					_actionExecutionBuffer.Clear();
 				}
-
-				// While idle, polls about once a millisecond instead of waiting for a signal.
-				Thread.Sleep(1);
-			}
-
-			// The task from Stop() completes only after the batch in progress has finished.
-			_tcs.TrySetResult(null);
 		}
 
 		public void Stop(Func<bool> loopHandler)
 		{
+			Stop().Wait();
 			while(_actions.Count > 0)
 			{
-				UpdateLoop();
+				ExecutePending();
 				if(loopHandler())
 					return;
 			}
