@@ -40,11 +40,15 @@ namespace GeneratedCommon.Tasks
 
             public ValueTaskSourceStatus GetStatus(short token)
             {
-                // Each status poll drops any pending registration, so a poll after OnCompleted can
-                // unhook the continuation.
-                _ctr.Dispose();
-                _ctr = default;
-                return _ct.IsCancellationRequested ? ValueTaskSourceStatus.Succeeded : ValueTaskSourceStatus.Pending;
+                // A status poll drops the registration only once the token is cancelled, so a
+                // pending continuation stays hooked.
+                if (_ct.IsCancellationRequested)
+                {
+                    _ctr.Dispose();
+                    _ctr = default;
+                    return ValueTaskSourceStatus.Succeeded;
+                }
+                return ValueTaskSourceStatus.Pending;
             }
 
             public void OnCompleted(Action<object> continuation, object state, short token, ValueTaskSourceOnCompletedFlags flags)
@@ -75,9 +79,13 @@ namespace GeneratedCommon.Tasks
 
             public ValueTaskSourceStatus GetStatus(short token)
             {
-                _ctr.Dispose();
-                _ctr = default;
-                return _ct.IsCancellationRequested ? ValueTaskSourceStatus.Succeeded : ValueTaskSourceStatus.Pending;
+                if (_ct.IsCancellationRequested)
+                {
+                    _ctr.Dispose();
+                    _ctr = default;
+                    return ValueTaskSourceStatus.Succeeded;
+                }
+                return ValueTaskSourceStatus.Pending;
             }
 
             public void OnCompleted(Action<object> continuation, object state, short token, ValueTaskSourceOnCompletedFlags flags)
