@@ -74,16 +74,20 @@ namespace WelneLio.Storage
             }
 
             Exception exception = null;
+            var task = _loadTask;
             try
             {
-                await _loadTask;
+                await task;
             }
             catch (Exception e)
             {
                 // A failed load is forgotten so the next call retries instead of rethrowing the
                 // cached failure.
-                _loadTask = null;
-                _loadedVersion = null;
+                if (_loadTask == task)
+                {
+                    _loadTask = null;
+                    _loadedVersion = null;
+                }
                 exception = e;
             }
             if( exception != null ) {
