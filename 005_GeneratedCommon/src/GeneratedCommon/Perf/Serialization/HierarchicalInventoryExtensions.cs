@@ -42,7 +42,7 @@ namespace GeneratedCommon.Perf.Serialization
         {
             // -1 stands for a whole-map change, reported as a reset carrying every current value.
             if (i == -1)
-                return InventoryItemChangedArg.Reset(map.Select(x => x.Value));
+                return InventoryItemChangedArg.Reset(map?.Select(x => x.Value) ?? Enumerable.Empty<TValue>());
 
             // A key still present is reported as an update, and a missing key as a removal by its
             // Identity.
