@@ -20,9 +20,10 @@ namespace WelneLio.Resource.Unity
         public string RootPath { get; set; }
 
         /// <summary>
-        /// Path.Combine may insert a platform separator between the root and the path.
+        /// Path.Combine may insert a platform separator, so every separator is turned into the '/'
+        /// that Resources expects.
         /// </summary>
-        string GetFullPath(string path) => this.RootPath != null ? System.IO.Path.Combine(this.RootPath, path) : path;
+        string GetFullPath(string path) => this.RootPath != null ? System.IO.Path.Combine(this.RootPath, path).Replace('\\', '/') : path;
 
         private Task<object> LoadAsyncInternal(string path, Type type)
         {
