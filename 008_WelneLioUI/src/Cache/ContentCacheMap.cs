@@ -61,7 +61,16 @@ namespace WelneLio.UI.Cache
                     _cacheDictionary[key] = task;
                 }
 
-                if (!task.IsCompleted) await task.ConfigureAwait(false);
+                if (!task.IsCompleted)
+                {
+                    try
+                    {
+                        await task.ConfigureAwait(false);
+                    }
+                    catch (OperationCanceledException) when (task.IsCanceled && !ct.IsCancellationRequested)
+                    {
+                    }
+                }
 
                 // Retries only when the shared task was cancelled and this caller's own token is
                 // still live.
