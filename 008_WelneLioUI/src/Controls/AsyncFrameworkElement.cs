@@ -166,7 +166,17 @@ namespace WelneLio.UI.Controls
                 // Set before awaiting, so a Start that runs while AwakeAsync is still pending can
                 // find it and wait for it.
                 _awaken = new TaskCompletionSource<object>();
-                await t;
+                try
+                {
+                    await t;
+                }
+                catch
+                {
+                    // A failed awake is reported once, here; the waiting Start ends as cancelled.
+                    _awaken?.TrySetCanceled();
+                    _awaken = null;
+                    throw;
+                }
                 CancelOnDestroy.ThrowIfCancellationRequested();
                 _awaken?.TrySetResult(null);
                 _awaken = null;
