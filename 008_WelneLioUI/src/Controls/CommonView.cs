@@ -42,50 +42,50 @@ namespace WelneLio.UI.Controls
         }
         #endregion
 
-        private Subject<PressEventPattern> _press = null;
+        private System.Reactive.Subjects.Subject<PressEventPattern> _press = null;
         public IObservable<PressEventPattern> Press
         {
             get { return _Press; }
         }
 
-        protected Subject<PressEventPattern> _Press
+        protected System.Reactive.Subjects.Subject<PressEventPattern> _Press
         {
             // Subjects are created lazily, so reading the observable for the first time allocates
             // it.
-            get { return _press ?? (_press = new Subject<PressEventPattern>()); }
+            get { return _press ?? (_press = new System.Reactive.Subjects.Subject<PressEventPattern>()); }
         }
 
-        private Subject<ViewEventPattern> _click = null;
+        private System.Reactive.Subjects.Subject<ViewEventPattern> _click = null;
         public IObservable<ViewEventPattern> Click
         {
             get { return _Click; }
         }
 
-        protected Subject<ViewEventPattern> _Click
+        protected System.Reactive.Subjects.Subject<ViewEventPattern> _Click
         {
-            get { return _click ?? (_click = new Subject<ViewEventPattern>()); }
+            get { return _click ?? (_click = new System.Reactive.Subjects.Subject<ViewEventPattern>()); }
         }
 
-        private Subject<ViewEventPattern> _hold = null;
+        private System.Reactive.Subjects.Subject<ViewEventPattern> _hold = null;
         public IObservable<ViewEventPattern> Hold
         {
             get { return _Hold; }
         }
 
-        protected Subject<ViewEventPattern> _Hold
+        protected System.Reactive.Subjects.Subject<ViewEventPattern> _Hold
         {
-            get { return _hold ?? (_hold = new Subject<ViewEventPattern>()); }
+            get { return _hold ?? (_hold = new System.Reactive.Subjects.Subject<ViewEventPattern>()); }
         }
 
-        private Subject<ViewEventPattern> _shortClick = null;
+        private System.Reactive.Subjects.Subject<ViewEventPattern> _shortClick = null;
         public IObservable<ViewEventPattern> ShortClick
         {
             get { return _ShortClick; }
         }
 
-        protected Subject<ViewEventPattern> _ShortClick
+        protected System.Reactive.Subjects.Subject<ViewEventPattern> _ShortClick
         {
-            get { return _shortClick ?? (_shortClick = new Subject<ViewEventPattern>()); }
+            get { return _shortClick ?? (_shortClick = new System.Reactive.Subjects.Subject<ViewEventPattern>()); }
         }
 
         #region 公開処理
