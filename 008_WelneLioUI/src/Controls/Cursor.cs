@@ -114,7 +114,8 @@ namespace WelneLio.UI.Controls
         }
 
         /// <summary>
-        /// Returns true only when the grid size changed, so callers re-place the cursor only then.
+        /// Returns true when the grid size changed or the cursor is past the last item, so callers
+        /// re-place the cursor only then.
         /// Zero items gives a zero size.
         /// </summary>
         public bool UpdateLayout(int itemsSourceCount, int constraintCount)
@@ -133,7 +134,7 @@ namespace WelneLio.UI.Controls
                 _size.Set(Mathf.CeilToInt((float)itemsSourceCount / constraintCount), constraintCount);
             }
 
-            return currentSize != _size;
+            return currentSize != _size || (lastIndex >= 0 && GetCursorIndex() > lastIndex);
         }
         
         /// <summary>
