@@ -159,10 +159,10 @@ namespace WelneLio.UI.Controls
                     }
                     break;
                 case NotifyCollectionChangedAction.Replace:
-                    // Only the first new item is checked. When it is IIdentifiable, views are
-                    // swapped in place by Id. Otherwise the list is rebuilt from the current
-                    // source.
-                    if(e.NewItems != null && e.NewItems.Count > 0 && e.NewItems[0] is IIdentifiable) {
+                    // When the new items are IIdentifiable and keep the Ids of the old items,
+                    // views are swapped in place by Id. Otherwise the list is rebuilt from the
+                    // current source.
+                    if(e.NewItems != null && e.NewItems.Count > 0 && e.NewItems[0] is IIdentifiable && HasSameIds(e.OldItems, e.NewItems)) {
                         ReplaceItemViews(e.NewItems);
                     }
                     else {
@@ -193,6 +193,14 @@ namespace WelneLio.UI.Controls
             if(CanClearItems) {
                 ViewHolder.TrimExcess();
             }
+        }
+
+        private static bool HasSameIds(IList oldItems, IList newItems) {
+            if(oldItems == null || oldItems.Count != newItems.Count) return false;
+            for(int i = 0; i < newItems.Count; i++) {
+                if(!(oldItems[i] is IIdentifiable o) || !(newItems[i] is IIdentifiable n) || o.Id != n.Id) return false;
+            }
+            return true;
         }
 
         // ISelectableCollection と同期する
