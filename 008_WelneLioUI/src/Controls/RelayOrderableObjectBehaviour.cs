@@ -12,6 +12,7 @@ namespace WelneLio.UI.Controls
         private bool _initOnEnable = false;
 
         private IOrderableObject _source;
+        private bool _sourceSearched;
         /// <summary>
         /// Reports 0 when no ancestor provides an order.
         /// </summary>
@@ -22,7 +23,7 @@ namespace WelneLio.UI.Controls
             var parent = transform;
             // The ancestor search runs before base.StartInternal, because reparenting would change
             // the chain being searched.
-            for (var p = parent.parent; p != null; p = p.parent)
+            for (var p = _sourceSearched ? null : parent.parent; p != null; p = p.parent)
             {
                 var oo = p.GetComponent<IOrderableObject>();
                 if (oo != null)
@@ -31,6 +32,7 @@ namespace WelneLio.UI.Controls
                     break;
                 }
             }
+            _sourceSearched = true;
             base.StartInternal();
         }
 
@@ -38,7 +40,7 @@ namespace WelneLio.UI.Controls
         {
             if (_initOnEnable)
             {
-                // Runs again on every enable, which re-finds the source and reparents again.
+                // Runs again on every enable, which reparents again; the source is found only once.
                 StartInternal();
             }
         }
