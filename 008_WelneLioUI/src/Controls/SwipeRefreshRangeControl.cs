@@ -106,8 +106,11 @@ namespace WelneLio.UI.Controls
         /// </summary>
         private bool IsPull(float surplus)
         {
-            var contentSize = this._scrollRect.content.rect.height;
-            var viewSize = this.gameObject.GetComponent<RectTransform>().rect.height;
+            var isHorizontal = this._orientation == Orientation.Horizontal;
+            var contentRect = this._scrollRect.content.rect;
+            var viewRect = this.gameObject.GetComponent<RectTransform>().rect;
+            var contentSize = isHorizontal ? contentRect.width : contentRect.height;
+            var viewSize = isHorizontal ? viewRect.width : viewRect.height;
 
             // Content that fits the view cannot scroll, so no pull is reported.
             if (contentSize <= viewSize)
