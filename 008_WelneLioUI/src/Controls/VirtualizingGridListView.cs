@@ -178,10 +178,19 @@ namespace WelneLio.UI.Controls
         GridCellPool _cells;
 
         LayoutElement _layoutElement;
-        public LayoutElement LayoutElement =>
-            _layoutElement ?? (_layoutElement =
-                (this.GetComponent<LayoutElement>() ??
-                 ItemsContainerTransform.gameObject.AddComponent<LayoutElement>()));
+        public LayoutElement LayoutElement
+        {
+            get
+            {
+                if (_layoutElement == null)
+                    _layoutElement = this.GetComponent<LayoutElement>();
+                if (_layoutElement == null)
+                    _layoutElement = ItemsContainerTransform.GetComponent<LayoutElement>();
+                if (_layoutElement == null)
+                    _layoutElement = ItemsContainerTransform.gameObject.AddComponent<LayoutElement>();
+                return _layoutElement;
+            }
+        }
 
         /// <summary>
         /// A vertical grid with a fixed constraint uses constraintCount. Otherwise it counts what
