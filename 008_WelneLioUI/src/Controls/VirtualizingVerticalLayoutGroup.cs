@@ -87,7 +87,7 @@ namespace WelneLio.UI.Controls
 
                 _initialized = true;
                 _updateItems = null;
-                _layoutUpdated.OnNext(items);
+                _layoutUpdated?.OnNext(items);
             }
         }
 
