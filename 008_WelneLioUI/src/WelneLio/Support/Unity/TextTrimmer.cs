@@ -64,7 +64,7 @@ namespace WelneLio.Support.Unity
 
             // Drops the character just before the ellipsis until the text fits; with "ab.." the
             // 'b' goes first, leaving "a..".
-            while (IsOverflow) // 省略記号を表示するための空白スペースも考慮
+            while (IsOverflow && UIText.text.Length > 2) // 省略記号を表示するための空白スペースも考慮
             {
                 sb.Remove(UIText.text.Length - 3, 1);
                 UIText.text = sb.ToString();
