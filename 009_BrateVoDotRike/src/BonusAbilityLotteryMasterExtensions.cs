@@ -20,6 +20,7 @@ namespace BrateVo.DotRike
         {
             var lotteryMaster = repository.GetBonusAbilityLottery(itemMaster.Type);
             if (lotteryMaster == null) return null;
+            if (!HasRedrawCandidate(lotteryMaster, rank, oldAbility)) return null;
 
             while (true)
             {
@@ -31,6 +32,26 @@ namespace BrateVo.DotRike
                 }
                 return newAbility;
             }
+        }
+
+        static bool HasRedrawCandidate(BonusAbilityLotteryMaster lotteryMaster, int rank, Ability oldAbility)
+        {
+            var rankMax = lotteryMaster.LotteryTables.Max(x => x.Rank);
+            if (rank > rankMax) rank = rankMax;
+
+            var lotteryTable = lotteryMaster.LotteryTables.FirstOrDefault(x => x.Rank == rank);
+            if (lotteryTable == null) return false;
+
+            var probability = 0;
+            foreach (var ability in lotteryTable.Items)
+            {
+                var start = probability;
+                probability += ability.Probability;
+                if (probability > start && start < 10000 &&
+                    !(ability.Ability.Id == oldAbility.Id && ability.Ability.Value <= oldAbility.Value))
+                    return true;
+            }
+            return false;
         }
 
         static int GetRandomValue(IEnumerable<BonusAbilityRankLotteryItem> BonusAbilityRankLotteryItems, RandomBase random)
