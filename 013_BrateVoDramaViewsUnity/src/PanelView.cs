@@ -53,7 +53,7 @@ namespace BrateVo.Drama.Views.Unity
 
             InitializeChildren();
 
-            if (Element.Children is INotifyCollectionChanged observable)
+            if (Element?.Children is INotifyCollectionChanged observable)
             {
                 disposable.Add(
                     observable.CollectionChangedAsObservable().Subscribe(
@@ -114,6 +114,8 @@ namespace BrateVo.Drama.Views.Unity
 
         private void AddChildElement(Element element)
         {
+            if (ElementViewFactory == null) return;
+
             var elementView = ElementViewFactory.CreateElementView(element, ElementRoot.transform);
 
             var watch = element.PropertyChangedAsObservable().Subscribe(x =>
