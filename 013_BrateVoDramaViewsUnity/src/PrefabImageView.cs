@@ -55,7 +55,12 @@ namespace BrateVo.Drama.Views.Unity
             }
 
             var path = Element.Source.ToString();
-            var prefab = await ResourceProvider?.LoadAsync<GameObject>(path);
+            var loader = ResourceProvider?.LoadAsync<GameObject>(path);
+            if (loader == null)
+            {
+                return;
+            }
+            var prefab = await loader;
 
             // A load that finishes after the source or element changed is dropped, so a stale
             // prefab is never shown.
@@ -63,11 +68,16 @@ namespace BrateVo.Drama.Views.Unity
             {
                 var go = GameObject.Instantiate<GameObject>(prefab);
                 go.transform.SetParent(ElementRoot.GetComponent<RectTransform>(), false);
-                _elementStateGroups = go.GetComponentsInChildren<ElementStateGroup>();
+                var groups = go.GetComponentsInChildren<ElementStateGroup>();
+                _elementStateGroups = groups;
 
                 // The instance is destroyed together with the binding that created it.
                 disposable.Add(Disposable.Create(() => 
                 {
+                    if (_elementStateGroups == groups)
+                    {
+                        _elementStateGroups = null;
+                    }
                     GameObject.Destroy(go);
                 }));
             }
