@@ -175,6 +175,10 @@ namespace BrateVo.Drama.Views.Unity
 
             var path = Element.Background.Image.ToString();
             var loader = ResourceProvider?.LoadAsync<GameObject>(path);
+            if (loader == null)
+            {
+                return;
+            }
             // Stored before awaiting so the other handlers wait on this load.
             _loadingTask = loader;
             var prefab = await loader;
