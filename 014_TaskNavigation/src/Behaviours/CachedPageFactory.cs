@@ -155,6 +155,7 @@ namespace TaskNavigation.Behaviours
                 {
                     // Renaming the instance to "Page" lets FindPageObject find its root later.
                     pageObj.name = PageObjectName;
+                    AttacheWorldCamera(pageObj);
                     return pageObj.GetComponentInChildren<T>(true);
                 }
             }
