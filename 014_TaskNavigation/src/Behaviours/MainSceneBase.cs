@@ -145,6 +145,8 @@ namespace TaskNavigation.Behaviours
             while (!sm.InitializedTask.IsCompleted) yield return null;
 
             callback(sm);
+
+            DebugSceneName = null;
         }
 
         /// <summary>
