@@ -18,10 +18,11 @@ namespace WelneLio.UI.Controls
         [SerializeField]
         protected ScrollRect _scrollRect = null;
         /// <summary>
-        /// Looks for a LayoutElement on this object first; otherwise one is added to the items
-        /// container.
+        /// Looks for a LayoutElement on this object first, then on the items container; otherwise
+        /// one is added to the items container.
         /// </summary>
         public LayoutElement LayoutElement => _layoutElement ??= GetComponent<LayoutElement>()
+            ?? ItemsContainerTransform.GetComponent<LayoutElement>()
             ?? ItemsContainerTransform.gameObject.AddComponent<LayoutElement>();
 
         /// <summary>
