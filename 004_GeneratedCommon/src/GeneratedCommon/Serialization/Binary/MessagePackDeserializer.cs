@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using GeneratedCommon.Reflection;
 
 namespace GeneratedCommon.Serialization.Binary
@@ -52,9 +53,13 @@ namespace GeneratedCommon.Serialization.Binary
             if (ti.IsArray())
             {
                 var count = (int)ReadNumber();
-                var array = ti.GetArray(count);
+                if (count < 0) throw new FormatException();
+                // Read before the array is made, so a length the data cannot hold allocates nothing.
+                var items = new List<object>();
                 var elementType = ((ArrayTypeInfo)ti).ElementType.Type;
-                for (int i = 0; i < count; i++) array.SetValue(Deserialize(elementType), i);
+                for (int i = 0; i < count; i++) items.Add(Deserialize(elementType));
+                var array = ti.GetArray(count);
+                for (int i = 0; i < count; i++) array.SetValue(items[i], i);
                 return array;
             }
 
