@@ -103,6 +103,21 @@ namespace DotRike.Tests
 			Assert.Equal("new", m.GetItem(1).Name);
 		}
 
+		[Fact]
+		public async Task CacheManagerKeepsSharingTheNewerLoadWhenTheOlderOneFails()
+		{
+			var older = new TaskCompletionSource<GcMaster[]>();
+			var newer = new TaskCompletionSource<GcMaster[]>();
+			var versions = new List<string>();
+			var m = new CacheManager<GcMaster>((v, ct) => { versions.Add(v); return v == "1" ? older.Task : newer.Task; }, JsonSerializerFactory.Instance, null, new FolderStorage(), "master");
+			var first = m.Load("1");
+			m.Load("2");
+			older.SetException(new IOException());
+			await Assert.ThrowsAsync<AggregateException>(() => first);
+			m.Load("2"); // joins the load still running
+			Assert.Equal(new[] { "1", "2" }, versions);
+		}
+
 		static Task<object> Post(ApiClientBase c, string method) => c.Post(method, "/" + method, null, typeof(object), typeof(object), true, null, default, null);
 
 		[Fact]

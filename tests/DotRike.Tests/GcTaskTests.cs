@@ -92,8 +92,15 @@ namespace DotRike.Tests
 			ctx.Post(_ => throw new OperationCanceledException(), null);
 			ctx.Post(_ => { order.Add(2); done.SetResult(Environment.CurrentManagedThreadId); }, null);
 			Assert.NotEqual(Environment.CurrentManagedThreadId, await done.Task.WaitAsync(Wait));
+			// Stop with a loop handler while the loop thread is busy waits for it, then runs what is left.
+			var gate = new ManualResetEventSlim();
+			ctx.Post(_ => { ctx.Post(s => order.Add(3), null); gate.Wait(); }, null);
+			var stop = Task.Run(() => ctx.Stop(() => false));
+			await Task.Delay(50);
+			gate.Set();
+			await stop.WaitAsync(Wait);
 			await ctx.Stop().WaitAsync(Wait);
-			Assert.Equal(new[] { 1, 2 }, order);
+			Assert.Equal(new[] { 1, 2, 3 }, order);
 			Assert.IsType<InvalidOperationException>(Assert.Single(reported));
 		}
 
@@ -112,6 +119,7 @@ namespace DotRike.Tests
 			Assert.Equal("a", bundle.IsCancellationRequested);
 			Assert.False(bundle["none"].CanBeCanceled);
 			Assert.Equal("A", bundle.Convert(k => k.ToUpper()).IsCancellationRequested);
+			Assert.Null(CancellationTokenBundle<string>.None.IsCancellationRequested);
 		}
 
 		[Fact]
@@ -157,6 +165,10 @@ namespace DotRike.Tests
 			var quiet = s.ToFirstValueTask(cts.Token, noThrowOnCanceled: true);
 			var vt = cts.Token.ToValueTask();
 			Assert.False(vt.IsCompleted);
+			// A status poll after a continuation is hooked keeps it hooked.
+			var polled = cts.Token.ToValueTask();
+			var resumed = polled.AsTask();
+			Assert.False(polled.IsCompleted);
 			var queue = new TaskQueue(new AsyncAction[] { ct => Task.Delay(Timeout.Infinite, ct) }).Run(cts.Token);
 			var ran = new List<int>();
 			var seq = new AsyncAction[] { ct => { ran.Add(1); cts.Cancel(); return Task.CompletedTask; }, ct => { ran.Add(2); return Task.CompletedTask; } }.SequentialWhenAll(cts.Token);
@@ -165,6 +177,7 @@ namespace DotRike.Tests
 			await Assert.ThrowsAsync<TaskCanceledException>(() => toTask);
 			Assert.Equal(0, await quiet);
 			await vt;
+			await resumed.WaitAsync(Wait);
 			await Assert.ThrowsAnyAsync<OperationCanceledException>(() => queue.WaitAsync(Wait));
 		}
 	}

@@ -36,6 +36,8 @@ namespace DotRike.Tests
 			var dog = Assert.IsType<Dog>(copy.Pet);
 			Assert.NotSame(src.Pet, dog);
 			Assert.Equal((3, "n", (int?)null, Kind.Small, "d", 2), (copy.Id, copy.Name, copy.Score, copy.Kind, dog.Name, dog.Age));
+			// A jagged array gets a new array of arrays.
+			Assert.Equal(new[] { new[] { 1, 2 } }, new[] { new[] { 1, 2 } }.DeepClone());
 		}
 	}
 }

@@ -105,6 +105,13 @@ namespace DotRike.Tests
 		}
 
 		[Fact]
+		public void JsonReadsAnAliasOverALiteralBeforeAnotherField()
+		{
+			var s = JsonSerializerFactory.Deserialize<Switch>("{\"on\":true,\"n\":3}");
+			Assert.Equal((true, 3), (s.On.Value, s.N));
+		}
+
+		[Fact]
 		public void ChangesReachSubscribersAndTravelAsDeltaWrites()
 		{
 			var src = new Board();
@@ -248,6 +255,24 @@ namespace DotRike.Tests
 		public override int Discriminator => 1;
 		public override void Serialize(ref Formatter f, Indexes i = default) { f.Write(ref Name); f.Write(ref Age); }
 		public override void Deserialize(ref Parser p, Indexes i = default) { p.Read(ref Name); p.Read(ref Age); }
+	}
+
+	// An alias over bool, and a record holding it before another field.
+	public struct Flag : ITypeAlias<bool>
+	{
+		public Flag(bool value) => Value = value;
+		public bool Value { get; }
+		object ITypeAlias.Value => Value;
+	}
+
+	public class Switch : IRecordAccessor
+	{
+		static Switch() => TypeRepository.Register(typeof(Switch), new ComplexTypeInfo(typeof(Switch),
+			new[] { new RecordFieldInfo(typeof(Flag), "on", 0), new RecordFieldInfo(typeof(int), "n", 1) }, 13, () => new Switch()));
+
+		public Flag On; public int N;
+		public object Get(int index) => index == 0 ? On : N;
+		public void Set(int index, object value) { if (index == 0) On = (Flag)value; else N = (int)value; }
 	}
 
 	// A model whose changes are named by paths: [0] is Title, [1.k] is Cells[k].
