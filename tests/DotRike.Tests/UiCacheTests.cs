@@ -89,5 +89,21 @@ namespace DotRike.Tests
 			Assert.True(b == null);
 			Assert.Empty(reported);
 		}
+
+		[Fact]
+		public void CacheMapServesASecondCallerAfterTheFirstCancelsTheSharedLoad()
+		{
+			using var _ = Ui.Scope(out var reported);
+			var layer = new GameObject("cache").transform;
+			var gate = new TaskCompletionSource();
+			var map = new ContentCacheMap<string, PooledView>(async (key, ct) => { await gate.Task.WaitAsync(ct); return Prefab(); }, layer);
+			var cts = new CancellationTokenSource();
+			map.GetContentAsync("a", layer, cts.Token);
+			var second = map.GetContentAsync("a", layer, default);
+			cts.Cancel();
+			gate.SetResult();
+			Assert.NotNull(Get(second));
+			Assert.Empty(reported);
+		}
 	}
 }

@@ -99,6 +99,20 @@ namespace DotRike.Tests
 		}
 
 		[Fact]
+		public void ListViewShowsAnItemReplacedByOneWithAnotherId()
+		{
+			using var _ = Ui.Scope(out var reported);
+			var list = Ui.List<ListView>(Ui.Prefab<UiItem>("item"));
+			var items = new ObservableCollection<GcInventoryTests.It> { new(1, "a") };
+			list.DataContext = items;
+			string Shown() => string.Join(",", list.Items.Where(v => v.activeSelf).Select(v => ((GcInventoryTests.It)v.GetComponent<BindingTarget>().DataContext).V));
+			UnityScope.Until(() => Shown() == "a");
+			items[0] = new(2, "b");
+			UnityScope.Until(() => Shown() == "b");
+			Assert.Empty(reported);
+		}
+
+		[Fact]
 		public void SelectorClickChangesTheSelection()
 		{
 			using var _ = Ui.Scope(out var reported);

@@ -76,6 +76,18 @@ namespace DotRike.Tests
 		}
 
 		[Fact]
+		public void VirtualizingVerticalLayoutLaysOutItemsWithNobodyListening()
+		{
+			using var _ = Ui.Scope(out var reported);
+			var layout = new GameObject("layout", typeof(RectTransform)).AddComponent<VirtualizingVerticalLayoutGroup>();
+			var row = new GameObject("row", typeof(RectTransform));
+			row.transform.SetParent(layout.transform, false);
+			layout.UpdateItems(null, new[] { new VirtualizingListItem(0, "a", row) });
+			EngineLoop.Frame();
+			Assert.Empty(reported);
+		}
+
+		[Fact]
 		public void TextTrimmerEndsAnOverflowingTextWithAnEllipsis()
 		{
 			using var _ = Ui.Scope(out var reported);
@@ -90,6 +102,15 @@ namespace DotRike.Tests
 			text.text = "abc";
 			EngineLoop.Frame();
 			Assert.Equal("abc", text.text);
+			((RectTransform)go.transform).sizeDelta = Vector2.zero;
+			text.text = "abcdef";
+			var logged = new List<string>();
+			Action<string, string, LogType> log = (m, s, t) => logged.Add(m);
+			Debug.Logged += log;
+			EngineLoop.Frame();
+			Debug.Logged -= log;
+			Assert.Equal("..", text.text);
+			Assert.Empty(logged);
 			Assert.Empty(reported);
 		}
 	}

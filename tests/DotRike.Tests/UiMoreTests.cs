@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -244,6 +245,13 @@ namespace DotRike.Tests
 			grid.AddCursorX(-2);
 			Assert.Equal(new[] { 1, 2 }, changed);
 			Assert.Same(Ui.View(grid, 2), grid.GetSelectedGameObject());
+			grid.Layout.constraint = GridLayoutGroup.Constraint.FixedColumnCount;
+			grid.Layout.constraintCount = 3;
+			var items = new ObservableCollection<int>(Enumerable.Range(0, 8));
+			grid.SetDataContext(items, new Vector2Int(1, 2));
+			UnityScope.Until(() => grid.GetSelectedGameObject() != null);
+			items.RemoveAt(7);
+			UnityScope.Until(() => grid.GetSelectedGameObject() == Ui.View(grid, 6));
 			Assert.Empty(reported);
 		}
 
