@@ -32,6 +32,8 @@ namespace DotRike.Tests
 			// A redraw skips the same ability unless its value is higher.
 			Assert.Equal((1, AbilityType.BeastKiller), Of(m.RedrawAbility(1, new Ability(AbilityType.SlimeKiller, 1), sword, new Fixed(0.1, 0.1, 0.9))));
 			Assert.Equal((2, AbilityType.SlimeKiller), Of(m.RedrawAbility(2, new Ability(AbilityType.SlimeKiller, 1), sword, new Fixed(0))));
+			// Nothing in the rank's table but the same ability at no higher value: no redraw, not a hang.
+			Assert.Null(await Task.Run(() => m.RedrawAbility(2, new Ability(AbilityType.SlimeKiller, 2), sword, new Fixed(0))).WaitAsync(TimeSpan.FromSeconds(5)));
 			// A dungeon picks the rank table by floor: floor 1 adds 0, floors 2..3 add 1, deeper has none.
 			var dungeon = m.GetDungeon(1);
 			Assert.Equal(1, dungeon.LotteryAbility(sword, 1, new Fixed(0)).CorrectedRank);

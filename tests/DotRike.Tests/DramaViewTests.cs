@@ -187,6 +187,23 @@ namespace DotRike.Tests
 			Assert.Null(image.GetComponentInChildren<AnimatorElementStateGroup>());
 		}
 
+		[Fact]
+		public void PrefabViewsWithoutAResourceProviderReportNothing()
+		{
+			using var _ = Ui.Scope(out var reported);
+			var parent = new GameObject("Views", typeof(RectTransform));
+			var message = Add<PrefabMessageView>(parent.transform, "Message");
+			var text = new Message { Text = "Hello", FontSize = 20, Background = { Image = new Uri("Window/Plain", UriKind.Relative) } };
+			message.Element = text;
+			text.Text = "Bye";
+			text.IsTyping = true;
+			var image = Add<PrefabImageView>(parent.transform, "Image");
+			Ui.Set(image, "_mask", Add<Mask>(image, "Mask"));
+			image.Element = new BrateVo.Drama.ViewModels.Image { Source = new Uri("Actor/Portrait", UriKind.Relative) };
+			EngineLoop.RunFrames(3);
+			Assert.Empty(reported);
+		}
+
 		class Other : Element { }
 
 		[Fact]
@@ -203,6 +220,10 @@ namespace DotRike.Tests
 			Assert.Throws<ArgumentException>(() => factory.CreateElementView(new Other(), elements));
 			Assert.IsType<PanelView>(factory.CreateElementView(new Panel(), elements));
 			Assert.Equal(new[] { "OtherView", "PanelView" }, elements.Cast<Transform>().Select(x => x.name));
+			// A panel holding a child from the start gets the child's view, though the templates set its element before their factory.
+			var panel = new Panel { Children = { new Panel() } };
+			view.Scene = new Scene { Element = panel };
+			Assert.Contains(view.ElementViews, v => v.Element == panel.Children[0]);
 
 			// A scene without an element clears the root. A scene view without a background image still takes the opacity.
 			// Replaced at the first choice, the played scene's views go; the play ends on its own scene, with no view left

@@ -233,6 +233,11 @@ namespace DotRike.Tests
 				Assert.False(opened);
 				Assert.Equal(new[] { "shop" }, created);
 				Assert.Equal("shop model", Object.FindObjectOfType<NavAPage>().DataContext);
+				// A later load of the main scene starts its navigator as usual.
+				created.Clear();
+				SceneManager.LoadScene(0);
+				UnityScope.Until(() => NavPage.Log.Contains("loaded NavAPage"));
+				Assert.Equal(new[] { "main" }, created);
 			}
 			finally
 			{
