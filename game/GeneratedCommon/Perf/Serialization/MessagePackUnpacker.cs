@@ -121,7 +121,7 @@ namespace GeneratedCommon.Perf.Serialization
             for (int i = 0; i < len; i++)
             {
                 if (i == array.Length)
-                    Array.Resize(ref array, (int) Math.Min((long) len, 2L * i));
+                    Array.Resize(ref array, (int) Math.Min(len, 2L * i));
                 array[i] = Unpack(ref data);
             }
             return array;
