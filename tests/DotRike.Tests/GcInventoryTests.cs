@@ -113,6 +113,12 @@ namespace DotRike.Tests
 			inv.Remove(2.ToIdentity());
 			Assert.Equal(new[] { "Update:x", "Remove:x" }, seen);
 			Assert.Null(h.Item);
+			var first = inv.GetItemHolder(x => x.Id.AsInt() != 2);
+			seen.Clear();
+			first.Changed.Subscribe(a => seen.Add(a.Action + ":" + a.Item?.V));
+			inv.Update(new It(3, "z"));
+			inv.Remove(1.ToIdentity());
+			Assert.Equal(new[] { "Remove:b" }, seen);
 			var gold = new ItemHolder<int>(false);
 			var values = new List<int>();
 			gold.ItemChanged().Subscribe(values.Add);

@@ -15,7 +15,7 @@ namespace WelneLio.Inventories
     public static class InventoryItemHolder
     {
         /// <summary>
-        /// Wraps a predicate so that the Id of the last item it accepted is kept. Removal events
+        /// Wraps a predicate so that the Id of the first item it accepted is kept. Removal events
         /// are then matched against that Id, not against the predicate, because a removal may carry
         /// only an Id.
         /// </summary>
@@ -33,9 +33,9 @@ namespace WelneLio.Inventories
 
             public bool Check(T x)
             {
-                var c = _predicate(x);
-                // Every successful check overwrites Id. If another item later passes the
-                // predicate, the holder moves to that item's Id.
+                // Once an item has matched, only that item's Id can pass, so the holder stays on
+                // it when another item later passes the predicate.
+                var c = _predicate(x) && (!Id.HasValue || Id == x.Id);
                 if (c) Id = x.Id;
                 return c;
             }
@@ -57,8 +57,8 @@ namespace WelneLio.Inventories
             where T : IIdentifiable
         {
             var hooked = new HookedPredicate<T>(predicate);
-            // The initial lookup and the Update stream both go through hooked.Check, so either one
-            // can fix the Id that removals are matched against.
+            // The initial lookup and the Update stream both go through hooked.Check, so whichever
+            // matches first fixes the Id that removals are matched against.
             return new InventoryItemHolder<T>(
                 () => inventory.Items.Where(hooked.Check).FirstOrDefault(),
                 inventory.ItemUpdated().Where(hooked.Check),
