@@ -60,6 +60,23 @@ namespace DotRike.Tests
 		}
 
 		[Fact]
+		public void CappedOrderedListTrimsTheEndOrWithRemoveFirstTheFront()
+		{
+			var inv = new DictionaryInventory<Weapon>(false);
+			inv.Reset(new[] { new Weapon(1, 1), new Weapon(3, 3), new Weapon(5, 5) });
+			var top = new List<Weapon>();
+			var low = new List<Weapon>();
+			inv.Bind(inv.Items, top, (w, _) => w, w => w.Power, w => w.Power, Comparer<int>.Default, max: 2);
+			inv.Bind(inv.Items, low, (w, _) => w, w => w.Power, w => w.Power, Comparer<int>.Default, max: 2, removeFirst: true);
+			Assert.Equal(new[] { 5, 3 }, Powers(top));
+			Assert.Equal(new[] { 3, 1 }, Powers(low));
+			inv.Add(new Weapon(7, 7));
+			inv.Add(new Weapon(2, 2));
+			Assert.Equal(new[] { 7, 5 }, Powers(top));
+			Assert.Equal(new[] { 2, 1 }, Powers(low));
+		}
+
+		[Fact]
 		public async Task AwaitsStayOnTheLoopThreadAndACanceledFirstValueTaskUnsubscribes()
 		{
 			var ctx = new SingleThreadSynchronizationContext();

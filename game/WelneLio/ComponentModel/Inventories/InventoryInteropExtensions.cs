@@ -111,8 +111,9 @@ namespace WelneLio.ComponentModel.Inventories
         {
             collection.Clear();
             // With a null comparer, OrderByDescending uses the default comparer; the adding and
-            // removing paths below call comparer directly, so they need a non-null one.
-            var initial = initialItems?.OrderByDescending(sourceToOrderSelector, comparer).Take(max).Select(x => selector(x, default(TTarget)));
+            // removing paths below call comparer directly, so they need a non-null one. With
+            // removeFirst the last max items are kept, otherwise the first max.
+            var initial = initialItems?.OrderByDescending(sourceToOrderSelector, comparer).Skip(removeFirst ? initialItems.Count() - max : 0).Take(max).Select(x => selector(x, default(TTarget)));
             if (initial != null)
                 collection.AddRange(initial);
 
@@ -131,17 +132,16 @@ namespace WelneLio.ComponentModel.Inventories
                             if (comparer.Compare(targetToOrderSelector(collection[i]), order) < 0)
                                 break;
 
-                        // A full list with the new item ranking first would push it out again at
-                        // once, so it is skipped.
-                        if (i == 0 && collection.Count >= max) 
+                        // With removeFirst, a full list with the new item ranking first would push
+                        // it out again at once, so it is skipped.
+                        if (removeFirst && i == 0 && collection.Count >= max) 
                             break;
 
                         collection.Insert(i, selector(args.Item, default(TTarget)));
 
-                        // Trims back to max: if the item went to the front, the front is dropped
-                        // again, otherwise the last entry.
+                        // Trims back to max: the first entry with removeFirst, otherwise the last.
                         if (collection.Count > max)
-                            collection.RemoveAt(i == 0 ? i : collection.Count - 1);
+                            collection.RemoveAt(removeFirst ? 0 : collection.Count - 1);
 
                         break;
                     }
