@@ -197,6 +197,23 @@ namespace DotRike.Tests
 			await audio.Asked[0].Task.WaitAsync(TimeSpan.FromSeconds(5));
 		}
 
+		// A view that queues its taps for whichever wait reads next: a line typed out unskipped leaves no wait to take the tap.
+		[Fact]
+		public async Task ATapAfterALineTypedOutReachesTheNextWait()
+		{
+			var (player, _, _) = Player();
+			var taps = System.Threading.Channels.Channel.CreateUnbounded<Element>();
+			var asked = 0;
+			player.Waiting.SetHandler(async (items, ct) => { Interlocked.Increment(ref asked); return await taps.Reader.ReadAsync(ct); });
+			var main = InstructionFactory.Sequential(InstructionFactory.ElementAddition(ElementType.Dialog, "m"), InstructionFactory.DialogMessage("m", "Hi", 1),
+				InstructionFactory.WaitReaction(), InstructionFactory.DialogMessage("m", "After"), InstructionFactory.Exit());
+			var play = player.PlayAsync(Of(new Procedure { Name = "main", Instruction = main }), default);
+			while (asked < 2) await Task.Delay(5);
+			taps.Writer.TryWrite(null);
+			await play.WaitAsync(TimeSpan.FromSeconds(5));
+			Assert.Equal("After", ((Message)((Panel)player.Scene.Element).Children.Single()).Text);
+		}
+
 		[Fact]
 		public async Task DefaultAnimationProviderMovesEachValueToItsTarget()
 		{

@@ -932,17 +932,18 @@ namespace BrateVo.Drama.Player
         #region Private Methods
         /// <summary>
         /// Races the skippable work against a player reaction on the waiting channel. Whichever
-        /// finishes first ends the wait. The work is cancelled only when the reaction came first.
-        /// If the work finished first, the receive stays pending on the channel, so the next
-        /// reaction may complete that orphaned receive.
+        /// finishes first ends the wait. The work is cancelled when the reaction came first, and
+        /// the receive is cancelled when the work finished first, so the next reaction goes to the
+        /// next wait.
         /// </summary>
         private async Task RunSkippableAsync(Func<CancellationToken, Task> func, CancellationToken ct)
         {
             using (var cts = new CancellationTokenSource())
+            using (var waitingCts = CancellationTokenSource.CreateLinkedTokenSource(ct))
             {
                 // Receives with an empty element set, meaning any reaction (a plain click or tap)
                 // counts as a skip rather than a choice.
-                var waitingTask = _waiting.Receive(Enumerable.Empty<Element>(), ct);
+                var waitingTask = _waiting.Receive(Enumerable.Empty<Element>(), waitingCts.Token);
                 await Task.WhenAny(waitingTask, func(cts.Token));
                 // The work is never awaited after cancellation, so callers must write the final
                 // state themselves, which is why every caller sets Text and alpha after this
@@ -950,6 +951,10 @@ namespace BrateVo.Drama.Player
                 if (waitingTask.IsCompleted)
                 {
                     cts.Cancel();
+                }
+                else
+                {
+                    waitingCts.Cancel();
                 }
             }
         }
