@@ -282,6 +282,20 @@ namespace DotRike.Tests
 			Assert.Empty(reported);
 		}
 
+		// A page shown without data: its context stays null, its context work runs until the view goes.
+		[Fact]
+		public void SetDataContextAsyncTakesNullOnAFreshView()
+		{
+			using var _ = Ui.Scope(out var reported);
+			var root = new GameObject("root").AddComponent<RootView>();
+			UnityScope.Wait(root.SetDataContextAsync(null));
+			Assert.False(root.Last.IsCancellationRequested);
+			Object.Destroy(root.gameObject);
+			EngineLoop.Frame();
+			Assert.True(root.Last.IsCancellationRequested);
+			Assert.Empty(reported);
+		}
+
 		[Fact]
 		public void TangibleViewTellsShortClickFromHold()
 		{
