@@ -108,9 +108,8 @@ namespace WelneLio.UI.Controls
                 _cancelOnDataContextChanged.Dispose();
             }
             // Linked to CancelOnUnsubscribed, so the token also fires when the base class
-            // unsubscribes the context, including when the object is destroyed. A null context may
-            // never have been subscribed, so its token follows the object's destruction instead.
-            _cancelOnDataContextChanged = CancellationTokenSource.CreateLinkedTokenSource(DataContext == null ? CancelOnDestroy : CancelOnUnsubscribed);
+            // unsubscribes the context, including when the object is destroyed.
+            _cancelOnDataContextChanged = CancellationTokenSource.CreateLinkedTokenSource(CancelOnUnsubscribed);
 
             await OnDataContextChangedAsync(_cancelOnDataContextChanged.Token);
         }

@@ -41,9 +41,10 @@ namespace WelneLio.UI.Controls
             DataContextDisposables.Add(t);
         }
 
-        private CancellationTokenSource _cancelOnUnsubscribed;
+        // Live from the start, so a view whose context was never set has a token too.
+        private CancellationTokenSource _cancelOnUnsubscribed = new CancellationTokenSource();
         /// <summary>
-        /// Throws a NullReferenceException whenever no context is subscribed, because the source is
+        /// Throws a NullReferenceException once the object is destroyed, because the source is
         /// null then.
         /// </summary>
         public CancellationToken CancelOnUnsubscribed => _cancelOnUnsubscribed.Token;
