@@ -195,10 +195,13 @@ namespace DotRike.Tests
 		{
 			var game = await Start(new Disk());
 			var gallery = game.GalleryModel;
+			IInventoryItemChangedArg<FavoriteMonster> reset = null;
+			game.Repository.FavoriteMonsters.Changed.Subscribe(x => reset = x);
 			gallery.UpdateFavoriteMonsters(new[] { 2 });
 			gallery.AddGalleryAchievements(new GalleryAchievement[] { gallery.CreateGalleryAchievementEnemy(1, 1, 1, 0, true), gallery.CreateGalleryAchievementItem(2, 1) });
-			// A newly tamed enemy joins the favourites already set.
+			// A newly tamed enemy joins the favourites already set; listeners get the favourites that are stored.
 			Assert.Equal(new[] { 2, 1 }, gallery.FavoriteMonsters);
+			Assert.Equal(game.Repository.FavoriteMonsters.Items, reset.AllItems);
 			Assert.False(((GalleryAchievementItem)gallery.GalleryAchievements.GetItem(new Identity(2))).IsAcquired);
 			game.ItemModel.AddBaggageItem(1, 0);
 			Assert.True(((GalleryAchievementItem)gallery.GalleryAchievements.GetItem(new Identity(2))).IsAcquired);

@@ -36,10 +36,9 @@ namespace BrateVo.DotRike.Game.Children
 
         private SyncDifferenceItem CreateFavoriteMonstersSyncDifferenceItem(IEnumerable<int> galleryMasterIds)
         {
-            // The sequence is lazy, so new FavoriteMonster objects are built each time it is
-            // enumerated. Whatever SetRepository attaches only holds for the instances from the
-            // pass it makes.
-            var items = galleryMasterIds.Select(x => new FavoriteMonster(x));
+            // ToArray builds the FavoriteMonster objects once, so the instances that SetRepository
+            // attaches are the ones the Reset stores.
+            var items = galleryMasterIds.Select(x => new FavoriteMonster(x)).ToArray();
             items.SetRepository<FavoriteMonster, MasterRepository>(Masters);
             return new SyncDifferenceItem(nameof(Repository.FavoriteMonsters), InventoryItemChangedArg.Reset(items));
         }
