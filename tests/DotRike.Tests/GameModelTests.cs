@@ -100,15 +100,22 @@ namespace DotRike.Tests
 			var disk = new Disk();
 			var options = (await Start(disk)).OptionModel;
 			var languages = new List<LanguageCode>();
+			var guides = new List<bool>();
 			options.LanguageCodeChanged.Subscribe(languages.Add);
+			options.ShowButtonGuideChanged.Subscribe(guides.Add);
 			Assert.Equal((1f, LanguageCode.Ja, true, false), (options.BgmVolume, options.LanguageCode, options.IsShowButtonGuide, options.IsFullScreenHasValue));
 			options.BgmVolume = 0.25f;
 			options.LanguageCode = LanguageCode.En;
 			options.IsFullScreen = true;
+			options.IsShowButtonGuide = false;
 			options.SaveClientConfig();
 			var back = (await Start(disk)).OptionModel;
+			// A new subscriber gets the stored (or default) setting at once.
+			back.LanguageCodeChanged.Subscribe(languages.Add);
+			back.ShowButtonGuideChanged.Subscribe(guides.Add);
 			Assert.Equal((0.25f, LanguageCode.En, true, true, false), (back.BgmVolume, back.LanguageCode, back.IsFullScreen, back.IsFullScreenHasValue, back.ScrrenSizeIndexHasValue));
-			Assert.Equal(new[] { LanguageCode.Ja, LanguageCode.En }, languages);
+			Assert.Equal(new[] { LanguageCode.Ja, LanguageCode.En, LanguageCode.En }, languages);
+			Assert.Equal(new[] { true, false, false }, guides);
 		});
 
 		[Fact]

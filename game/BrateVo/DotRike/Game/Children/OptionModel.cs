@@ -44,8 +44,8 @@ namespace BrateVo.DotRike.Game.Children
 		{
 			get
 			{
-				// First read of any setting triggers the load, so the load's volume notice fires
-				// from inside a getter or setter.
+				// First read of any setting, or of the language or button guide stream, triggers
+				// the load, so the load's notices fire from inside a getter or setter.
 				if (_config == null) LoadClientConfig();
 				return _config;
 			}
@@ -87,10 +87,17 @@ namespace BrateVo.DotRike.Game.Children
 			}
 		}
 		/// <summary>言語変更</summary>
-		public IObservable<LanguageCode> LanguageCodeChanged => _languageCodeChanged;
+		public IObservable<LanguageCode> LanguageCodeChanged
+		{
+			get
+			{
+				if (_config == null) LoadClientConfig();
+				return _languageCodeChanged;
+			}
+		}
 		/// <summary>
-		/// BehaviorSubject replays the latest language to new subscribers; it starts at Japanese,
-		/// not the stored language, until the setter runs.
+		/// BehaviorSubject replays the latest language to new subscribers; the load replaces the
+		/// initial Japanese with the stored language.
 		/// </summary>
 		private BehaviorSubject<LanguageCode> _languageCodeChanged = new BehaviorSubject<LanguageCode>(LanguageCode.Ja);
 		/// <summary>言語</summary>
@@ -123,10 +130,17 @@ namespace BrateVo.DotRike.Game.Children
 		}
 
 		/// <summary>ボタンガイドを表示するか</summary>
-		public IObservable<bool> ShowButtonGuideChanged => _showButtonGuideChanged;
+		public IObservable<bool> ShowButtonGuideChanged
+		{
+			get
+			{
+				if (_config == null) LoadClientConfig();
+				return _showButtonGuideChanged;
+			}
+		}
 		/// <summary>
-		/// Starts at false regardless of the stored setting, so a late subscriber sees false until
-		/// IsShowButtonGuide is set.
+		/// Replays the latest setting to new subscribers; the load replaces the initial false with
+		/// the stored setting.
 		/// </summary>
 		private BehaviorSubject<bool> _showButtonGuideChanged = new BehaviorSubject<bool>(false);
 		/// <summary>ボタンガイドを表示するか</summary>
@@ -208,9 +222,11 @@ namespace BrateVo.DotRike.Game.Children
 			// With no stored config the defaults are used, and the defaults are not saved until
 			// SaveClientConfig runs.
 			_config = config != null ? config : DefaultClientConfig;
-			// Volume listeners get the loaded values so audio matches the config as soon as it is
-			// read.
+			// Volume, language and button guide listeners get the loaded values so they match the
+			// config as soon as it is read.
 			_volumeChanged.OnNext(_config);
+			_languageCodeChanged.OnNext(_config.LanguageCode);
+			_showButtonGuideChanged.OnNext(_config.IsShowButtonGuide);
 		}
 
 		// 初期値用
