@@ -116,6 +116,9 @@ namespace DotRike.Tests
 			Assert.Equal((0.25f, LanguageCode.En, true, true, false), (back.BgmVolume, back.LanguageCode, back.IsFullScreen, back.IsFullScreenHasValue, back.ScrrenSizeIndexHasValue));
 			Assert.Equal(new[] { LanguageCode.Ja, LanguageCode.En, LanguageCode.En }, languages);
 			Assert.Equal(new[] { true, false, false }, guides);
+			// Saving before any setting is read keeps the stored settings.
+			(await Start(disk)).OptionModel.SaveClientConfig();
+			Assert.Equal(LanguageCode.En, (await Start(disk)).OptionModel.LanguageCode);
 		});
 
 		[Fact]

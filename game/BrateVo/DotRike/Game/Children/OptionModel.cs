@@ -246,8 +246,9 @@ namespace BrateVo.DotRike.Game.Children
 		// コンフィグ保存
 		public void SaveClientConfig()
 		{
-			// Saves the cached field directly, so if no setting was ever read this passes null.
-			OptionStorage.Save(_config);
+			// Reading Config first loads the stored settings when none was read yet, so they are
+			// saved back rather than null.
+			OptionStorage.Save(Config);
 		}
 
 		// 全消去
