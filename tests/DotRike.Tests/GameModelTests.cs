@@ -100,15 +100,25 @@ namespace DotRike.Tests
 			var disk = new Disk();
 			var options = (await Start(disk)).OptionModel;
 			var languages = new List<LanguageCode>();
+			var guides = new List<bool>();
 			options.LanguageCodeChanged.Subscribe(languages.Add);
+			options.ShowButtonGuideChanged.Subscribe(guides.Add);
 			Assert.Equal((1f, LanguageCode.Ja, true, false), (options.BgmVolume, options.LanguageCode, options.IsShowButtonGuide, options.IsFullScreenHasValue));
 			options.BgmVolume = 0.25f;
 			options.LanguageCode = LanguageCode.En;
 			options.IsFullScreen = true;
+			options.IsShowButtonGuide = false;
 			options.SaveClientConfig();
 			var back = (await Start(disk)).OptionModel;
+			// A new subscriber gets the stored (or default) setting at once.
+			back.LanguageCodeChanged.Subscribe(languages.Add);
+			back.ShowButtonGuideChanged.Subscribe(guides.Add);
 			Assert.Equal((0.25f, LanguageCode.En, true, true, false), (back.BgmVolume, back.LanguageCode, back.IsFullScreen, back.IsFullScreenHasValue, back.ScrrenSizeIndexHasValue));
-			Assert.Equal(new[] { LanguageCode.Ja, LanguageCode.En }, languages);
+			Assert.Equal(new[] { LanguageCode.Ja, LanguageCode.En, LanguageCode.En }, languages);
+			Assert.Equal(new[] { true, false, false }, guides);
+			// Saving before any setting is read keeps the stored settings.
+			(await Start(disk)).OptionModel.SaveClientConfig();
+			Assert.Equal(LanguageCode.En, (await Start(disk)).OptionModel.LanguageCode);
 		});
 
 		[Fact]
@@ -195,10 +205,13 @@ namespace DotRike.Tests
 		{
 			var game = await Start(new Disk());
 			var gallery = game.GalleryModel;
+			IInventoryItemChangedArg<FavoriteMonster> reset = null;
+			game.Repository.FavoriteMonsters.Changed.Subscribe(x => reset = x);
 			gallery.UpdateFavoriteMonsters(new[] { 2 });
 			gallery.AddGalleryAchievements(new GalleryAchievement[] { gallery.CreateGalleryAchievementEnemy(1, 1, 1, 0, true), gallery.CreateGalleryAchievementItem(2, 1) });
-			// A newly tamed enemy joins the favourites already set.
+			// A newly tamed enemy joins the favourites already set; listeners get the favourites that are stored.
 			Assert.Equal(new[] { 2, 1 }, gallery.FavoriteMonsters);
+			Assert.Equal(game.Repository.FavoriteMonsters.Items, reset.AllItems);
 			Assert.False(((GalleryAchievementItem)gallery.GalleryAchievements.GetItem(new Identity(2))).IsAcquired);
 			game.ItemModel.AddBaggageItem(1, 0);
 			Assert.True(((GalleryAchievementItem)gallery.GalleryAchievements.GetItem(new Identity(2))).IsAcquired);
