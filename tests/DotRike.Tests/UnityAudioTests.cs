@@ -56,6 +56,12 @@ namespace DotRike.Tests
 			var all = player.FadeOutAll(TimeSpan.FromMilliseconds(60));
 			UnityScope.Until(() => all.IsCompleted && effect.Task.IsCompleted);
 			Assert.Empty(player.AudioSequencers);
+			var again = player.Play(List("again", new Track("bgm")), EnsembleMode.None);
+			var channel = again.Channel;
+			UnityScope.Until(() => Source(again).isPlaying);
+			var cut = player.FadeOut(AudioCategories.Bgm, TimeSpan.Zero);
+			UnityScope.Until(() => cut.IsCompleted && again.Task.IsCompleted);
+			Assert.False(channel.IsFadingOut);
 		}
 
 		[Fact]

@@ -138,10 +138,10 @@ namespace WelneLio.Audio
         {
             // The fade out task is cleared only here, so IsFadingOut stays true until this cancel
             // or a Stop.
+            _fadeOutTask = null;
             if(_fadeCts == null) return;
             _fadeCts.CancelAndDispose();
             _fadeCts = null;
-            _fadeOutTask = null;
         }
 
         public void SetVolume(float volume)
