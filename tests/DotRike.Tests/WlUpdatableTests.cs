@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using WelneLio;
@@ -85,6 +86,25 @@ namespace DotRike.Tests
 			var any = AwaitableInstruction.WhenAny(c.AwaitableInstruction, pending);
 			c.SetResult();
 			Assert.True(any.IsCompleted && !any.IsCanceled);
+		}
+
+		[Fact]
+		public void AwaitingAFinishedInstructionRunsAndKeepsNothing()
+		{
+			var ran = new bool[1];
+			var weak = Await(ran);
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+			Assert.True(ran[0]);
+			Assert.False(weak.IsAlive);
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			static WeakReference Await(bool[] ran)
+			{
+				var held = new object();
+				AwaitableInstruction.CompletedInstruction.GetAwaiter().OnCompleted(() => ran[0] = held != null);
+				return new WeakReference(held);
+			}
 		}
 
 		[Fact]

@@ -387,7 +387,8 @@ namespace WelneLio.Updatables
         /// </summary>
         private CancellationToken _ct;
         /// <summary>
-        /// Holds the continuations from every await. They run once in Dispose and are then cleared.
+        /// Holds the continuations from awaits made before it finishes. They run once in Dispose and
+        /// are then cleared.
         /// </summary>
         private Action _continuation;
 
@@ -439,6 +440,7 @@ namespace WelneLio.Updatables
                 // When the instruction has already finished, the continuation runs at once on the
                 // caller's thread.
                 continuation.Invoke();
+                return;
             }
 
             _continuation += continuation;
