@@ -273,7 +273,7 @@ namespace DotRike.Tests
 
 			grid.SetCursor(61);
 			// Row 30 brought to the bottom edge: 3100 - 300 scrolled.
-			UnityScope.Until(() => grid.GetSelectedGameObject() != null && scroll.content.anchoredPosition.y > 2799);
+			UnityScope.Until(() => grid.GetSelectedGameObject() != null && scroll.content.anchoredPosition.y > 2799.5f);
 			Assert.Same(Ui.View(grid, 61), grid.GetSelectedGameObject());
 			Assert.Equal(2800, scroll.content.anchoredPosition.y, 0);
 			Assert.Empty(reported);
