@@ -176,6 +176,10 @@ namespace DotRike.Tests
 			Assert.Equal(new[] { 1 }, ran);
 			await Assert.ThrowsAsync<TaskCanceledException>(() => toTask);
 			Assert.Equal(0, await quiet);
+			Assert.Equal(0, await s.ToTask(cts.Token, noThrowOnCanceled: true));
+			var late = new CancellationTokenSource();
+			var cancelsOnSubscribe = Observable.Create<int>(o => { late.Cancel(); return () => { }; });
+			await Assert.ThrowsAsync<TaskCanceledException>(() => cancelsOnSubscribe.ToTask(late.Token).WaitAsync(Wait));
 			await vt;
 			await resumed.WaitAsync(Wait);
 			await Assert.ThrowsAnyAsync<OperationCanceledException>(() => queue.WaitAsync(Wait));

@@ -186,10 +186,10 @@ namespace GeneratedCommon.Tasks
             bool noThrowOnCanceled = false)
         {
             
-            // Fails early, so nothing is subscribed for a token that is already cancelled.
+            // Ends early, so nothing is subscribed for a token that is already cancelled.
             if (ct.IsCancellationRequested)
             {
-                return Task.FromException<T>(new TaskCanceledException());
+                return noThrowOnCanceled ? Task.FromResult<T>(default!) : Task.FromException<T>(new TaskCanceledException());
             }
 
             var tcs = new TaskCompletionSource<T>();
@@ -227,6 +227,9 @@ namespace GeneratedCommon.Tasks
                 {
                     // 上で除外しているのでここに来るのはレアケース。
                     Interlocked.Exchange(ref subscription, null)?.Dispose();
+                    if (noThrowOnCanceled) tcs?.TrySetResult(default!);
+                    else tcs?.TrySetCanceled();
+                    tcs = null;
                 }
                 else
                 {
