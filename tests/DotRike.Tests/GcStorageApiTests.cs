@@ -128,6 +128,10 @@ namespace DotRike.Tests
 			Assert.Equal(GcPingResponse.Pong, await Post(c, "GcPing"));
 			await Assert.ThrowsAsync<NotSupportedException>(() => Post(c, "Nope")); // no NopeResponse type
 			Assert.Null(await Post(c, "Other"));
+			var fresh = new DummyJsonApiClient("{\"key\":\"GcPing\",\"GcPing\":1}", new DummyApiClient());
+			var early = Post(fresh, "GcPing");
+			Assert.Equal(GcPingResponse.Pong, await Post(fresh, "GcPing")); // while the first call still parses
+			Assert.Equal(GcPingResponse.Pong, await early);
 			Assert.Equal(GcPingResponse.Pong, new DummyJsonApiClient("{\"key\":\"GcPing\",\"GcPing\":1}").GetDummy<GcPingResponse>("GcPing"));
 		}
 

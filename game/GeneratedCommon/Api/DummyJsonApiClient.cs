@@ -23,6 +23,7 @@ namespace GeneratedCommon.Api
     {
         private readonly string[] _dummySources;
         private Dictionary<string, DummyRecord>? _dummyData;
+        private Task? _dummyLoading;
 
         public DummyJsonApiClient(string json, ApiClientBase? inner = null) : base(inner)
         {
@@ -37,12 +38,14 @@ namespace GeneratedCommon.Api
         protected override async Task<object> PostInternal(string methodName, string url, object request, Type requestType, Type responseType, bool isSecure, Dictionary<string, string> headers, CancellationToken ct, IProgress<float> progress)
         {
             // Sources are parsed only once, on the first call, and the parsing runs on the thread
-            // pool.
+            // pool. Calls that come while it runs wait for it.
             if (_dummyData == null)
             {
                 _dummyData = new Dictionary<string, DummyRecord>();
-                await Task.Run(() => AddDummySource(_dummySources)).ConfigureAwait(false);
+                _dummyLoading = Task.Run(() => AddDummySource(_dummySources));
             }
+            if (_dummyLoading != null)
+                await _dummyLoading.ConfigureAwait(false);
             var t = GetDummyOrNull(methodName);
             if (t != null)
                 return await t;
@@ -167,8 +170,9 @@ namespace GeneratedCommon.Api
         }
 
         /// <summary>
-        /// Synchronous form. It parses the sources on the calling thread if needed and blocks on
-        /// Result. It returns default(T) when there is no entry.
+        /// Synchronous form. It parses the sources on the calling thread if needed, waits for a
+        /// parse that a call started, and blocks on Result. It returns default(T) when there is no
+        /// entry.
         /// </summary>
         public T GetDummy<T>(string methodName)
         {
@@ -177,6 +181,7 @@ namespace GeneratedCommon.Api
                 _dummyData = new Dictionary<string, DummyRecord>();
                 AddDummySource(_dummySources);
             }
+            _dummyLoading?.Wait();
 
             var t = GetDummyOrNull(methodName);
             return t == null ? default! : (T)t.Result;
