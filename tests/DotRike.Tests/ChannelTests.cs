@@ -78,6 +78,17 @@ namespace DotRike.Tests
 			Assert.Equal(new[] { 10, 20 }, recorded.ConvertAll(x => x.Response));
 			Assert.Equal(2, recorded[1].SequenceNumber);
 
+			var gate = new TaskCompletionSource<int>();
+			var overlapped = new List<MessageResult<int, int>>();
+			var slow = new HookableChannel<int, int>();
+			slow.SetHandler((m, ct) => m == 1 ? gate.Task : Task.FromResult(m));
+			slow.Record(overlapped);
+			var firstReceive = slow.Receive(1, default);
+			await slow.Receive(2, default);
+			gate.SetResult(1);
+			await firstReceive;
+			Assert.Equal(new[] { 2, 1 }, overlapped.ConvertAll(x => x.SequenceNumber));
+
 			var replay = new ReplicableChannel<int, int>(recorded.ConvertAll(x => x.Response + 1));
 			replay.SetHandler((m, ct) => Task.FromResult(-m));
 			Assert.Equal(11, await replay.Receive(100, default));

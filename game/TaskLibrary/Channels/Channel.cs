@@ -45,13 +45,13 @@ namespace TaskLibrary.Channels {
 	}
 	public class Channel<TMessage, TResponse> : IReceiver<TMessage, TResponse>, ISender<TMessage, TResponse> {
 		/// <summary>
-		/// The counter rises before handling, so Handle and AfterHandle both see this message's
-		/// number: the first message sees 1.
+		/// The counter rises before handling, so Handle sees this message's number, and AfterHandle
+		/// is handed it even when a later message came in meanwhile: the first message sees 1.
 		/// </summary>
 		public async Task<TResponse> Receive(TMessage message, CancellationToken ct) {
-			++SequenceNumber;
+			var sequenceNumber = ++SequenceNumber;
 			var response = await Handle(message, ct);
-			await AfterHandle(message, response, ct);
+			await AfterHandle(sequenceNumber, message, response, ct);
 			return response;
 		}
 		public int SequenceNumber { get; private set; }
@@ -63,7 +63,7 @@ namespace TaskLibrary.Channels {
 		protected virtual Task<TResponse> Handle(TMessage message, CancellationToken ct) => _mainHandler is AsyncFunc<TMessage, TResponse> handler ? handler(message, ct) : _default;
 		private static readonly Task<TResponse> _default = Task.FromResult<TResponse>(default);
 
-		protected virtual Task AfterHandle(TMessage message, TResponse response, CancellationToken ct) => Task.CompletedTask;
+		protected virtual Task AfterHandle(int sequenceNumber, TMessage message, TResponse response, CancellationToken ct) => Task.CompletedTask;
 
 		/// <summary>
 		/// Replaces any earlier handler; disposing the returned handle clears whatever handler is

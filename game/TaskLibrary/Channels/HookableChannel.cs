@@ -25,11 +25,11 @@ namespace TaskLibrary.Channels {
 			this.InvocationMode = mode;
 		}
 
-		protected override Task AfterHandle(TMessage message, TResponse response, CancellationToken ct) {
+		protected override Task AfterHandle(int sequenceNumber, TMessage message, TResponse response, CancellationToken ct) {
 			// Copies the struct so the check and the call use the same array snapshot.
 			var handlers = _postHandlers;
 			return handlers.HasAny
-				? handlers.InvokeAsync(InvocationMode, new MessageResult<TMessage, TResponse>(SequenceNumber, message, response), ct)
+				? handlers.InvokeAsync(InvocationMode, new MessageResult<TMessage, TResponse>(sequenceNumber, message, response), ct)
 				: Task.CompletedTask;
 		}
 
