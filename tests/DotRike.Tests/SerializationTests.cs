@@ -69,6 +69,8 @@ namespace DotRike.Tests
 		class TrickleStream : MemoryStream
 		{
 			public TrickleStream(byte[] b) : base(b) { }
+			public override bool CanSeek => false;
+			public override long Length => throw new NotSupportedException();
 			public override Task<int> ReadAsync(byte[] buffer, int offset, int count, CancellationToken ct) => base.ReadAsync(buffer, offset, Math.Min(count, 1), ct);
 			public override ValueTask<int> ReadAsync(Memory<byte> buffer, CancellationToken ct = default) => base.ReadAsync(buffer.Slice(0, Math.Min(buffer.Length, 1)), ct);
 		}

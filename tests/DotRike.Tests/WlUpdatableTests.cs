@@ -111,7 +111,10 @@ namespace DotRike.Tests
 		public async Task TaskInstructionSeesResultFaultAndCancelOnUpdate()
 		{
 			var tcs = new TaskCompletionSource<int>();
-			var x = AwaitableInstruction.FromTask(tcs.Task);
+			using var cts = new CancellationTokenSource();
+			var x = AwaitableInstruction.FromTask(tcs.Task, cts.Token);
+			// The waiter ends its token's scope once the wait is over.
+			x.GetAwaiter().OnCompleted(cts.Cancel);
 			Drive(x, 2);
 			Assert.False(x.IsCompleted);
 			tcs.SetResult(8);

@@ -55,10 +55,9 @@ namespace GeneratedCommon.Serialization
 
         public static async ValueTask<T> DeserializeAsync<T>(this ISerializerFactory factory, System.IO.Stream stream)
         {
-            // The buffer is sized from stream.Length, so the stream must be seekable. Reading goes
-            // on until the buffer is full, since one read may return fewer bytes than asked.
-            byte[] buffer = new byte[stream.Length];
-            await stream.ReadExactlyAsync(buffer, 0, buffer.Length);
+            // Reads to the end, so a stream that is not seekable or returns fewer bytes than asked
+            // is read whole.
+            var buffer = await stream.ReadToEndAsync();
 
             return factory.Deserialize<T>(new ArraySegment<byte>(buffer));
         }

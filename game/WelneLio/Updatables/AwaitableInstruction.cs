@@ -356,6 +356,8 @@ namespace WelneLio.Updatables
 
             private void OnCompleted()
             {
+                if (IsCompleted || IsDisposed) return;
+
                 if (!Task.IsCompleted || Task.IsCanceledRecursively())
                 {
                     Cancel();
