@@ -113,7 +113,8 @@ namespace WelneLio.ComponentModel.Inventories
             // With a null comparer, OrderByDescending uses the default comparer; the adding and
             // removing paths below call comparer directly, so they need a non-null one. With
             // removeFirst the last max items are kept, otherwise the first max.
-            var initial = initialItems?.OrderByDescending(sourceToOrderSelector, comparer).Skip(removeFirst ? initialItems.Count() - max : 0).Take(max).Select(x => selector(x, default(TTarget)));
+            var ordered = initialItems?.OrderByDescending(sourceToOrderSelector, comparer);
+            var initial = (removeFirst ? ordered?.TakeLast(max) : ordered?.Take(max))?.Select(x => selector(x, default(TTarget)));
             if (initial != null)
                 collection.AddRange(initial);
 
